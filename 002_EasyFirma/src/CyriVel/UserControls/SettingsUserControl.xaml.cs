@@ -1,0 +1,545 @@
+/*
+ * Code-behind for the settings screen: it decides which sections appear for the licensed edition,
+ * sets up the editors and the preview, and handles unsaved changes when the user leaves. A host
+ * constructs the control and then calls Init, which applies edition visibility from VersionCache
+ * first, then runs DataBind, fills the font list and prepares the preview and licence controls.
+ * The shared state is isDirty, which CanLeaveOrClose checks before asking whether to save, discard
+ * or stay. Navigation to another control is signalled by raising the static LoadControl routed
+ * event, which listeners attach to through the ShowControl event.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.XtraReports.UI;
+using Microsoft.Win32;
+using CyriVel.Konfig;
+
+namespace CyriVel.UserControls
+{
+    /// <summary>
+    /// Interaction logic for SettingsUserControl.xaml
+    /// </summary>
+    public partial class SettingsUserControl : UserControl, System.Windows.Markup.IComponentConnector
+    {
+        #region Fields
+
+        private bool isReady = false;
+        /// <summary>
+        /// Only CanLeaveOrClose reads this flag here. While it is true, leaving the screen prompts
+        /// the user to save. Yes or No clears it, but Cancel leaves it set, so the next attempt to
+        /// leave prompts again.
+        /// </summary>
+        private bool isDirty = false;
+        private XtraReport currentReport = null;
+        private XtraReport currentReportMahnung = null;
+        private OpenFileDialog _ofdImportKonten;
+        private SaveFileDialog _sfdExportKonten;
+        private bool _contentLoaded;
+        /// <summary>
+        /// CanLeaveOrClose sets this to false only while it calls the four text save handlers, and
+        /// sets it back to true before Save(false). Any code that reads it sees false during that
+        /// batch and true at every other time.
+        /// </summary>
+        private bool allowReportRefresh = true;
+        /// <summary>
+        /// InitControl passes this type to Vorschau.Init, so the preview starts on the Rechnung
+        /// type unless the value is changed before Init runs.
+        /// </summary>
+        private DokumentTyp currentDokumentTyp = DokumentTyp.Rechnung;
+        private DokumentTyp currentDokumentTypMahnung = DokumentTyp.Zahlungserinnerung;
+
+        /// <summary>
+        /// Static routed event behind the ShowControl event. NavigateHome raises it with a
+        /// ShowEventsArgs that names the control to show. Because the field is static, every
+        /// instance of this control shares it.
+        /// </summary>
+        public static RoutedEvent LoadControl;
+
+        #endregion Fields
+
+        #region Controls
+
+        /// <summary>
+        /// Named elements of the settings layout. The DocumentPanel and LayoutGroup fields are the
+        /// units whose Visibility CheckVisibility and its helpers switch for each edition. The
+        /// editors, check boxes and radio buttons hold the individual setting values.
+        /// </summary>
+        internal DevExpress.Xpf.Docking.DocumentGroup panelsDocumentGroup;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpHome;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpDokumente;
+        internal System.Windows.Controls.Image bildImage;
+        internal CyriVel.SubControls.RtfTextControlUnbound tbKopfzeile;
+        internal CyriVel.SubControls.RtfTextControlUnbound tbAbsender;
+        internal CyriVel.SubControls.RtfTextControlUnbound tbFusszeile;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpTexte;
+        internal CyriVel.SubControls.DokumentSelectControl DokumenteZeilenSelectControl;
+        internal System.Windows.Controls.ComboBox cbKopftext;
+        internal DevExpress.Xpf.Editors.TextEdit tbKopftextName;
+        internal CyriVel.SubControls.RtfTextControl rtfKopftext;
+        internal System.Windows.Controls.ComboBox cbHaupttext;
+        internal DevExpress.Xpf.Editors.TextEdit tbHaupttextName;
+        internal CyriVel.SubControls.RtfTextControl rtfHaupttext;
+        internal System.Windows.Controls.ComboBox cbExtratext;
+        internal DevExpress.Xpf.Editors.TextEdit tbExtratextName;
+        internal CyriVel.SubControls.RtfTextControl rtfExtratext;
+        internal System.Windows.Controls.ComboBox cbSchlusstext;
+        internal DevExpress.Xpf.Editors.TextEdit tbSchlusstextName;
+        internal CyriVel.SubControls.RtfTextControl rtfSchlusstext;
+        internal DevExpress.Xpf.Editors.CheckEdit cbMailPersoenlicheAnrede;
+        internal System.Windows.Controls.ComboBox cbEMail;
+        internal DevExpress.Xpf.Editors.TextEdit tbEMailName;
+        internal System.Windows.Controls.TextBox tbEmailText;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpNummern;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteAngebot;
+        internal DevExpress.Xpf.Editors.TextEdit tbAngebottext;
+        internal DevExpress.Xpf.Editors.TextEdit tbAngebotnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteRechnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbRechnungtext;
+        internal DevExpress.Xpf.Editors.TextEdit tbRechnungnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteAuftrag;
+        internal DevExpress.Xpf.Editors.TextEdit tbAuftragtext;
+        internal DevExpress.Xpf.Editors.TextEdit tbAuftragnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteLieferschein;
+        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheintext;
+        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheinnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteGutschrift;
+        internal DevExpress.Xpf.Editors.TextEdit tbGutschrifttext;
+        internal DevExpress.Xpf.Editors.TextEdit tbGutschriftnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteKunden;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundentext;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundennummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteProdukte;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukttext;
+        internal DevExpress.Xpf.Editors.TextEdit tbProduktnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteVertraege;
+        internal DevExpress.Xpf.Editors.TextEdit tbVertragtext;
+        internal DevExpress.Xpf.Editors.TextEdit tbVertragnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteBestellung;
+        internal DevExpress.Xpf.Editors.TextEdit tbBestellungtext;
+        internal DevExpress.Xpf.Editors.TextEdit tbBestellungnummer;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungtext;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungnummer;
+        internal DevExpress.Xpf.Editors.TextEdit tbMwst1;
+        internal System.Windows.Controls.RadioButton rbMwst1Standard;
+        internal DevExpress.Xpf.Editors.TextEdit tbWaehrung;
+        internal DevExpress.Xpf.Editors.TextEdit tbMwst2;
+        internal System.Windows.Controls.RadioButton rbMwst2Standard;
+        internal System.Windows.Controls.RadioButton rbPreiseBrutto;
+        internal System.Windows.Controls.RadioButton rbPreiseNetto;
+        internal DevExpress.Xpf.Editors.TextEdit tbMwst3;
+        internal System.Windows.Controls.RadioButton rbMwst3Standard;
+        internal DevExpress.Xpf.Editors.ComboBoxEdit cbNachkommastellen;
+        internal DevExpress.Xpf.Editors.ComboBoxEdit cbLandRichtAdr;
+        internal System.Windows.Controls.CheckBox chkVerrechneMwst;
+        internal System.Windows.Controls.CheckBox chkRappenRundung;
+        internal DevExpress.Xpf.Editors.TextEdit tbUStBefreiungText;
+        internal DevExpress.Xpf.Editors.TextEdit tbLeistungsdatumText;
+        internal DevExpress.Xpf.Editors.ComboBoxEdit cbFontName;
+        internal DevExpress.Xpf.Editors.TextEdit tbFontSize;
+        internal DevExpress.Xpf.Editors.TextEdit tbAnredeFrau;
+        internal DevExpress.Xpf.Editors.TextEdit tbAnredeMann;
+        internal DevExpress.Xpf.Editors.TextEdit tbAnredeDefault;
+        internal System.Windows.Controls.Button btnSettingsWizard;
+        internal System.Windows.Controls.Button btnSave2;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpReportDesigner;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgAngebot;
+        internal DevExpress.Xpf.Editors.TextEdit tbAngebotVorlagenPfad;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgRechnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbRechnungVorlagenPfad;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgAuftrag;
+        internal DevExpress.Xpf.Editors.TextEdit tbAuftragVorlagenPfad;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgLieferschein;
+        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheinVorlagenPfad;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgGutschrift;
+        internal DevExpress.Xpf.Editors.TextEdit tbGutschriftVorlagenPfad;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgBestellung;
+        internal DevExpress.Xpf.Editors.TextEdit tbBestellungVorlagenPfad;
+        internal System.Windows.Controls.Button btnRestoreDbAndVorlagen;
+        internal System.Windows.Controls.Button btnSaveDbAndVorlagen;
+        internal System.Windows.Controls.Button btnRestorVorlagen;
+        internal System.Windows.Controls.Button btnSaveVorlagen;
+        internal System.Windows.Controls.Button btnRestoreDb;
+        internal System.Windows.Controls.Button btnSaveDB;
+        internal System.Windows.Controls.CheckBox ckUseMandantNameInSaveFileName;
+        internal DevExpress.Xpf.Docking.LayoutControlItem lcImportProdukte;
+        internal System.Windows.Controls.Button btnImportProdukte;
+        internal System.Windows.Controls.Button btnImportKunden;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgNetzwerk;
+        internal DevExpress.Xpf.Editors.TextEdit tbDatenbankPath;
+        internal DevExpress.Xpf.Editors.TextEdit tbVorlagenVerzeichnisPfad;
+        internal DevExpress.Xpf.Editors.TextEdit tbDatenbankVersion;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpUpgrade;
+        internal CyriVel.SubControls.EnterLicenceControl enterLicenceControl;
+        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelStandard;
+        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelPremium;
+        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelUltimate;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpFreieFelder;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgLager;
+        internal System.Windows.Controls.CheckBox chkLager;
+        internal DevExpress.Xpf.Editors.TextEdit tbBestandDefault;
+        internal DevExpress.Xpf.Editors.TextEdit tbMaximalbestand;
+        internal DevExpress.Xpf.Editors.TextEdit tbMinimalbestand;
+        internal System.Windows.Controls.CheckBox ckAngebot;
+        internal System.Windows.Controls.CheckBox ckRechnung;
+        internal System.Windows.Controls.CheckBox ckAuftrag;
+        internal System.Windows.Controls.CheckBox ckLieferschein;
+        internal System.Windows.Controls.CheckBox ckGutschrift;
+        internal System.Windows.Controls.ComboBox cbMengeNachkommastellen;
+        internal DevExpress.Xpf.Docking.LayoutGroup lgVertrag;
+        internal DevExpress.Xpf.Editors.TextEdit tbPosFormat;
+        internal DevExpress.Xpf.Editors.TextEdit tbLeistungszeitraumBeschreibungFormat;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld1;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl1;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld2;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl2;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld3;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl3;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld4;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl4;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld5;
+        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl5;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld1;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl1;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld2;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl2;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld3;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl3;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld4;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl4;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld5;
+        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl5;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld1;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl1;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld2;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl2;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld3;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl3;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld4;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl4;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld5;
+        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl5;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpMahnungen;
+        internal System.Windows.Controls.RadioButton rbZahlungserinnerung;
+        internal System.Windows.Controls.RadioButton rbErsteMahnung;
+        internal System.Windows.Controls.RadioButton rbLetzteMahnung;
+        internal DevExpress.Xpf.LayoutControl.LayoutGroup lgMahnungen;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungVorlagenPfad;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungBezeichnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungFrist;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungZinsen;
+        internal DevExpress.Xpf.Editors.TextEdit tbMahnungGebühr;
+        internal DevExpress.Xpf.LayoutControl.LayoutGroup lgTabMahnungen;
+        internal System.Windows.Controls.ComboBox cbKopftextMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbKopftextNameMahnung;
+        internal CyriVel.SubControls.RtfTextControl rtfKopftextMahnung;
+        internal System.Windows.Controls.ComboBox cbHaupttextMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbHaupttextNameMahnung;
+        internal CyriVel.SubControls.RtfTextControl rtfHaupttextMahnung;
+        internal System.Windows.Controls.ComboBox cbExtratextMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbExtratextNameMahnung;
+        internal CyriVel.SubControls.RtfTextControl rtfExtratextMahnung;
+        internal System.Windows.Controls.ComboBox cbSchlusstextMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbSchlusstextNameMahnung;
+        internal CyriVel.SubControls.RtfTextControl rtfSchlusstextMahnung;
+        internal DevExpress.Xpf.Editors.CheckEdit cbMailPersoenlicheAnredeMahnung;
+        internal System.Windows.Controls.ComboBox cbEMailMahnung;
+        internal DevExpress.Xpf.Editors.TextEdit tbEMailNameMahnung;
+        internal System.Windows.Controls.TextBox tbEmailTextMahnung;
+        internal DevExpress.Xpf.Docking.DocumentPanel dpEinnahmenAusgaben;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanErtrag;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanSonstigerErtrag;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplaZahlungsmittel;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanPrivat;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanGutschriften;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanVerbindlichkeitenGutschrift;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanGebühren;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanBuchungen;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanOffeneForderung;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanVorsteuer;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanUmsatzsteuer;
+        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanAusgaben;
+        internal DevExpress.Xpf.Editors.ComboBoxEdit cbImportKontenplanTyp;
+        internal CyriVel.SubControls.DokumentVorschau Vorschau;
+
+        #endregion Controls
+
+        #region Constructors (1)
+
+        /// <summary>
+        /// Builds only the element tree. Nothing is bound and no edition rules apply until the host
+        /// calls Init, which uses the named fields set up here.
+        /// </summary>
+        public SettingsUserControl()
+        {
+            InitializeComponent();
+        }
+
+        #endregion Constructors
+
+        #region Events (1)
+
+        /// <summary>
+        /// The custom add and remove accessors store handlers in this element's routed-event
+        /// handler table for LoadControl instead of a delegate field. A handler attached here runs
+        /// when NavigateHome raises that event.
+        /// </summary>
+        public event ShowEventHandler ShowControl
+        {
+            add { AddHandler(LoadControl, value); }
+            remove { RemoveHandler(LoadControl, value); }
+        }
+
+        #endregion Events
+
+        #region Methods
+
+        /// <summary>
+        /// Entry point that the host calls after construction. It runs InitControl and then selects
+        /// the tab at index 1 of panelsDocumentGroup. Because the index is fixed, reordering the
+        /// document panels changes which section opens first.
+        /// </summary>
+        public void Init()
+        {
+            Common.Dbg("SettingsUserControl Init Start");
+            InitControl();
+            this.panelsDocumentGroup.SelectedTabIndex = 1;
+            Common.Dbg("SettingsUserControl Init Ende");
+
+        }
+
+        /// <summary>
+        /// Sets up the screen in a fixed order: edition visibility, data binding, font list,
+        /// preview, then the licence control. Every Init call repeats all five steps, so a second
+        /// call binds again and refills the font list.
+        /// </summary>
+        private void InitControl()
+        {
+            //Sichtbarkeiten & Freischaltung
+            CheckVisibility();
+            // DataBind runs after CheckVisibility, so binding happens with the edition's sections
+            // already shown or collapsed.
+            DataBind(false);
+
+            //FontControl füllen
+            try
+            {
+                // Takes the Source name of every installed font family, which gives one string per
+                // family. The combo then offers names in the same form as the value kept in
+                // EinstellungCache.FontName.
+                List<string> fonts = (from x in System.Windows.Media.Fonts.SystemFontFamilies
+                                      select x.Source).ToList();
+
+                cbFontName.ItemsSource = fonts;
+                // The stored font name is applied after ItemsSource is assigned, so the saved
+                // choice is set against the filled list.
+                cbFontName.Text = EinstellungCache.FontName;
+            }
+            catch (System.Exception ex)
+            {
+                // A failure while listing the fonts or assigning them goes to HandleException, and
+                // setup continues. The preview and the licence control are therefore still
+                // initialised even if the font combo stays unfilled.
+                Common.HandleException(ex, true, true);
+            }
+
+            //Vorschau initialisieren
+            Vorschau.Init(currentDokumentTyp);
+
+            // This runs on every Init, so the back button of the embedded licence control is
+            // disabled whenever this screen is set up.
+            enterLicenceControl.DisableBackButton();
+
+        }
+
+        /// <summary>
+        /// Visiblitätsbedingungen je nach Versionscode
+        /// </summary>
+        private void CheckVisibility()
+        {
+            // Each call first resets every edition-dependent section to Visible, so the result
+            // depends only on the current VersionCache.VersionCode and not on an earlier call. For
+            // example, if a second call runs with Premium after Basic, the Standard and Premium
+            // sections come back.
+            MakeVisibile();
+            // The Bestellung groups follow their own VersionCache value, and none of the Collapse
+            // methods touch them, so the edition switch below never changes them.
+            lgBestellung.Visibility = VersionCache.UsesBestellungenVisibility;
+            lgTexteBestellung.Visibility = VersionCache.UsesBestellungenVisibility;
+            // Hidden, unlike Collapsed, keeps the button's space in the layout. Only the Demo case
+            // makes the button visible again.
+            btnSettingsWizard.Visibility = System.Windows.Visibility.Hidden;
+
+            // Each edition collapses every tier above it. Basic collapses the Standard, Premium
+            // and Ultimate sections, Standard collapses Premium and Ultimate, and Premium
+            // collapses only Ultimate. Demo, PremiumUnterlizenzierung, PremiumUntermietbetrieb,
+            // Ulitmate and any unlisted code keep everything that MakeVisibile showed.
+            switch (VersionCache.VersionCode)
+            {
+                case VersionCodes.Demo:
+                    btnSettingsWizard.Visibility = System.Windows.Visibility.Visible;
+                    break;
+                case VersionCodes.Basic:
+                    // With Basic all three helpers run, and together they collapse every element
+                    // that MakeVisibile lists. Only elements outside that list remain, such as the
+                    // Rechnung groups and the Bestellung groups governed by VersionCache.
+                    CollapseStandard();
+                    CollapsePremium();
+                    CollapseUltimate();
+                    break;
+                case VersionCodes.Standard:
+                    CollapsePremium();
+                    CollapseUltimate();
+                    break;
+                case VersionCodes.Premium:
+                    CollapseUltimate();
+                    break;
+                case VersionCodes.PremiumUnterlizenzierung:
+                case VersionCodes.PremiumUntermietbetrieb:
+                case VersionCodes.Ulitmate:
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Lists exactly the eighteen elements that the three Collapse methods hide between them.
+        /// An element added to one of those methods must also be added here, or it would stay
+        /// collapsed after switching to a higher edition.
+        /// </summary>
+        private void MakeVisibile()
+        {
+            lgNetzwerk.Visibility = System.Windows.Visibility.Visible;
+            lcImportProdukte.Visibility = System.Windows.Visibility.Visible;
+            lgAngebot.Visibility = System.Windows.Visibility.Visible;
+            lgTexteAngebot.Visibility = System.Windows.Visibility.Visible;
+            lgTexteProdukte.Visibility = System.Windows.Visibility.Visible;
+            lgAuftrag.Visibility = System.Windows.Visibility.Visible;
+            lgGutschrift.Visibility = System.Windows.Visibility.Visible;
+            lgLieferschein.Visibility = System.Windows.Visibility.Visible;
+            lgTexteAuftrag.Visibility = System.Windows.Visibility.Visible;
+            lgTexteGutschrift.Visibility = System.Windows.Visibility.Visible;
+            lgTexteLieferschein.Visibility = System.Windows.Visibility.Visible;
+            lgVertrag.Visibility = System.Windows.Visibility.Visible;
+            lgMahnungen.Visibility = System.Windows.Visibility.Visible;
+            lgTexteVertraege.Visibility = System.Windows.Visibility.Visible;
+            lgTexteMahnung.Visibility = System.Windows.Visibility.Visible;
+            dpFreieFelder.Visibility = System.Windows.Visibility.Visible;
+            dpMahnungen.Visibility = System.Windows.Visibility.Visible;
+            dpEinnahmenAusgaben.Visibility = System.Windows.Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Sections missing below Standard: the Angebot template and text groups, the Produkte text
+        /// group and the Produkte import item.
+        /// </summary>
+        private void CollapseStandard()
+        {
+            lgAngebot.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteAngebot.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteProdukte.Visibility = System.Windows.Visibility.Collapsed;
+            lcImportProdukte.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Sections shown only from Premium upward: the network group, the free-fields panel, and
+        /// the template and text groups for Auftrag, Gutschrift and Lieferschein.
+        /// </summary>
+        private void CollapsePremium()
+        {
+            lgNetzwerk.Visibility = System.Windows.Visibility.Collapsed;
+            dpFreieFelder.Visibility = System.Windows.Visibility.Collapsed;
+            lgAuftrag.Visibility = System.Windows.Visibility.Collapsed;
+            lgGutschrift.Visibility = System.Windows.Visibility.Collapsed;
+            lgLieferschein.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteAuftrag.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteGutschrift.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteLieferschein.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Sections kept for the top codes only: the Vertrag and Mahnung groups plus the Mahnungen
+        /// and EinnahmenAusgaben panels.
+        /// </summary>
+        private void CollapseUltimate()
+        {
+            lgVertrag.Visibility = System.Windows.Visibility.Collapsed;
+            lgMahnungen.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteVertraege.Visibility = System.Windows.Visibility.Collapsed;
+            lgTexteMahnung.Visibility = System.Windows.Visibility.Collapsed;
+            dpMahnungen.Visibility = System.Windows.Visibility.Collapsed;
+            dpEinnahmenAusgaben.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Returns whether the caller may leave or close the screen. With isDirty false it returns
+        /// true without asking. Otherwise the answer decides: Yes saves and allows leaving, No
+        /// discards and allows leaving, and Cancel discards and refuses. Any other answer falls
+        /// through to true with isDirty still set. pShowCancel is only passed on to the question
+        /// dialog.
+        /// </summary>
+        internal bool CanLeaveOrClose(bool pShowCancel)
+        {
+            if (isDirty)
+            {
+                MessageBoxResult messageBoxResult = Common.GetQuestionSaveResult(pShowCancel);
+                if (messageBoxResult == MessageBoxResult.Yes)
+                {
+                    // The four text sections are written before Save(false). allowReportRefresh is
+                    // held false for that batch and restored just before the general save. The
+                    // handlers are called directly, with this control as sender and null event
+                    // args.
+                    allowReportRefresh = false;
+                    KopftextSaveClick(this, null);
+                    HaupttextSaveClick(this, null);
+                    ExtratextSaveClick(this, null);
+                    SchlusstextSaveClick(this, null);
+                    allowReportRefresh = true;
+                    Save(false);
+                    isDirty = false;
+                    return true;
+                }
+                if (messageBoxResult == MessageBoxResult.No)
+                {
+                    // Reload re-reads the persisted application settings and drops unsaved
+                    // in-memory changes to Settings.Default, so choosing No leaves the stored
+                    // values as they were.
+                    CyriVel.Properties.Settings.Default.Reload();
+                    isDirty = false;
+                    return true;
+                }
+                if (messageBoxResult == MessageBoxResult.Cancel)
+                {
+                    // Settings are reloaded here too, but isDirty stays true and the method
+                    // returns false. The caller keeps the screen open, and a later attempt to
+                    // leave asks again.
+                    CyriVel.Properties.Settings.Default.Reload();
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        #region Helper
+
+        /// <summary>
+        /// Asks listeners to switch to the start control. The routed event is raised from this
+        /// element with ControlType.StartControl, and handlers attached through ShowControl receive
+        /// it.
+        /// </summary>
+        private void NavigateHome()
+        {
+            //Navigate to start control...
+            var showEventArg = new ShowEventsArgs();
+            showEventArg.ControlType = ControlType.StartControl;
+            showEventArg.RoutedEvent = LoadControl; RaiseEvent(showEventArg);
+        }
+
+        #endregion Helper
+
+        #endregion Methods
+    }
+}

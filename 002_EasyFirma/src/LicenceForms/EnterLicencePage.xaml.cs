@@ -1,0 +1,18 @@
+/*
+ * Code-behind of an empty window; its constructor only loads the XAML layout.
+ */
+using System.Windows;
+
+namespace EasyFirma.LicenceForms
+{
+    /// <summary>
+    /// Interaction logic for EnterLicencePage.xaml
+    /// </summary>
+    public partial class EnterLicencePage : Window
+    {
+        public EnterLicencePage()
+        {
+            InitializeComponent();
+        }
+    }
+}
