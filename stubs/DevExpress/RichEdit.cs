@@ -1,0 +1,429 @@
+/*
+ * STAND-IN for the DevExpress rich text editors and their document API: the WPF RichEditControl
+ * (DevExpress.Xpf.RichEdit) is a WPF RichTextBox whose RtfText and Text are read and written by
+ * WPF's own RTF converter; the Windows Forms RichEditControl (DevExpress.XtraRichEdit) is a Windows
+ * Forms RichTextBox whose Document (DevExpress.XtraRichEdit.API.Native) is a thin view of it, where
+ * positions and ranges count the characters of its Text. RichEditUICommand offers the WPF editing
+ * commands under the names that the XAML binds, where WPF has one (not for font name, size and
+ * colours).
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using DevExpress.Xpf.Editors.Settings;
+
+namespace DevExpress.Xpf.RichEdit
+{
+    public class RichEditControl : RichTextBox
+    {
+        public static readonly DependencyProperty BarManagerProperty =
+            DependencyProperty.Register("BarManager", typeof(Bars.BarManager), typeof(RichEditControl));
+
+        public Bars.BarManager BarManager
+        {
+            get { return (Bars.BarManager)GetValue(BarManagerProperty); }
+            set { SetValue(BarManagerProperty, value); }
+        }
+
+        public string RtfText
+        {
+            get { return RtfConverter.Save(new TextRange(base.Document.ContentStart, base.Document.ContentEnd)); }
+            set
+            {
+                var range = new TextRange(base.Document.ContentStart, base.Document.ContentEnd);
+                if (String.IsNullOrEmpty(value))
+                {
+                    range.Text = String.Empty;
+                }
+                else
+                {
+                    RtfConverter.Load(range, value);
+                }
+            }
+        }
+
+        public string Text
+        {
+            get { return new TextRange(base.Document.ContentStart, base.Document.ContentEnd).Text; }
+            set { new TextRange(base.Document.ContentStart, base.Document.ContentEnd).Text = value ?? String.Empty; }
+        }
+    }
+
+    /// <summary>The commands that the toolbar items bind, by name.</summary>
+    public class RichEditUICommand
+    {
+        public ICommand FormatFontBold
+        {
+            get { return EditingCommands.ToggleBold; }
+        }
+
+        public ICommand FormatFontItalic
+        {
+            get { return EditingCommands.ToggleItalic; }
+        }
+
+        public ICommand FormatFontUnderline
+        {
+            get { return EditingCommands.ToggleUnderline; }
+        }
+
+        public ICommand EditUndo
+        {
+            get { return ApplicationCommands.Undo; }
+        }
+
+        public ICommand EditRedo
+        {
+            get { return ApplicationCommands.Redo; }
+        }
+
+        public ICommand FormatParagraphAlignLeft
+        {
+            get { return EditingCommands.AlignLeft; }
+        }
+
+        public ICommand FormatParagraphAlignCenter
+        {
+            get { return EditingCommands.AlignCenter; }
+        }
+
+        public ICommand FormatParagraphAlignRight
+        {
+            get { return EditingCommands.AlignRight; }
+        }
+
+        public ICommand FormatParagraphAlignJustify
+        {
+            get { return EditingCommands.AlignJustify; }
+        }
+    }
+
+    public class RichEditFontSizeEditSettings : BaseEditSettings
+    {
+    }
+
+    internal static class RtfConverter
+    {
+        internal static string Save(TextRange range)
+        {
+            using (var stream = new MemoryStream())
+            {
+                range.Save(stream, DataFormats.Rtf);
+                return Encoding.Default.GetString(stream.ToArray());
+            }
+        }
+
+        internal static void Load(TextRange range, string rtf)
+        {
+            using (var stream = new MemoryStream(Encoding.Default.GetBytes(rtf)))
+            {
+                range.Load(stream, DataFormats.Rtf);
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraRichEdit
+{
+    /// <summary>A Windows Forms RichTextBox with the document API; RtfText is its RTF.</summary>
+    public class RichEditControl : System.Windows.Forms.RichTextBox
+    {
+        public API.Native.Document Document
+        {
+            get { return new API.Native.Document(this); }
+        }
+
+        public string RtfText
+        {
+            get { return Rtf; }
+            set { Rtf = value; }
+        }
+
+        public void BeginUpdate()
+        {
+            SuspendLayout();
+        }
+
+        public void EndUpdate()
+        {
+            ResumeLayout();
+        }
+    }
+}
+
+namespace DevExpress.XtraRichEdit.API.Native
+{
+    using RichTextBox = System.Windows.Forms.RichTextBox;
+
+    public enum ParagraphAlignment
+    {
+        Left,
+        Right,
+        Center,
+        Justify
+    }
+
+    /// <summary>A place in the document, counted in characters from its start.</summary>
+    public class DocumentPosition
+    {
+        internal DocumentPosition(int offset)
+        {
+            Offset = offset;
+        }
+
+        internal int Offset { get; }
+    }
+
+    public class DocumentRange
+    {
+        internal DocumentRange(int start, int length)
+        {
+            Start = start;
+            Length = length;
+        }
+
+        internal int Start { get; }
+
+        internal int Length { get; }
+    }
+
+    /// <summary>The document of a RichEditControl; each change goes through its selection.</summary>
+    public class Document
+    {
+        private readonly RichTextBox _box;
+
+        internal Document(RichTextBox box)
+        {
+            _box = box;
+        }
+
+        public DocumentRange Range
+        {
+            get { return new DocumentRange(0, _box.TextLength); }
+        }
+
+        public IList<Section> Sections
+        {
+            get { return new[] { new Section(_box) }; }
+        }
+
+        public DocumentPosition CreatePosition(int start)
+        {
+            return new DocumentPosition(start);
+        }
+
+        public void InsertText(DocumentPosition position, string text)
+        {
+            Select(position.Offset, 0);
+            _box.SelectedText = text;
+        }
+
+        public void InsertRtfText(DocumentPosition position, string rtfText)
+        {
+            Select(position.Offset, 0);
+            _box.SelectedRtf = rtfText;
+        }
+
+        public void Delete(DocumentRange range)
+        {
+            Select(range.Start, range.Length);
+            _box.SelectedText = String.Empty;
+        }
+
+        public ISearchResult StartSearch(Regex regex, DocumentRange range)
+        {
+            return new SearchResult(_box, regex, range);
+        }
+
+        /// <summary>Selects unless already selected, so formatting set on an empty selection stays.</summary>
+        internal static void Select(RichTextBox box, int start, int length)
+        {
+            if (box.SelectionStart != start || box.SelectionLength != length)
+            {
+                box.Select(start, length);
+            }
+        }
+
+        private void Select(int start, int length)
+        {
+            Select(_box, start, length);
+        }
+    }
+
+    public class Section
+    {
+        private readonly RichTextBox _box;
+
+        internal Section(RichTextBox box)
+        {
+            _box = box;
+        }
+
+        public IList<Paragraph> Paragraphs
+        {
+            get
+            {
+                var paragraphs = new List<Paragraph>();
+                int start = 0;
+                string text = _box.Text;
+                foreach (string line in text.Split('\n'))
+                {
+                    paragraphs.Add(new Paragraph(_box, start, line.Length));
+                    start += line.Length + 1;
+                }
+                return paragraphs;
+            }
+        }
+    }
+
+    public class Paragraph
+    {
+        private readonly RichTextBox _box;
+        private readonly int _start;
+        private readonly int _length;
+
+        internal Paragraph(RichTextBox box, int start, int length)
+        {
+            _box = box;
+            _start = start;
+            _length = length;
+        }
+
+        /// <summary>Justify is shown as Left: a Windows Forms RichTextBox has no justified text.</summary>
+        public ParagraphAlignment Alignment
+        {
+            get
+            {
+                Document.Select(_box, _start, _length);
+                switch (_box.SelectionAlignment)
+                {
+                    case System.Windows.Forms.HorizontalAlignment.Right:
+                        return ParagraphAlignment.Right;
+                    case System.Windows.Forms.HorizontalAlignment.Center:
+                        return ParagraphAlignment.Center;
+                    default:
+                        return ParagraphAlignment.Left;
+                }
+            }
+            set
+            {
+                Document.Select(_box, _start, _length);
+                switch (value)
+                {
+                    case ParagraphAlignment.Right:
+                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Right;
+                        break;
+                    case ParagraphAlignment.Center:
+                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Center;
+                        break;
+                    default:
+                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Left;
+                        break;
+                }
+            }
+        }
+
+        public ParagraphStyle Style
+        {
+            get { return new ParagraphStyle(_box, _start, _length); }
+        }
+    }
+
+    /// <summary>Font of a paragraph (the stand-in sets it on the paragraph's text itself).</summary>
+    public class ParagraphStyle
+    {
+        private readonly RichTextBox _box;
+        private readonly int _start;
+        private readonly int _length;
+
+        internal ParagraphStyle(RichTextBox box, int start, int length)
+        {
+            _box = box;
+            _start = start;
+            _length = length;
+        }
+
+        private System.Drawing.Font Font
+        {
+            get
+            {
+                Document.Select(_box, _start, _length);
+                return _box.SelectionFont ?? _box.Font;
+            }
+            set
+            {
+                Document.Select(_box, _start, _length);
+                _box.SelectionFont = value;
+            }
+        }
+
+        public string FontName
+        {
+            get { return Font.Name; }
+            set { Font = new System.Drawing.Font(value, Font.Size, Font.Style); }
+        }
+
+        /// <summary>In points.</summary>
+        public float FontSize
+        {
+            get { return Font.Size; }
+            set { Font = new System.Drawing.Font(Font.FontFamily, value, Font.Style); }
+        }
+    }
+
+    public interface ISearchResult
+    {
+        Match Match { get; }
+
+        bool FindNext();
+
+        void Replace(string replaceWith);
+    }
+
+    /// <summary>Runs the regex over the range's text; Replace changes the current match.</summary>
+    internal class SearchResult : ISearchResult
+    {
+        private readonly RichTextBox _box;
+        private readonly Regex _regex;
+        private int _end;
+        private int _next;
+
+        internal SearchResult(RichTextBox box, Regex regex, DocumentRange range)
+        {
+            _box = box;
+            _regex = regex;
+            _end = range.Start + range.Length;
+            _next = range.Start;
+        }
+
+        public Match Match { get; private set; }
+
+        public bool FindNext()
+        {
+            Match = _next <= _end ? _regex.Match(_box.Text.Substring(0, _end), _next) : System.Text.RegularExpressions.Match.Empty;
+            if (!Match.Success)
+            {
+                return false;
+            }
+            _next = Match.Index + Math.Max(Match.Length, 1);
+            return true;
+        }
+
+        public void Replace(string replaceWith)
+        {
+            string text = replaceWith ?? String.Empty;
+            Document.Select(_box, Match.Index, Match.Length);
+            _box.SelectedText = text;
+            _next += text.Length - Match.Length;
+            _end += text.Length - Match.Length;
+        }
+    }
+}
