@@ -15,29 +15,19 @@ namespace DevExpress.Xpf.Bars
     public enum GlyphSize
     {
         Default,
-        Small,
-        Large
+        Small
     }
 
     public enum BarContainerType
     {
         None,
-        Top,
-        Bottom,
-        Left,
-        Right
+        Top
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
     public class ItemClickEventArgs : RoutedEventArgs
     {
-        public ItemClickEventArgs(BarItem item)
-        {
-            Item = item;
-        }
-
-        public BarItem Item { get; }
     }
 
     /// <summary>Shows its content; the bars and items are only held.</summary>
@@ -91,6 +81,10 @@ namespace DevExpress.Xpf.Bars
             set { SetValue(CommandProperty, value); }
         }
 
+    }
+
+    public class BarButtonItem : BarItem
+    {
         public object Content { get; set; }
 
         public event ItemClickEventHandler ItemClick;
@@ -98,16 +92,12 @@ namespace DevExpress.Xpf.Bars
         /// <summary>Raises ItemClick and runs the command, as a click on the item does.</summary>
         internal void PerformClick()
         {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+            ItemClick?.Invoke(this, new ItemClickEventArgs());
             if (Command != null && Command.CanExecute(null))
             {
                 Command.Execute(null);
             }
         }
-    }
-
-    public class BarButtonItem : BarItem
-    {
     }
 
     public class BarCheckItem : BarItem

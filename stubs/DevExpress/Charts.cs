@@ -14,9 +14,7 @@ namespace DevExpress.Xpf.Charts
     public enum ScaleType
     {
         Auto,
-        Qualitative,
-        Numerical,
-        DateTime
+        Qualitative
     }
 
     public delegate void CustomDrawSeriesPointEventHandler(object sender, CustomDrawSeriesPointEventArgs e);

@@ -3,7 +3,6 @@
  * raises its own SelectionChanging (cancellable) and SelectionChanged events with the new tab
  * index; LayoutHelper finds a named element below another one; the rest are plain types.
  */
-using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -16,21 +15,18 @@ namespace DevExpress.Xpf.Core
 
     public class TabControlSelectionChangedEventArgs : RoutedEventArgs
     {
-        public TabControlSelectionChangedEventArgs(int newSelectedIndex, int oldSelectedIndex)
+        public TabControlSelectionChangedEventArgs(int newSelectedIndex)
         {
             NewSelectedIndex = newSelectedIndex;
-            OldSelectedIndex = oldSelectedIndex;
         }
 
         public int NewSelectedIndex { get; }
-
-        public int OldSelectedIndex { get; }
     }
 
     public class TabControlSelectionChangingEventArgs : TabControlSelectionChangedEventArgs
     {
-        public TabControlSelectionChangingEventArgs(int newSelectedIndex, int oldSelectedIndex)
-            : base(newSelectedIndex, oldSelectedIndex)
+        public TabControlSelectionChangingEventArgs(int newSelectedIndex)
+            : base(newSelectedIndex)
         {
         }
 
@@ -57,7 +53,7 @@ namespace DevExpress.Xpf.Core
             {
                 return;
             }
-            var changing = new TabControlSelectionChangingEventArgs(SelectedIndex, _selectedIndex);
+            var changing = new TabControlSelectionChangingEventArgs(SelectedIndex);
             SelectionChanging?.Invoke(this, changing);
             if (changing.Cancel)
             {
@@ -72,9 +68,8 @@ namespace DevExpress.Xpf.Core
                 }
                 return;
             }
-            int oldIndex = _selectedIndex;
             _selectedIndex = SelectedIndex;
-            SelectionChanged?.Invoke(this, new TabControlSelectionChangedEventArgs(_selectedIndex, oldIndex));
+            SelectionChanged?.Invoke(this, new TabControlSelectionChangedEventArgs(_selectedIndex));
         }
     }
 

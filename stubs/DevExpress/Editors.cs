@@ -8,12 +8,10 @@
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -23,29 +21,29 @@ namespace DevExpress.Xpf.Editors
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(object oldValue, object newValue)
+        public EditValueChangedEventArgs(object newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
-
-        public object OldValue { get; }
 
         public object NewValue { get; }
     }
 
-    public class EditValueChangingEventArgs : EditValueChangedEventArgs
+    /// <summary>Raised before the user's input becomes the new EditValue.</summary>
+    public class EditValueChangingEventArgs : RoutedEventArgs
     {
-        public EditValueChangingEventArgs(object oldValue, object newValue) : base(oldValue, newValue)
+        public EditValueChangingEventArgs(object newValue)
         {
+            NewValue = newValue;
         }
+
+        public object NewValue { get; }
     }
 
     public enum MaskType
     {
         None,
-        Numeric,
-        DateTime
+        Numeric
     }
 
     /// <summary>Owner of the EditValue property that every editor shares.</summary>
@@ -110,7 +108,7 @@ namespace DevExpress.Xpf.Editors
             {
                 return;
             }
-            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(EditValue, value));
+            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
             _syncing = true;
             try
             {
@@ -137,7 +135,7 @@ namespace DevExpress.Xpf.Editors
                     edit._syncing = false;
                 }
             }
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
 
         private bool IsPercentMask
@@ -196,11 +194,15 @@ namespace DevExpress.Xpf.Editors
 
         private bool _syncing;
 
+        static ComboBoxEdit()
+        {
+            TextProperty.OverrideMetadata(typeof(ComboBoxEdit), new FrameworkPropertyMetadata(String.Empty, (d, e) => ((ComboBoxEdit)d).OnTextChanged()));
+        }
+
         public ComboBoxEdit()
         {
             IsEditable = true;
             SelectedItems = new ObservableCollection<object>();
-            DependencyPropertyDescriptor.FromProperty(TextProperty, typeof(ComboBox)).AddValueChanged(this, OnTextChanged);
         }
 
         public event EditValueChangedEventHandler EditValueChanged;
@@ -233,7 +235,11 @@ namespace DevExpress.Xpf.Editors
             set { DisplayMemberPath = value; }
         }
 
-        public string DisplayFormatString { get; set; }
+        public string DisplayFormatString
+        {
+            get { return ItemStringFormat; }
+            set { ItemStringFormat = value; }
+        }
 
         public bool AutoComplete
         {
@@ -282,7 +288,7 @@ namespace DevExpress.Xpf.Editors
 
         private void SetFromSelection(object value, string text)
         {
-            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(EditValue, value));
+            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
             _syncing = true;
             try
             {
@@ -299,14 +305,14 @@ namespace DevExpress.Xpf.Editors
             }
         }
 
-        private void OnTextChanged(object sender, EventArgs e)
+        private void OnTextChanged()
         {
             if (_syncing || IsChecked || SelectedItem != null || !IsEditable)
             {
                 return;
             }
             object value = String.IsNullOrEmpty(Text) ? null : Text;
-            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(EditValue, value));
+            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
             _syncing = true;
             try
             {
@@ -333,7 +339,7 @@ namespace DevExpress.Xpf.Editors
                     edit._syncing = false;
                 }
             }
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
 
         private void SelectValue(object value)
@@ -423,7 +429,7 @@ namespace DevExpress.Xpf.Editors
                     edit._syncing = false;
                 }
             }
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
     }
 
@@ -487,7 +493,7 @@ namespace DevExpress.Xpf.Editors
                     edit._syncing = false;
                 }
             }
-            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.OldValue, e.NewValue));
+            edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
     }
 

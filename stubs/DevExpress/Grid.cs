@@ -7,7 +7,6 @@
  * saved to XML is the columns' width, visibility, order and sorting.
  */
 using System;
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
@@ -40,18 +39,15 @@ namespace DevExpress.Xpf.Grid
     {
         private readonly object _row;
 
-        internal GridColumnDataEventArgs(GridColumn column, object row, int listSourceRowIndex, bool isGetData, object value)
+        internal GridColumnDataEventArgs(GridColumn column, object row, bool isGetData, object value)
         {
             Column = column;
             _row = row;
-            ListSourceRowIndex = listSourceRowIndex;
             IsGetData = isGetData;
             Value = value;
         }
 
         public GridColumn Column { get; }
-
-        public int ListSourceRowIndex { get; }
 
         public bool IsGetData { get; }
 
@@ -227,33 +223,14 @@ namespace DevExpress.Xpf.Grid
 
         internal object GetUnboundValue(GridColumn column, object row)
         {
-            var args = new GridColumnDataEventArgs(column, row, ListSourceIndex(row), true, null);
+            var args = new GridColumnDataEventArgs(column, row, true, null);
             CustomUnboundColumnData?.Invoke(this, args);
             return args.Value;
         }
 
         internal void SetUnboundValue(GridColumn column, object row, object value)
         {
-            CustomUnboundColumnData?.Invoke(this, new GridColumnDataEventArgs(column, row, ListSourceIndex(row), false, value));
-        }
-
-        private int ListSourceIndex(object row)
-        {
-            var list = ItemsSource as IList;
-            if (list != null)
-            {
-                return list.IndexOf(row);
-            }
-            int index = 0;
-            foreach (object item in ItemsSource ?? Items)
-            {
-                if (Equals(item, row))
-                {
-                    return index;
-                }
-                index++;
-            }
-            return -1;
+            CustomUnboundColumnData?.Invoke(this, new GridColumnDataEventArgs(column, row, false, value));
         }
 
         internal void ApplyView()
@@ -393,10 +370,6 @@ namespace DevExpress.Xpf.Grid
 
         private BindingBase CellBinding(BindingMode mode)
         {
-            if (Binding != null)
-            {
-                return Binding;
-            }
             var binding = new Binding(FieldName) { Mode = mode };
             if (EditSettings != null && !String.IsNullOrEmpty(EditSettings.DisplayFormat) && mode == BindingMode.OneWay)
             {

@@ -1,17 +1,15 @@
 /*
  * STAND-IN for the DevExpress docking suite (DevExpress.Xpf.Docking) and layout control
- * (DevExpress.Xpf.LayoutControl): groups are Grids that place their children in one row or column,
- * panels and items are headered content controls showing their caption or label, a DocumentGroup
- * is a TabControl of DocumentPanels. Nothing docks, floats or is dragged. The layout saved to XML
+ * (DevExpress.Xpf.LayoutControl): groups place their children in one row or column, panels and
+ * items are headered content controls showing their caption or label, a DocumentGroup is a tab
+ * control of DocumentPanels. Nothing docks, floats or is dragged. The layout saved to XML
  * is the visibility of the named items and the selected tab of each document group.
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 using System.Xml.Linq;
 using WpfGrid = System.Windows.Controls.Grid;
 using DevExpress.Xpf.Docking.Base;
@@ -20,7 +18,6 @@ namespace DevExpress.Xpf.Docking
 {
     public enum GroupBorderStyle
     {
-        NoBorder,
         Group,
         GroupBox
     }
@@ -107,14 +104,6 @@ namespace DevExpress.Xpf.Docking
         public bool ShowCaption { get; set; }
 
         public GroupBorderStyle GroupBorderStyle { get; set; }
-
-        public GridLength ItemHeight
-        {
-            get { return SetItemHeight ?? GridLength.Auto; }
-            set { SetItemHeight = value; }
-        }
-
-        internal GridLength? SetItemHeight { get; private set; }
 
         public Orientation Orientation
         {
@@ -275,8 +264,8 @@ namespace DevExpress.Xpf.Docking
     internal static class GroupLayout
     {
         /// <summary>
-        /// One row (Vertical) or column per child: a set ItemHeight, else Auto for captioned
-        /// items and plain elements, else a share of the rest. Leaves a grid that already fits alone.
+        /// One row (Vertical) or column per child: a set ItemHeight, else a share of the rest for
+        /// groups, panels and lists, else Auto. Leaves definitions that already fit alone.
         /// </summary>
         internal static void Arrange(WpfGrid grid, Orientation orientation)
         {
@@ -311,14 +300,14 @@ namespace DevExpress.Xpf.Docking
 
         private static GridLength SizeOf(UIElement child, Orientation orientation)
         {
-            GridLength? itemHeight = (child as LayoutPanel)?.SetItemHeight ?? (child as LayoutControlItem)?.SetItemHeight ?? (child as LayoutGroup)?.SetItemHeight;
+            GridLength? itemHeight = (child as LayoutPanel)?.SetItemHeight ?? (child as LayoutControlItem)?.SetItemHeight;
             if (orientation == Orientation.Vertical && itemHeight.HasValue)
             {
                 return itemHeight.Value;
             }
-            return child is LayoutControlItem || child is LayoutControl.LayoutItem || !(child is Panel || child is Control)
-                ? GridLength.Auto
-                : new GridLength(1, GridUnitType.Star);
+            bool fills = child is LayoutGroup || child is LayoutControl.LayoutGroup || child is LayoutPanel
+                         || child is DockLayoutManager || child is DataGrid || child is ListBox || child is TabControl;
+            return fills ? new GridLength(1, GridUnitType.Star) : GridLength.Auto;
         }
 
         internal static ControlTemplate ItemsTemplate()

@@ -8,7 +8,6 @@
  * user designer shows nothing.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -24,7 +23,6 @@ namespace DevExpress.XtraReports.UI
 {
     public enum ReportUnit
     {
-        HundredthsOfAnInch,
         TenthsOfAMillimeter
     }
 
@@ -375,13 +373,8 @@ namespace DevExpress.XtraReports.UI
         {
             using (var stream = File.Create(path))
             {
-                ExportToPdf(stream);
+                EmptyPdf.Write(stream, ExportOptions.Pdf.DocumentOptions);
             }
-        }
-
-        public void ExportToPdf(Stream stream)
-        {
-            EmptyPdf.Write(stream, ExportOptions.Pdf.DocumentOptions);
         }
 
         void ISupportInitialize.BeginInit()

@@ -10,14 +10,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using System.Windows.Media;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.RichEdit
@@ -166,9 +164,7 @@ namespace DevExpress.XtraRichEdit.API.Native
     public enum ParagraphAlignment
     {
         Left,
-        Right,
-        Center,
-        Justify
+        Center
     }
 
     /// <summary>A place in the document, counted in characters from its start.</summary>
@@ -297,37 +293,14 @@ namespace DevExpress.XtraRichEdit.API.Native
             _length = length;
         }
 
-        /// <summary>Justify is shown as Left: a Windows Forms RichTextBox has no justified text.</summary>
         public ParagraphAlignment Alignment
         {
-            get
-            {
-                Document.Select(_box, _start, _length);
-                switch (_box.SelectionAlignment)
-                {
-                    case System.Windows.Forms.HorizontalAlignment.Right:
-                        return ParagraphAlignment.Right;
-                    case System.Windows.Forms.HorizontalAlignment.Center:
-                        return ParagraphAlignment.Center;
-                    default:
-                        return ParagraphAlignment.Left;
-                }
-            }
             set
             {
                 Document.Select(_box, _start, _length);
-                switch (value)
-                {
-                    case ParagraphAlignment.Right:
-                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Right;
-                        break;
-                    case ParagraphAlignment.Center:
-                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Center;
-                        break;
-                    default:
-                        _box.SelectionAlignment = System.Windows.Forms.HorizontalAlignment.Left;
-                        break;
-                }
+                _box.SelectionAlignment = value == ParagraphAlignment.Center
+                    ? System.Windows.Forms.HorizontalAlignment.Center
+                    : System.Windows.Forms.HorizontalAlignment.Left;
             }
         }
 
@@ -351,31 +324,21 @@ namespace DevExpress.XtraRichEdit.API.Native
             _length = length;
         }
 
-        private System.Drawing.Font Font
-        {
-            get
-            {
-                Document.Select(_box, _start, _length);
-                return _box.SelectionFont ?? _box.Font;
-            }
-            set
-            {
-                Document.Select(_box, _start, _length);
-                _box.SelectionFont = value;
-            }
-        }
-
         public string FontName
         {
-            get { return Font.Name; }
-            set { Font = new System.Drawing.Font(value, Font.Size, Font.Style); }
+            set { SetFont(x => new System.Drawing.Font(value, x.Size, x.Style)); }
         }
 
         /// <summary>In points.</summary>
         public float FontSize
         {
-            get { return Font.Size; }
-            set { Font = new System.Drawing.Font(Font.FontFamily, value, Font.Style); }
+            set { SetFont(x => new System.Drawing.Font(x.FontFamily, value, x.Style)); }
+        }
+
+        private void SetFont(Func<System.Drawing.Font, System.Drawing.Font> change)
+        {
+            Document.Select(_box, _start, _length);
+            _box.SelectionFont = change(_box.SelectionFont ?? _box.Font);
         }
     }
 
