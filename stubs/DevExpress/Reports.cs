@@ -29,8 +29,7 @@ namespace DevExpress.XtraReports.UI
     public enum XRColumnSortOrder
     {
         None,
-        Ascending,
-        Descending
+        Ascending
     }
 
     /// <summary>A report element; it only holds what is set on it.</summary>
