@@ -111,7 +111,7 @@ namespace EasyFirma.Dal
         /// <summary>
         /// Get alle Manual.
         /// </summary>
-        public static List<AusgabenViewItem> ReadAllManual(DateTime? pDatumVon, DateTime? pDatumBis)
+        public static List<AusgabenViewItem> ReadAllManual(DateTime? pDatumVon = null, DateTime? pDatumBis = null)
         {
             List<AusgabenViewItem> vItems = new List<AusgabenViewItem>();
 

@@ -56,19 +56,19 @@ namespace EasyFirma.Dal
                 var dokText1 = dokTexte.Find(
                     x =>
                     x.Standard.GetValueOrDefault(false) && x.DokumentTyp == (int)pDokumentTyp &&
-                    x.TextTyp == (int)DokTextTyp.Kopf);
+                    x.TextTyp == (int)DokumentTextTyp.Kopftext);
                 var dokText2 = dokTexte.Find(
                     x =>
                     x.Standard.GetValueOrDefault(false) && x.DokumentTyp == (int)pDokumentTyp &&
-                    x.TextTyp == (int)DokTextTyp.Haupttext);
+                    x.TextTyp == (int)DokumentTextTyp.Haupttext);
                 var dokText3 = dokTexte.Find(
                     x =>
                     x.Standard.GetValueOrDefault(false) && x.DokumentTyp == (int)pDokumentTyp &&
-                    x.TextTyp == (int)DokTextTyp.Extratext);
+                    x.TextTyp == (int)DokumentTextTyp.Extratext);
                 var dokText4 = dokTexte.Find(
                     x =>
                     x.Standard.GetValueOrDefault(false) && x.DokumentTyp == (int)pDokumentTyp &&
-                    x.TextTyp == (int)DokTextTyp.Schlusstext);
+                    x.TextTyp == (int)DokumentTextTyp.Schlusstext);
 
                 // GetText turns a missing default text into an empty string, so every text field
                 // starts non-null.

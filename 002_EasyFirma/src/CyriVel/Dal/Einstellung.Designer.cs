@@ -1,6 +1,6 @@
 using System;
 
-namespace CyriVel.Dal {
+namespace EasyFirma.Dal {
     #region Entities
     
     [global::System.Runtime.Serialization.DataContractAttribute(IsReference=true)]

@@ -9,10 +9,10 @@ using System;
 using System.Collections.Generic;
 using System.Data.Objects;
 using System.Linq;
-using CyriVel.Konfig;
-using CyriVel.UserControls.ViewItems;
+using EasyFirma.Konfig;
+using EasyFirma.UserControls.ViewItems;
 
-namespace CyriVel.Dal
+namespace EasyFirma.Dal
 {
     public class KundenDal
     {
@@ -21,7 +21,7 @@ namespace CyriVel.Dal
         /// the settings text. When original is given, its data fields and product links are copied
         /// over. The record is only stored when pSaveToDB is true.
         /// </summary>
-        public static Kunde Generate(bool pSaveToDB, Kunde original)
+        public static Kunde Generate(bool pSaveToDB = true, Kunde original = null)
         {
             Kunde kunde;
 

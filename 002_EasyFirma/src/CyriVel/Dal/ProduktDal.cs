@@ -9,9 +9,9 @@ using System;
 using System.Collections.Generic;
 using System.Data.Objects;
 using System.Linq;
-using CyriVel.Konfig;
+using EasyFirma.Konfig;
 
-namespace CyriVel.Dal
+namespace EasyFirma.Dal
 {
     public class ProduktDal
     {
@@ -20,7 +20,7 @@ namespace CyriVel.Dal
         /// When pOriginal is given, its fields, supplier links and picture replace those defaults.
         /// Only pSaveToDB true stores the product and the raised counter.
         /// </summary>
-        public static Produkt Generate(bool pSaveToDB, Produkt pOriginal)
+        public static Produkt Generate(bool pSaveToDB = true, Produkt pOriginal = null)
         {
             Produkt produkt;
 

@@ -1,0 +1,123 @@
+/*
+ * Error handling, logging and small conversions shared by the program. HandleException writes an
+ * error with its inner exceptions and stack trace to the log file EasyFirma.log beside the program
+ * and shows it in a message box only when asked to; the message boxes are the only WPF calls here,
+ * so the logging paths also run where there is no WPF. SearchGridFields is the text match of the
+ * search boxes, BitmapFromBuffer turns a stored picture into a bitmap for the reports.
+ */
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Windows;
+
+namespace EasyFirma.Konfig
+{
+    public static class Common
+    {
+        /// <summary>
+        /// Logs the exception. With pShowMessageBox the user also sees it, with the stack trace
+        /// unless showStackTrace is false.
+        /// </summary>
+        public static void HandleException(Exception pException, bool pShowMessageBox = false, bool showStackTrace = true)
+        {
+            var message = GetMessage(pException);
+            WriteToLogfile(message, pException.ToString());
+            Dbg(message);
+            if (pShowMessageBox)
+            {
+                ShowMessageBox(showStackTrace ? message + Environment.NewLine + Environment.NewLine + pException.StackTrace : message);
+            }
+        }
+
+        /// <summary>
+        /// Shows the error and asks whether to go on; a Yes lets the caller carry on as if nothing
+        /// had failed.
+        /// </summary>
+        public static MessageBoxResult ShowExcpeptionMessageBoxYesNo(Exception pException)
+        {
+            return MessageBox.Show(GetMessage(pException) + Environment.NewLine + Environment.NewLine + "Trotzdem fortfahren?",
+                "Fehler", MessageBoxButton.YesNo, MessageBoxImage.Error);
+        }
+
+        private static void ShowMessageBox(string pText)
+        {
+            MessageBox.Show(pText, "Fehler", MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+
+        /// <summary>
+        /// The message of the exception followed by those of its inner exceptions, one a line.
+        /// </summary>
+        private static string GetMessage(Exception pException)
+        {
+            var text = new StringBuilder(pException.Message);
+            for (var inner = pException.InnerException; inner != null; inner = inner.InnerException)
+            {
+                text.AppendLine();
+                text.Append(inner.Message);
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// Appends a dated entry to the log file; a log file that cannot be written loses the entry
+        /// rather than raise a second error.
+        /// </summary>
+        public static void WriteToLogfile(string pMessage, string pStackTrace)
+        {
+            try
+            {
+                var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EasyFirma.log");
+                File.AppendAllText(path, string.Format("{0:G} {1}{2}{3}{2}", DateTime.Now, pMessage, Environment.NewLine, pStackTrace));
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Trace output for following the program's steps in a debugger.
+        /// </summary>
+        public static void Dbg(string pText)
+        {
+            Debug.WriteLine(string.Format("{0:HH:mm:ss.fff} {1}", DateTime.Now, pText));
+        }
+
+        /// <summary>
+        /// Whether a field value contains the search text, ignoring case; an empty search matches
+        /// everything and a missing value nothing.
+        /// </summary>
+        public static bool SearchGridFields(string pSearch, object pValue)
+        {
+            if (string.IsNullOrWhiteSpace(pSearch))
+            {
+                return true;
+            }
+            if (pValue == null)
+            {
+                return false;
+            }
+            return pValue.ToString().IndexOf(pSearch.Trim(), StringComparison.CurrentCultureIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// The picture stored as bytes (Produkt.Bild) as a bitmap; null when there is none.
+        /// </summary>
+        public static Bitmap BitmapFromBuffer(byte[] pBuffer)
+        {
+            if (pBuffer == null || pBuffer.Length == 0)
+            {
+                return null;
+            }
+            using (var stream = new MemoryStream(pBuffer))
+            using (var image = Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+    }
+}

@@ -1,0 +1,141 @@
+/*
+ * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
+ * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
+ * a serializable object graph (entities keep their keys), and the paths of the program's folders
+ * beside the executable: the templates (Vorlagen, or the folder set in the settings) and the
+ * database scripts (Database).
+ */
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
+
+namespace EasyFirma.Konfig
+{
+    public static class Extensions
+    {
+        /// <summary>
+        /// The object's text, an empty text for null.
+        /// </summary>
+        public static string ToNullString(this object pValue)
+        {
+            return pValue == null ? string.Empty : pValue.ToString();
+        }
+
+        /// <summary>
+        /// Tidies a text put together from optional parts, such as "{0} {1}, {2} {3}" with some
+        /// parts missing: runs of blanks become one, a blank before a comma and empty parentheses
+        /// go, and each line loses the blanks, commas and semicolons (and a dash standing apart) at
+        /// its ends. Lines left empty are dropped except for pLeerzeilen in a row. Null gives an
+        /// empty text. Example: " B, 1234 , (42) " gives "B, 1234, (42)".
+        /// </summary>
+        public static string CleanUp(this string pText, int pLeerzeilen = 0)
+        {
+            if (pText == null)
+            {
+                return string.Empty;
+            }
+            var lines = pText.Replace("\r\n", "\n").Split('\n').Select(CleanUpLine).ToList();
+            var result = new System.Collections.Generic.List<string>();
+            int leer = 0;
+            foreach (var line in lines)
+            {
+                if (line.Length == 0)
+                {
+                    leer++;
+                    if (leer > pLeerzeilen || result.Count == 0)
+                    {
+                        continue;
+                    }
+                }
+                else
+                {
+                    leer = 0;
+                }
+                result.Add(line);
+            }
+            while (result.Count > 0 && result[result.Count - 1].Length == 0)
+            {
+                result.RemoveAt(result.Count - 1);
+            }
+            return string.Join(Environment.NewLine, result);
+        }
+
+        private static string CleanUpLine(string pLine)
+        {
+            var line = Regex.Replace(pLine.Replace("()", string.Empty), @"\s+", " ").Replace(" ,", ",");
+            string before;
+            do
+            {
+                before = line;
+                line = Regex.Replace(line, @"^[\s,;]+|[\s,;]+$|^-\s+|\s+-$", string.Empty);
+            }
+            while (line != before);
+            return line;
+        }
+
+        public static int? ToNullMonth(this DateTime? pDate)
+        {
+            return pDate == null ? (int?)null : pDate.Value.Month;
+        }
+
+        public static int? ToNullYear(this DateTime? pDate)
+        {
+            return pDate == null ? (int?)null : pDate.Value.Year;
+        }
+
+        /// <summary>
+        /// The calendar week as counted in Germany and Austria (ISO: weeks start on Monday, week 1
+        /// holds the first Thursday).
+        /// </summary>
+        public static int? ToNullWeek(this DateTime? pDate)
+        {
+            if (pDate == null)
+            {
+                return null;
+            }
+            return CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(pDate.Value, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+        }
+
+        /// <summary>
+        /// A copy of the whole serializable graph; entities keep their key values, so the copy of a
+        /// Dokument still finds its positions by ID, but it belongs to no context.
+        /// </summary>
+        public static T DeepCopy<T>(this T pObject)
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, pObject);
+                stream.Position = 0;
+                return (T)formatter.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// The path of a file in the templates folder: the folder set in the settings, else the
+        /// Vorlagen folder beside the program. "" gives the folder itself, ending in a separator.
+        /// </summary>
+        public static string GetVorlagenPath(this string pFileName)
+        {
+            var folder = EinstellungCache.VorlagenVerzeichnisPfad;
+            if (string.IsNullOrWhiteSpace(folder))
+            {
+                folder = Helpers.GetStandardVorlagenvereichnisPfad();
+            }
+            return folder.TrimEnd('\\', '/') + Path.DirectorySeparatorChar + pFileName;
+        }
+
+        /// <summary>
+        /// The path of a database script (such as "Upgrade 2-14-1.sqlce") in the Database folder
+        /// beside the program.
+        /// </summary>
+        public static string GetDatabasePath(this string pFileName)
+        {
+            return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Database", pFileName);
+        }
+    }
+}
