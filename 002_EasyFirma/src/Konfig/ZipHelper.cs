@@ -18,7 +18,7 @@ using EasyFirma.Dal;
 using Microsoft.Win32;
 using Cursor = System.Windows.Input.Cursor;
 using Cursors = System.Windows.Input.Cursors;
-using Extensions = EasyFirmaLizenz.Extensions;
+using Extensions = EasyFirma.Konfig.Extensions;
 using Mouse = System.Windows.Input.Mouse;
 
 //http://msdn.microsoft.com/en-us/library/bb445430.aspx

@@ -81,7 +81,7 @@ namespace EasyFirma.UserControls.ViewItems
 
 			// Credit notes get the credit-note accounts and the ZahlungGutschrift type. Every
 			// other document type is treated as an open receivable.
-			if (pSource.Typ == (int)EasyFirma.Konfig.BuchungTyp.Gutschrift)
+			if (pSource.Typ == (int)EasyFirma.Konfig.DokumentTyp.Gutschrift)
 			{
 				this.Konto = EasyFirma.Konfig.EinstellungCache.KontenplanGutschrift;
 				this.Kategorie = EasyFirma.Konfig.EinstellungCache.KontenplanVerbindlichkeitGutschrift;

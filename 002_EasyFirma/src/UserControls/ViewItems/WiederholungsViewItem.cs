@@ -44,9 +44,9 @@ namespace EasyFirma.UserControls.ViewItems
             BisDatum = pWiederholung.BisDatum;
             Interval = pWiederholung.Interval;
             IntervalTyp = pWiederholung.IntervalTyp;
-            // BisAnzahl is carried over only for the Intelligent type and is null for all other
+            // BisAnzahl is carried over only for the BisAnzahl type and is null for all other
             // types.
-            if (Typ == WiederholungsTyp.Intelligent)
+            if (Typ == WiederholungsTyp.BisAnzahl)
             {
                 BisAnzahl = pWiederholung.BisAnzahl;
             }
