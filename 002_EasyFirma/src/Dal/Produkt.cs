@@ -740,10 +740,11 @@ namespace EasyFirma.Dal
         public int SortId { get; set; }
 
         /// <summary>
-        /// Gross price: the net price with the product's VAT rate added, 100 at 0.19 gives 119; null
-        /// while no net price is set, and a missing rate counts as 0.
+        /// Gross price: the net price with the product's VAT rate added, rounded to cents, so 100 at
+        /// 0.19 gives 119 and a gross price of 100 entered (stored as net 84.0336) gives 100 again;
+        /// null while no net price is set, and a missing rate counts as 0.
         /// </summary>
-        public decimal? Bruttopreis => Nettopreis * (1 + Ust.GetValueOrDefault(0));
+        public decimal? Bruttopreis => (Nettopreis * (1 + Ust.GetValueOrDefault(0))).RoundTo2Decimal();
 
         /// <summary>
         /// The list price as the program shows and enters prices: gross when the settings say
