@@ -1,5 +1,6 @@
 /*
- * Code-behind of an empty window; its constructor only loads the XAML layout.
+ * Code-behind of the licence entry window, which hosts EnterLicenceControl; its constructor only
+ * loads the XAML layout.
  */
 using System.Windows;
 
