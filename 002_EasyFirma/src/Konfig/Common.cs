@@ -3,13 +3,16 @@
  * error with its inner exceptions and stack trace to the log file EasyFirma.log beside the program
  * and shows it in a message box only when asked to; the message boxes are the only WPF calls here,
  * so the logging paths also run where there is no WPF. SearchGridFields is the text match of the
- * search boxes, BitmapFromBuffer turns a stored picture into a bitmap for the reports.
+ * search boxes, GetDecimal reads the amounts typed or shown in the editors, BitmapFromBuffer and
+ * ImageFromBuffer turn a stored picture into a bitmap for the reports.
  */
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
 
 namespace EasyFirma.Konfig
@@ -20,7 +23,7 @@ namespace EasyFirma.Konfig
         /// Logs the exception. With pShowMessageBox the user also sees it, with the stack trace
         /// unless showStackTrace is false.
         /// </summary>
-        public static void HandleException(Exception pException, bool pShowMessageBox = false, bool showStackTrace = true)
+        public static void HandleException(this Exception pException, bool pShowMessageBox = false, bool showStackTrace = true)
         {
             var message = GetMessage(pException);
             WriteToLogfile(message, pException.ToString());
@@ -39,6 +42,23 @@ namespace EasyFirma.Konfig
         {
             return MessageBox.Show(GetMessage(pException) + Environment.NewLine + Environment.NewLine + "Trotzdem fortfahren?",
                 "Fehler", MessageBoxButton.YesNo, MessageBoxImage.Error);
+        }
+
+        /// <summary>
+        /// Shows the error with its inner messages, without the stack trace.
+        /// </summary>
+        public static void ShowExcpeptionMessageBox(this Exception pException)
+        {
+            ShowMessageBox(GetMessage(pException));
+        }
+
+        /// <summary>
+        /// Writes the error to the log file only; for background work, where no one can answer a
+        /// message box.
+        /// </summary>
+        public static void LogException(this Exception pException)
+        {
+            HandleException(pException, false);
         }
 
         private static void ShowMessageBox(string pText)
@@ -102,6 +122,58 @@ namespace EasyFirma.Konfig
                 return false;
             }
             return pValue.ToString().IndexOf(pSearch.Trim(), StringComparison.CurrentCultureIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// The number in a value or in a text as the current culture shows it ("1.234,50 €",
+        /// "19,5"); a text with another unit keeps only its digits, separators and sign. Null for
+        /// an empty or unreadable value.
+        /// </summary>
+        public static decimal? GetDecimal(this object pValue)
+        {
+            return ParseDecimal(pValue, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// As GetDecimal, for a value written with a decimal point whatever the culture, as an
+        /// editor's raw value is.
+        /// </summary>
+        public static decimal? GetDecimalEnUs(this object pValue)
+        {
+            return ParseDecimal(pValue, CultureInfo.GetCultureInfo("en-US"));
+        }
+
+        private static decimal? ParseDecimal(object pValue, CultureInfo pCulture)
+        {
+            if (pValue == null || pValue == DBNull.Value)
+            {
+                return null;
+            }
+            if (pValue is IConvertible && !(pValue is string))
+            {
+                return Convert.ToDecimal(pValue, pCulture);
+            }
+            var text = pValue.ToString().Trim();
+            decimal result;
+            if (decimal.TryParse(text, NumberStyles.Any, pCulture, out result))
+            {
+                return result;
+            }
+            text = Regex.Replace(text, @"[^\d,.\-]", string.Empty);
+            if (decimal.TryParse(text, NumberStyles.Number, pCulture, out result))
+            {
+                return result;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The picture stored as bytes (Einstellung.Logo) as an image for a report; null when there
+        /// is none.
+        /// </summary>
+        public static Image ImageFromBuffer(byte[] pBuffer)
+        {
+            return BitmapFromBuffer(pBuffer);
         }
 
         /// <summary>

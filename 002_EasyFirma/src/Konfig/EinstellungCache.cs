@@ -16,7 +16,7 @@ using System.Linq;
 
 namespace EasyFirma.Konfig
 {
-    public class EinstellungCache
+    public static class EinstellungCache
     {
         /// <summary>
         /// The single settings row in use. It stays null until the first load. Every getter that
@@ -1126,7 +1126,7 @@ namespace EasyFirma.Konfig
         /// Public entry point for callers that build their own list. The list passed in is changed
         /// in place and also returned.
         /// </summary>
-        public static List<string> RemoveNullAndInsertStringEmptyList(List<string> pList)
+        public static List<string> RemoveNullAndInsertStringEmptyList(this List<string> pList)
         {
             RemoveNullAndInsertStringEmpty(pList);
             return pList;

@@ -2,8 +2,9 @@
  * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
  * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
- * beside the executable: the templates (Vorlagen, or the folder set in the settings) and the
- * database scripts (Database).
+ * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
+ * database scripts (Database) and the spell-check dictionaries (Dictionaries). ToFormatString gives
+ * a value as it is printed into a text, MakePathName a name usable as a file name.
  */
 using System;
 using System.Globalization;
@@ -23,6 +24,33 @@ namespace EasyFirma.Konfig
         public static string ToNullString(this object pValue)
         {
             return pValue == null ? string.Empty : pValue.ToString();
+        }
+
+        /// <summary>
+        /// A value as it is printed into a document text: amounts with two decimals ("1.234,50"),
+        /// dates as short dates, an empty text for null; in the current culture.
+        /// </summary>
+        public static string ToFormatString(this object pValue)
+        {
+            if (pValue is decimal || pValue is double || pValue is float)
+            {
+                return string.Format("{0:n2}", pValue);
+            }
+            if (pValue is DateTime)
+            {
+                return string.Format("{0:d}", pValue);
+            }
+            return pValue.ToNullString();
+        }
+
+        /// <summary>
+        /// The text with every character that a file name may not hold replaced by "_", trimmed;
+        /// "Rechnung 12/2014" gives "Rechnung 12_2014".
+        /// </summary>
+        public static string MakePathName(this string pName)
+        {
+            var invalid = Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }).ToArray();
+            return new string(pName.ToNullString().Select(x => invalid.Contains(x) ? '_' : x).ToArray()).Trim();
         }
 
         /// <summary>
@@ -136,6 +164,15 @@ namespace EasyFirma.Konfig
         public static string GetDatabasePath(this string pFileName)
         {
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Database", pFileName);
+        }
+
+        /// <summary>
+        /// The path of a spell-check dictionary (such as the user dictionary) in the Dictionaries
+        /// folder beside the program.
+        /// </summary>
+        public static string GetDictionariesPath(this string pFileName)
+        {
+            return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Dictionaries", pFileName);
         }
     }
 }

@@ -2,7 +2,8 @@
  * The user settings of the program (Settings.settings), in the form the settings designer writes:
  * layout and preview zoom of the screens, the statistics filters, the search delay of the input
  * boxes in milliseconds, how many documents a question lists, the batch size of imports and the
- * automatic backup on closing. Their defaults stand in App.config.
+ * automatic backup on closing, the address of the newest version number for the update check.
+ * Their defaults stand in App.config.
  */
 namespace EasyFirma.Properties {
     
@@ -148,6 +149,18 @@ namespace EasyFirma.Properties {
             }
             set {
                 this["ShowStatistikJahr"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string UpdateVersionUrl {
+            get {
+                return ((string)(this["UpdateVersionUrl"]));
+            }
+            set {
+                this["UpdateVersionUrl"] = value;
             }
         }
     }

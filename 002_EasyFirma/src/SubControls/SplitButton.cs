@@ -1,5 +1,6 @@
 /*
- * A Button with a drop-down arrow after its content (markup in SplitButton.xaml). Clicking the arrow
+ * A Button with a drop-down arrow after its content (its content template is built in code, so that
+ * the menu items a window places inside a SplitButton may carry names). Clicking the arrow
  * opens DropDownContextMenu, or the ordinary ContextMenu where no drop-down menu is set, under the
  * button; the rest of the button raises Click as usual. DropDownContextMenu is placed under the
  * button as soon as it is set, so callers may also open it by setting its IsOpen.
@@ -7,12 +8,15 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Shapes;
 
 namespace EasyFirma.SubControls
 {
-    public partial class SplitButton : Button
+    public class SplitButton : Button
     {
         private bool _pfeilGedrueckt;
 
@@ -22,7 +26,38 @@ namespace EasyFirma.SubControls
 
         public SplitButton()
         {
-            InitializeComponent();
+            ContentTemplate = CreateContentTemplate();
+        }
+
+        /// <summary>
+        /// The content followed by the arrow, a small triangle in the text colour behind a thin
+        /// separator line; the arrow's border is named "pfeil".
+        /// </summary>
+        private static DataTemplate CreateContentTemplate()
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+
+            var content = new FrameworkElementFactory(typeof(ContentPresenter));
+            content.SetBinding(ContentPresenter.ContentProperty, new Binding());
+            content.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            panel.AppendChild(content);
+
+            var pfeil = new FrameworkElementFactory(typeof(Border), "pfeil");
+            pfeil.SetValue(Border.BackgroundProperty, Brushes.Transparent);
+            pfeil.SetValue(Border.BorderBrushProperty, Brushes.Gray);
+            pfeil.SetValue(Border.BorderThicknessProperty, new Thickness(1, 0, 0, 0));
+            pfeil.SetValue(MarginProperty, new Thickness(4, 0, 0, 0));
+            pfeil.SetValue(Border.PaddingProperty, new Thickness(4, 0, 0, 0));
+
+            var path = new FrameworkElementFactory(typeof(Path));
+            path.SetValue(Path.DataProperty, Geometry.Parse("M 0 0 L 4 4 L 8 0 Z"));
+            path.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            path.SetBinding(Shape.FillProperty, new Binding { Path = new PropertyPath(TextElement.ForegroundProperty), RelativeSource = RelativeSource.Self });
+            pfeil.AppendChild(path);
+            panel.AppendChild(pfeil);
+
+            return new DataTemplate { VisualTree = panel };
         }
 
         public ContextMenu DropDownContextMenu

@@ -19,10 +19,10 @@ using System.Windows.Data;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using CyriVel.Dal;
-using CyriVel.Konfig;
+using EasyFirma.Dal;
+using EasyFirma.Konfig;
 
-namespace CyriVel.Forms
+namespace EasyFirma.Forms
 {
   /// <summary>
   /// Interaction logic for ZahlungWindow.xaml
