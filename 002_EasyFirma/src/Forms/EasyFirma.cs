@@ -90,7 +90,7 @@ namespace EasyFirma.Konfig
     using DevExpress.XtraRichEdit.API.Native;
     using DevExpress.XtraSpellChecker;
 
-    public class RtfHelpers
+    public static class RtfHelpers
     {
         /// <summary>
         /// Builds a one-paragraph RTF string from plain text with a fresh RichEditControl that is
@@ -128,7 +128,7 @@ namespace EasyFirma.Konfig
         /// Der Text ist meistens zusammen geklebt
         /// Leider ist das ab hier wohl nicht mehr zu ändern
         /// </summary>
-        internal static string GetPlainTextFromRtf(string pRtfText)
+        internal static string GetPlainTextFromRtf(this string pRtfText)
         {
             // Loads the RTF into a throwaway control and returns its Text property, so all
             // formatting is dropped and only the characters remain.

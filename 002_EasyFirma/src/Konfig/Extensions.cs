@@ -27,6 +27,15 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// Null for a text that is empty or only blanks, else the text itself; so that "??" can
+        /// pass on to a fallback.
+        /// </summary>
+        public static string WhitespaceToNullString(this string pText)
+        {
+            return string.IsNullOrWhiteSpace(pText) ? null : pText;
+        }
+
+        /// <summary>
         /// A value as it is printed into a document text: amounts with two decimals ("1.234,50"),
         /// dates as short dates, an empty text for null; in the current culture.
         /// </summary>

@@ -14,12 +14,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using CyriVel.Dal;
-using CyriVel.Konfig;
+using EasyFirma.Dal;
+using EasyFirma.Konfig;
 
 #endregion
 
-namespace CyriVel.ElRechnung {
+namespace EasyFirma.ElRechnung {
   #region
 
   #endregion
