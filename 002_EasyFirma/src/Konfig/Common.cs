@@ -135,12 +135,23 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
-        /// As GetDecimal, for a value written with a decimal point whatever the culture, as an
-        /// editor's raw value is.
+        /// The number in an editor's raw value whatever the culture: a number as it is, a text
+        /// with a decimal comma or point ("97,50" and "97.50" both give 97.5). Null for an empty
+        /// or unreadable value.
         /// </summary>
         public static decimal? GetDecimalEnUs(this object pValue)
         {
-            return ParseDecimal(pValue, CultureInfo.GetCultureInfo("en-US"));
+            var text = pValue as string;
+            if (text == null)
+            {
+                return ParseDecimal(pValue, CultureInfo.InvariantCulture);
+            }
+            decimal result;
+            if (decimal.TryParse(text.Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out result))
+            {
+                return result;
+            }
+            return null;
         }
 
         private static decimal? ParseDecimal(object pValue, CultureInfo pCulture)
