@@ -3,8 +3,9 @@
  * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
  * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
- * database scripts (Database) and the spell-check dictionaries (Dictionaries). ToFormatString gives
- * a value as it is printed into a text, MakePathName a name usable as a file name.
+ * database scripts (Database) and the spell-check dictionaries (Dictionaries), and the user's own
+ * settings files (in the local application data). ToFormatString gives a value as it is printed
+ * into a text, MakePathName a name usable as a file name.
  */
 using System;
 using System.Globalization;
@@ -173,6 +174,17 @@ namespace EasyFirma.Konfig
         public static string GetDictionariesPath(this string pFileName)
         {
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Dictionaries", pFileName);
+        }
+
+        /// <summary>
+        /// The path of a file of the user's own settings (such as a saved screen layout) in the
+        /// program's folder of the user's local application data, which is made when missing.
+        /// </summary>
+        public static string GetSettingsPath(this string pFileName)
+        {
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EasyFirma");
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, pFileName);
         }
     }
 }

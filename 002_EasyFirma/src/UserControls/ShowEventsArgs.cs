@@ -19,4 +19,10 @@ namespace EasyFirma.UserControls
         public DateTime? SelectedEndDate = null;
         public int? DokumentStatus = null;
     }
+
+    /// <summary>
+    /// Handler of the screens' LoadControl event (their ShowControl), through which a screen asks
+    /// the main window to show another one.
+    /// </summary>
+    public delegate void ShowEventHandler(object sender, ShowEventsArgs e);
 }
