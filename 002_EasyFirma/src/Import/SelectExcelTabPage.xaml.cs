@@ -44,10 +44,9 @@ namespace EasyFirma.Import
                 // Each schema row's TABLE_NAME column holds one sheet name.
                 var tableNames = schemaTable.AsEnumerable().Select(
                     dr => dr["TABLE_NAME"].ToString());
-                // Strips the first character and the last two from each name: "'Kunden$'" (9
-                // characters) becomes Substring(1, 6) = "Kunden". A name shorter than three
-                // characters throws and lands in the catch below.
-                tableNames.ToList().ForEach(x => this.lbTables.Items.Add(x.Substring(1, x.Length - 3)));
+                // Strips the quotes that a name with blanks gets and the trailing "$": "Kunden$"
+                // and "'Meine Kunden$'" become "Kunden" and "Meine Kunden".
+                tableNames.ToList().ForEach(x => this.lbTables.Items.Add(x.Trim('\'').TrimEnd('$')));
 
                 // Preselecting the first sheet lets Next work without an extra click.
                 this.lbTables.SelectedIndex = 0;

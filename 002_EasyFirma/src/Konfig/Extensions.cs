@@ -6,6 +6,8 @@
  * database scripts (Database) and the spell-check dictionaries (Dictionaries), and the user's own
  * settings files (in the local application data). ToFormatString gives a value as it is printed
  * into a text, MakePathName a name usable as a file name.
+ * SetPropertyWert writes an imported value into the property of that name, GetImportBeispielPath
+ * gives the folder of the import samples (ImportBeispiele).
  */
 using System;
 using System.Globalization;
@@ -154,6 +156,52 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// Sets the property pPropertyName of pObject to an imported value, converted to the
+        /// property's type: a number as the current culture writes it ("1.234,50"), other values
+        /// as Convert reads them ("True", "42", "31.12.2020"); an empty cell gives null for a
+        /// number, flag or date. A value that does not fit, or a name the type does not have,
+        /// throws; with pIgnoreErrors the property keeps its value instead.
+        /// </summary>
+        public static void SetPropertyWert(this object pObject, string pPropertyName, object pWert, bool pIgnoreErrors)
+        {
+            try
+            {
+                var property = pObject.GetType().GetProperty(pPropertyName);
+                if (property == null)
+                {
+                    throw new MissingMemberException(pObject.GetType().Name, pPropertyName);
+                }
+                var typ = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                var text = pWert as string;
+                object wert;
+                if (typ == typeof(string) || pWert == null || pWert == DBNull.Value)
+                {
+                    wert = pWert == DBNull.Value ? null : pWert?.ToString();
+                }
+                else if (text != null && text.Trim().Length == 0)
+                {
+                    wert = null;
+                }
+                else if (typ == typeof(decimal))
+                {
+                    wert = Common.GetDecimal(pWert) ?? throw new FormatException();
+                }
+                else
+                {
+                    wert = Convert.ChangeType(text != null ? text.Trim() : pWert, typ, CultureInfo.CurrentCulture);
+                }
+                property.SetValue(pObject, wert, null);
+            }
+            catch (Exception ex)
+            {
+                if (!pIgnoreErrors)
+                {
+                    throw new Exception(string.Format("Der Wert \"{0}\" passt nicht in das Feld {1}.", pWert, pPropertyName), ex);
+                }
+            }
+        }
+
+        /// <summary>
         /// The path of a file in the templates folder: the folder set in the settings, else the
         /// Vorlagen folder beside the program. "" gives the folder itself, ending in a separator.
         /// </summary>
@@ -183,6 +231,16 @@ namespace EasyFirma.Konfig
         public static string GetDictionariesPath(this string pFileName)
         {
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Dictionaries", pFileName);
+        }
+
+        /// <summary>
+        /// The path of a sample file for the import wizard (such as "Kunden.csv") in the
+        /// ImportBeispiele folder beside the program. "" gives the folder itself, ending in a
+        /// separator.
+        /// </summary>
+        public static string GetImportBeispielPath(this string pFileName)
+        {
+            return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ImportBeispiele") + Path.DirectorySeparatorChar + pFileName;
         }
 
         /// <summary>

@@ -187,7 +187,7 @@ namespace EasyFirma.Restext {
         /// </summary>
         public static string Maximalerpreis {
             get {
-                return ResourceManager.GetString("Maximalerpreis", resourceCulture);
+                return ResourceManager.GetString("Maximalpreis", resourceCulture);
             }
         }
         
