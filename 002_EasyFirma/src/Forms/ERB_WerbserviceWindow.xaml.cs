@@ -362,10 +362,10 @@ namespace EasyFirma.Forms
                 wClient.ClientCredentials.UserName.UserName = EinstellungCache.MandantERBUsername;
                 wClient.ClientCredentials.UserName.Password = EinstellungCache.MandantERBPassword;
 
-                // Single throws unless exactly one behavior's type namespace contains
-                // "VisualStudio", and such an exception reaches WorkerDoWork as a fatal error.
+                // Removes the first behavior whose type namespace contains "VisualStudio" (one that
+                // Visual Studio attaches); without one FirstOrDefault gives null and Remove does nothing.
                 var wBehaviors =  wClient.Endpoint.Behaviors.Where(pI => (pI.GetType().Namespace.Contains("VisualStudio")));
-                wClient.Endpoint.Behaviors.Remove(wBehaviors.Single());
+                wClient.Endpoint.Behaviors.Remove(wBehaviors.FirstOrDefault());
 
                 // Dokument senden
                 var wXmlDocument = new DocumentType { encoding = "UTF-8", Value = wInvoiceBytes };

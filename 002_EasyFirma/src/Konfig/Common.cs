@@ -53,6 +53,15 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// Shows the error like ShowExcpeptionMessageBox and leaves the mouse cursor alone, so a
+        /// background worker, which may not touch the cursor of the UI thread, can call it.
+        /// </summary>
+        public static void ShowExcpeptionMessageBoxNoCursor(Exception pException)
+        {
+            ShowMessageBox(GetMessage(pException));
+        }
+
+        /// <summary>
         /// Writes the error to the log file only; for background work, where no one can answer a
         /// message box.
         /// </summary>
