@@ -6,6 +6,8 @@ using Xunit;
 
 namespace EasyFirma.Tests
 {
+    // Shares standard error with the other tests that capture it, so they never run at the same time.
+    [Collection("Standardfehler")]
     public class LicCheckerTests
     {
         private static CryptoLicense RegistryLicense(string code)

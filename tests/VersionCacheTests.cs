@@ -11,6 +11,7 @@ using Xunit;
 
 namespace EasyFirma.Tests
 {
+    [Collection("Standardfehler")]
     public class VersionCacheTests
     {
         [Fact]
