@@ -41,6 +41,7 @@ namespace EasyFirma.Forms
 			EditKunde = new KundenViewItem(KundenDal.Generate());
 			EditKunde.OverWrite(pKundenViewItem);
 			DataContext = EditKunde;
+			rbPrivat.IsChecked = EditKunde.Typ.ToNullString().StartsWith(Enum.GetName(typeof(KundenTyp), KundenTyp.Privat));
 
 			_isEdit = false;
 		}
@@ -54,6 +55,7 @@ namespace EasyFirma.Forms
 
 			EditKunde = pKundenViewItem;
 			DataContext = EditKunde;
+			rbPrivat.IsChecked = EditKunde.Typ.ToNullString().StartsWith(Enum.GetName(typeof(KundenTyp), KundenTyp.Privat));
 
 			_isEdit = true;
 		}

@@ -4,7 +4,10 @@
  * and shows it in a message box only when asked to; the message boxes are the only WPF calls here,
  * so the logging paths also run where there is no WPF. SearchGridFields is the text match of the
  * search boxes, GetDecimal reads the amounts typed or shown in the editors, BitmapFromBuffer and
- * ImageFromBuffer turn a stored picture into a bitmap for the reports.
+ * ImageFromBuffer turn a stored picture into a bitmap for the reports. GetDecimalFromPercent,
+ * GetInteger, GetDate and GetGuid read an editor's text or an imported field the same way (also as
+ * extensions, value.GetDate()); BitmapImageFromBuffer and BufferFromImage carry a picture between
+ * its stored bytes and an Image control.
  */
 using System;
 using System.Diagnostics;
@@ -14,6 +17,7 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Media.Imaging;
 
 namespace EasyFirma.Konfig
 {
@@ -59,6 +63,24 @@ namespace EasyFirma.Konfig
         public static void LogException(this Exception pException)
         {
             HandleException(pException, false);
+        }
+
+        /// <summary>
+        /// Shows the caller's text under the caller's caption, followed by the error's messages.
+        /// </summary>
+        public static void ShowExcpeptionMessageBox(this Exception pException, string pText, string pCaption)
+        {
+            MessageBox.Show(pText + Environment.NewLine + Environment.NewLine + GetMessage(pException), pCaption,
+                MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+
+        /// <summary>
+        /// Shows the error like ShowExcpeptionMessageBox and leaves the mouse cursor alone, so a
+        /// background worker, which may not touch the cursor, can call it.
+        /// </summary>
+        public static void ShowExcpeptionMessageBoxNoCursor(this Exception pException)
+        {
+            ShowMessageBox(GetMessage(pException));
         }
 
         private static void ShowMessageBox(string pText)
@@ -154,6 +176,60 @@ namespace EasyFirma.Konfig
             return null;
         }
 
+        /// <summary>
+        /// A percentage as a fraction: "19 %", "19,00 %" and "19" all give 0.19. Null for an empty
+        /// or unreadable text.
+        /// </summary>
+        public static decimal? GetDecimalFromPercent(this string pText)
+        {
+            return GetDecimal(pText) / 100;
+        }
+
+        /// <summary>
+        /// The whole number in a value or text ("30", 30m, "30 Tage"), a fraction cut off. Null for
+        /// an empty or unreadable value.
+        /// </summary>
+        public static int? GetInteger(this object pValue)
+        {
+            var value = GetDecimal(pValue);
+            return value == null ? (int?)null : (int)value.Value;
+        }
+
+        /// <summary>
+        /// The date in a value or in a text as the current culture shows it ("24.12.2014"). Null
+        /// for an empty or unreadable value.
+        /// </summary>
+        public static DateTime? GetDate(this object pValue)
+        {
+            if (pValue is DateTime)
+            {
+                return (DateTime)pValue;
+            }
+            DateTime result;
+            if (pValue != null && DateTime.TryParse(pValue.ToString().Trim(), CultureInfo.CurrentCulture, DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The Guid in a value or text; null for an empty or unreadable value.
+        /// </summary>
+        public static Guid? GetGuid(this object pValue)
+        {
+            if (pValue is Guid)
+            {
+                return (Guid)pValue;
+            }
+            Guid result;
+            if (pValue != null && Guid.TryParse(pValue.ToString().Trim(), out result))
+            {
+                return result;
+            }
+            return null;
+        }
+
         private static decimal? ParseDecimal(object pValue, CultureInfo pCulture)
         {
             if (pValue == null || pValue == DBNull.Value)
@@ -200,6 +276,46 @@ namespace EasyFirma.Konfig
             using (var image = Image.FromStream(stream))
             {
                 return new Bitmap(image);
+            }
+        }
+
+        /// <summary>
+        /// The picture stored as bytes (Einstellung.Logo, Produkt.Bild) for an Image control; null
+        /// when there is none.
+        /// </summary>
+        public static BitmapImage BitmapImageFromBuffer(byte[] pBuffer)
+        {
+            if (pBuffer == null || pBuffer.Length == 0)
+            {
+                return null;
+            }
+            var image = new BitmapImage();
+            using (var stream = new MemoryStream(pBuffer))
+            {
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = stream;
+                image.EndInit();
+            }
+            image.Freeze();
+            return image;
+        }
+
+        /// <summary>
+        /// The picture of an Image control as PNG bytes for storing; null when there is none.
+        /// </summary>
+        public static byte[] BufferFromImage(BitmapSource pImage)
+        {
+            if (pImage == null)
+            {
+                return null;
+            }
+            var encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(pImage));
+            using (var stream = new MemoryStream())
+            {
+                encoder.Save(stream);
+                return stream.ToArray();
             }
         }
     }

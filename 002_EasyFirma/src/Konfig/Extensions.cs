@@ -28,6 +28,16 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// The value in the given format of the current culture (0.2m.ToNullString("p2") gives
+        /// "20,00 %" in German), an empty text for null.
+        /// </summary>
+        public static string ToNullString(this object pValue, string pFormat)
+        {
+            var formattable = pValue as IFormattable;
+            return formattable == null ? pValue.ToNullString() : formattable.ToString(pFormat, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
         /// Null for a text that is empty or only blanks, else the text itself; so that "??" can
         /// pass on to a fallback.
         /// </summary>
@@ -123,6 +133,14 @@ namespace EasyFirma.Konfig
         public static int? ToNullYear(this DateTime? pDate)
         {
             return pDate == null ? (int?)null : pDate.Value.Year;
+        }
+
+        /// <summary>
+        /// The year as text ("2014"), null for no date.
+        /// </summary>
+        public static string ToNullYearString(this DateTime? pDate)
+        {
+            return pDate == null ? null : pDate.Value.Year.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>

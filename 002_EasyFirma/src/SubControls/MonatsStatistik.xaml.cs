@@ -168,7 +168,7 @@ namespace EasyFirma.SubControls
             // any), compared as strings. They are grouped by month and keyed by month number, and
             // missing prices count as 0. Example: two March invoices with net totals 100 and 50
             // give result[3] with Anzahl 2 and SummeNetto 150.
-            var result = dokumentsCache.Where(x => x.Typ == (int)SelectedDokumentTyp && (SelectedDokumentStatus == null || x.Status == SelectedDokumentStatus) && (SelectedYear == 0 || SelectedYear.ToString() == x.Datum.ToNullYearString())).GroupBy(x => x.Datum.ToNullMonth()).Select(g => new Monatswerte { Monat = g.Key, Anzahl = g.Count(), SummeBrutto = g.Sum(x => x.GesamtPreisBrutto.GetValueOrDefault()), SummeNetto = g.Sum(x => x.GesamtPreisNetto.GetValueOrDefault()) }).ToDictionary(x => x.Monat);
+            var result = dokumentsCache.Where(x => x.Typ == (int)SelectedDokumentTyp && (SelectedDokumentStatus == null || x.Status == SelectedDokumentStatus) && (SelectedYear == 0 || SelectedYear.ToString() == x.Datum.ToNullYearString())).GroupBy(x => x.Datum.ToNullMonth()).Select(g => new Monatswerte { Monat = g.Key.GetValueOrDefault(), Anzahl = g.Count(), SummeBrutto = g.Sum(x => x.GesamtPreisBrutto.GetValueOrDefault()), SummeNetto = g.Sum(x => x.GesamtPreisNetto.GetValueOrDefault()) }).ToDictionary(x => x.Monat);
 
 
             // A month without an entry in result ends up with an empty link.
@@ -204,7 +204,7 @@ namespace EasyFirma.SubControls
         /// Only sets the visibility of pTextBlock to whether pYear occurs in pYearList; it returns
         /// nothing.
         /// </summary>
-        private static void GetValue(IEnumerable<int> pYearList, int pYear, TextBlock pTextBlock)
+        private static void GetValue(IEnumerable<int?> pYearList, int pYear, TextBlock pTextBlock)
         {
             if (pYearList.All(x => x != pYear))
             {

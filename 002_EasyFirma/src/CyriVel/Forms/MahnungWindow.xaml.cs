@@ -1,7 +1,7 @@
 //-----------------------------------------------------------GUID-START-----------------------------------------------------------
 // 73be40ff-6dcd-4054-8da1-dc60510370b8
 //------------------------------------------------------------GUID-END------------------------------------------------------------
-namespace CyriVel.Forms
+namespace EasyFirma.Forms
 {
     #region usings
 
@@ -424,6 +424,7 @@ namespace CyriVel.Forms
                 // document before it is attached below.
                 var onlyPositions = DokumentDal.Generate(true, dokType);
                 DokumentDal.CopyKundenFields(onlyPositions, _dokument);
+                MahnungId = onlyPositions.ID;
 
                 using (var dc = new DalContainer())
                 {

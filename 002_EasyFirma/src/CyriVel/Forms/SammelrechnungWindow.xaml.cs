@@ -19,13 +19,13 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using CyriVel.Dal;
-using CyriVel.Konfig;
-using CyriVel.UserControls.ViewItems;
+using EasyFirma.Dal;
+using EasyFirma.Konfig;
+using EasyFirma.UserControls.ViewItems;
 
 #endregion
 
-namespace CyriVel.Forms {
+namespace EasyFirma.Forms {
   /// <summary>
   ///   Interaction logic for SammelrechnungWindow.xaml
   /// </summary>
