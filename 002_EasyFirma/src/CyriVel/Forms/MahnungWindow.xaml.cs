@@ -464,7 +464,7 @@ namespace EasyFirma.Forms
                     }
                     // An interest position needs both a label and a rate; its amount is parsed
                     // back from the rounded two-decimal text shown by CalcBetrag, and with a rate
-                    // of "5" and "30" days its description reads "Verzugszinsen in der Höhe von 5
+                    // of "5,00 %" and "30" days its description reads "Verzugszinsen in der Höhe von 5,00 %
                     // für 30 Tage Zahlungsverzug.".
                     if (!string.IsNullOrWhiteSpace(tbVerzugszinsenText.DisplayText) && !string.IsNullOrWhiteSpace(tbVerzugszinsen.DisplayText))
                     {
