@@ -57,6 +57,15 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// Shows the error like ShowExcpeptionMessageBox and leaves the mouse cursor alone, so a
+        /// background worker, which may not touch the cursor of the UI thread, can call it.
+        /// </summary>
+        public static void ShowExcpeptionMessageBoxNoCursor(Exception pException)
+        {
+            ShowMessageBox(GetMessage(pException));
+        }
+
+        /// <summary>
         /// Writes the error to the log file only; for background work, where no one can answer a
         /// message box.
         /// </summary>
@@ -72,15 +81,6 @@ namespace EasyFirma.Konfig
         {
             MessageBox.Show(pText + Environment.NewLine + Environment.NewLine + GetMessage(pException), pCaption,
                 MessageBoxButton.OK, MessageBoxImage.Error);
-        }
-
-        /// <summary>
-        /// Shows the error like ShowExcpeptionMessageBox and leaves the mouse cursor alone, so a
-        /// background worker, which may not touch the cursor, can call it.
-        /// </summary>
-        public static void ShowExcpeptionMessageBoxNoCursor(this Exception pException)
-        {
-            ShowMessageBox(GetMessage(pException));
         }
 
         private static void ShowMessageBox(string pText)

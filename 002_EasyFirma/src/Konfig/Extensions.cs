@@ -28,13 +28,27 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
-        /// The value in the given format of the current culture (0.2m.ToNullString("p2") gives
-        /// "20,00 %" in German), an empty text for null.
+        /// The value formatted in the current culture ("n2", "d", "p1", "0000"), an empty text
+        /// for null.
         /// </summary>
         public static string ToNullString(this object pValue, string pFormat)
         {
             var formattable = pValue as IFormattable;
             return formattable == null ? pValue.ToNullString() : formattable.ToString(pFormat, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The amount without its sign; null stays null. ToAbsolute is the same under the name the
+        /// charts use.
+        /// </summary>
+        public static decimal? Abs(this decimal? pValue)
+        {
+            return pValue == null ? (decimal?)null : Math.Abs(pValue.Value);
+        }
+
+        public static decimal? ToAbsolute(this decimal? pValue)
+        {
+            return pValue.Abs();
         }
 
         /// <summary>
