@@ -30,6 +30,30 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// The value formatted in the current culture ("n2", "d", "p1", "0000"), an empty text
+        /// for null.
+        /// </summary>
+        public static string ToNullString(this object pValue, string pFormat)
+        {
+            var formattable = pValue as IFormattable;
+            return formattable == null ? pValue.ToNullString() : formattable.ToString(pFormat, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The amount without its sign; null stays null. ToAbsolute is the same under the name the
+        /// charts use.
+        /// </summary>
+        public static decimal? Abs(this decimal? pValue)
+        {
+            return pValue == null ? (decimal?)null : Math.Abs(pValue.Value);
+        }
+
+        public static decimal? ToAbsolute(this decimal? pValue)
+        {
+            return pValue.Abs();
+        }
+
+        /// <summary>
         /// Null for a text that is empty or only blanks, else the text itself; so that "??" can
         /// pass on to a fallback.
         /// </summary>
@@ -125,6 +149,14 @@ namespace EasyFirma.Konfig
         public static int? ToNullYear(this DateTime? pDate)
         {
             return pDate == null ? (int?)null : pDate.Value.Year;
+        }
+
+        /// <summary>
+        /// The year as text ("2014"), null for no date.
+        /// </summary>
+        public static string ToNullYearString(this DateTime? pDate)
+        {
+            return pDate == null ? null : pDate.Value.Year.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
