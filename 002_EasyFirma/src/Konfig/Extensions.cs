@@ -1,5 +1,6 @@
 /*
- * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
+ * Extension methods used throughout the program: ToNullString (empty text for null, optionally
+ * formatted), Abs/ToAbsolute of an optional amount, CleanUp for
  * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
  * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
@@ -25,6 +26,30 @@ namespace EasyFirma.Konfig
         public static string ToNullString(this object pValue)
         {
             return pValue == null ? string.Empty : pValue.ToString();
+        }
+
+        /// <summary>
+        /// The value formatted in the current culture ("n2", "d", "p1", "0000"), an empty text
+        /// for null.
+        /// </summary>
+        public static string ToNullString(this object pValue, string pFormat)
+        {
+            var formattable = pValue as IFormattable;
+            return formattable == null ? pValue.ToNullString() : formattable.ToString(pFormat, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The amount without its sign; null stays null. ToAbsolute is the same under the name the
+        /// charts use.
+        /// </summary>
+        public static decimal? Abs(this decimal? pValue)
+        {
+            return pValue == null ? (decimal?)null : Math.Abs(pValue.Value);
+        }
+
+        public static decimal? ToAbsolute(this decimal? pValue)
+        {
+            return pValue.Abs();
         }
 
         /// <summary>

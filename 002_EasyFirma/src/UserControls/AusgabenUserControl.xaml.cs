@@ -909,7 +909,7 @@ namespace EasyFirma.UserControls
         {
             tbBetragBrutto.SetCurrentValue(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty, null);
             tbBetragNetto.SetCurrentValue(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty, null);
-            tbUst.SetCurrentValue(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty, EinstellungCache.StandardMwst);
+            cbUst.SetCurrentValue(DevExpress.Xpf.Editors.BaseEdit.EditValueProperty, EinstellungCache.StandardMwst);
             tbDatum.Focus();
         }
 

@@ -24,7 +24,6 @@ using DevExpress.Xpf.Docking;
 using EasyFirma.Dal;
 using EasyFirma.Konfig;
 using EasyFirma.SubControls;
-using EasyFirma.UserControls.DataSource;
 using EasyFirma.UserControls.ViewItems;
 using System.Data.Entity;
 using System.ServiceModel;
