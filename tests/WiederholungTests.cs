@@ -1,6 +1,7 @@
 /*
- * Recurrence dates of repeat schedules (WiederholungDal.CalculateWiederholungen and AddInterval),
- * on a schedule and its template document in memory.
+ * Recurrence dates of repeat schedules (WiederholungDal.CalculateWiederholungen and AddInterval)
+ * and the count of open schedules (CountWiederholungen, CalcOffeneWiederholungen), on schedules and
+ * their template documents in memory.
  */
 using System;
 using System.Linq;
@@ -50,6 +51,39 @@ namespace EasyFirma.Tests
             Assert.Equal("Miete 2020", dokumente[1].Betreff);
             // The copies keep the template's key, so the positions are found by it.
             Assert.All(dokumente, x => Assert.Equal(schedule.Dokument.ID, x.ID));
+        }
+
+        [Fact]
+        public void CountLimitedScheduleResumesAfterTheCopiesAlreadyMade()
+        {
+            var schedule = Schedule(WiederholungsTyp.BisAnzahl, new DateTime(2020, 1, 31), WiederholungIntervalTyp.Monat);
+            schedule.BisAnzahl = 5;
+            schedule.LetzteBisAnzahl = 2;
+
+            Assert.Equal(new[] { new DateTime(2020, 3, 31), new DateTime(2020, 4, 30), new DateTime(2020, 5, 31) },
+                WiederholungDal.CalculateWiederholungen(new WiederholungsViewItem(schedule)).Select(x => x.Datum.Value).ToArray());
+        }
+
+        [Fact]
+        public void OpenRecurrencesLeaveOutSchedulesWhoseCountOrEndDateIsReached()
+        {
+            var erledigt = Schedule(WiederholungsTyp.BisAnzahl, new DateTime(2020, 1, 15), WiederholungIntervalTyp.Monat);
+            erledigt.BisAnzahl = 3;
+            erledigt.LetzteBisAnzahl = 3;
+            var offen = Schedule(WiederholungsTyp.BisAnzahl, new DateTime(2020, 1, 15), WiederholungIntervalTyp.Monat);
+            offen.BisAnzahl = 3;
+            offen.LetzteBisAnzahl = 2;
+            var bisDatum = Schedule(WiederholungsTyp.BisDatum, new DateTime(2020, 1, 15), WiederholungIntervalTyp.Quartal);
+            bisDatum.BisDatum = new DateTime(2020, 12, 31);
+            bisDatum.LetzteBisAnzahl = 3;
+            bisDatum.LetzteBisDatum = new DateTime(2020, 10, 15);
+            EinstellungCache.WiederholungenListe.Clear();
+            EinstellungCache.WiederholungenListe.AddRange(new[] { erledigt, offen, bisDatum });
+
+            Assert.Equal(0, WiederholungDal.CountWiederholungen(erledigt.ID));
+            Assert.Equal(1, WiederholungDal.CountWiederholungen(offen.ID));
+            Assert.Equal(0, WiederholungDal.CountWiederholungen(bisDatum.ID));
+            Assert.Equal(1, WiederholungDal.CalcOffeneWiederholungen(EinstellungCache.WiederholungenListe));
         }
 
         [Fact]

@@ -199,13 +199,13 @@ namespace EasyFirma.Dal
             for (;
                 rItem.IstAktiv && nextDate <= DateTime.Now.Date
                 && ((rItem.Typ == (int) WiederholungsTyp.BisAnzahl
-                     && count <= (rItem.BisAnzahl.Value)
+                     && count < (rItem.BisAnzahl.Value)
                      && (rItem.LetzteBisAnzahl == null
-                         || (rItem.BisAnzahl - rItem.LetzteBisAnzahl) >= count))
+                         || (rItem.BisAnzahl - rItem.LetzteBisAnzahl) > count))
                     ||
                     (rItem.Typ == (int) WiederholungsTyp.BisDatum
                      && (rItem.BisDatum == null || nextDate <= rItem.BisDatum.Value)));
-                nextDate = AddInterval(count++, vDatum, rItem.IntervalTyp, rItem.Interval))
+                nextDate = AddInterval(++count, vDatum, rItem.IntervalTyp, rItem.Interval))
             {
             }
             return count;
