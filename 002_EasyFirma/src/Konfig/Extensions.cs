@@ -151,6 +151,14 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// The year as text ("2014"), null for no date.
+        /// </summary>
+        public static string ToNullYearString(this DateTime? pDate)
+        {
+            return pDate == null ? null : pDate.Value.Year.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// The calendar week as counted in Germany and Austria (ISO: weeks start on Monday, week 1
         /// holds the first Thursday).
         /// </summary>
