@@ -1,5 +1,6 @@
 /*
- * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
+ * Extension methods used throughout the program: ToNullString (empty text for null, optionally
+ * formatted), Abs/ToAbsolute of an optional amount, CleanUp for
  * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
  * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
