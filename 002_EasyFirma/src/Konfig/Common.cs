@@ -4,7 +4,8 @@
  * and shows it in a message box only when asked to; the message boxes are the only WPF calls here,
  * so the logging paths also run where there is no WPF. SearchGridFields is the text match of the
  * search boxes, GetDecimal reads the amounts typed or shown in the editors, BitmapFromBuffer and
- * ImageFromBuffer turn a stored picture into a bitmap for the reports.
+ * ImageFromBuffer turn a stored picture into a bitmap for the reports. GetQuestionSaveResult asks
+ * whether to save changes before a screen is left.
  */
 using System;
 using System.Diagnostics;
@@ -42,6 +43,16 @@ namespace EasyFirma.Konfig
         {
             return MessageBox.Show(GetMessage(pException) + Environment.NewLine + Environment.NewLine + "Trotzdem fortfahren?",
                 "Fehler", MessageBoxButton.YesNo, MessageBoxImage.Error);
+        }
+
+        /// <summary>
+        /// Asks whether unsaved changes are to be saved before leaving: Yes, No, and with
+        /// pShowCancel also Cancel (stay).
+        /// </summary>
+        public static MessageBoxResult GetQuestionSaveResult(bool pShowCancel)
+        {
+            return MessageBox.Show("Es gibt ungespeicherte Änderungen. Sollen sie gespeichert werden?", "Speichern",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
         }
 
         /// <summary>
@@ -201,6 +212,15 @@ namespace EasyFirma.Konfig
             {
                 return new Bitmap(image);
             }
+        }
+
+        /// <summary>
+        /// Asks whether pName is to be deleted: Yes, No, and with pShowCancel also Cancel.
+        /// </summary>
+        public static MessageBoxResult GetQuestionDeleteResult(bool pShowCancel, string pName)
+        {
+            return MessageBox.Show(string.Format("Soll \"{0}\" gelöscht werden?", pName), "Löschen",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
         }
     }
 }

@@ -8,6 +8,8 @@
  * into a text, MakePathName a name usable as a file name.
  * SetPropertyWert writes an imported value into the property of that name, GetImportBeispielPath
  * gives the folder of the import samples (ImportBeispiele).
+ * GetWorkPath gives a file in the program's work folder (a PDF to be mailed), ReplaceText fills the
+ * [Name] placeholders of a plain text (an e-mail text) with the property values of objects.
  */
 using System;
 using System.Globalization;
@@ -216,6 +218,14 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
+        /// The templates folder itself, ending in a separator.
+        /// </summary>
+        public static string GetVorlagenPath()
+        {
+            return GetVorlagenPath(string.Empty);
+        }
+
+        /// <summary>
         /// The path of a database script (such as "Upgrade 2-14-1.sqlce") in the Database folder
         /// beside the program.
         /// </summary>
@@ -252,6 +262,44 @@ namespace EasyFirma.Konfig
             var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EasyFirma");
             Directory.CreateDirectory(folder);
             return Path.Combine(folder, pFileName);
+        }
+
+        /// <summary>
+        /// The path of a file the program makes for a moment, such as a report exported to PDF to
+        /// be attached to an e-mail, in the program's folder of the user's temporary files, which
+        /// is made when missing.
+        /// </summary>
+        public static string GetWorkPath(this string pFileName)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "EasyFirma");
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, pFileName);
+        }
+
+        /// <summary>
+        /// The text with each placeholder [Name] replaced by the value of the property Name of the
+        /// first passed object that has one, as ToFormatString prints it: with a Kunde whose
+        /// Nachname is Maier, "Sehr geehrte Frau [Nachname]" gives "Sehr geehrte Frau Maier".
+        /// Placeholders that no object has, and null objects, are left as they are.
+        /// </summary>
+        public static string ReplaceText(this string pText, params object[] pObjects)
+        {
+            if (pText == null)
+            {
+                return null;
+            }
+            return Regex.Replace(pText, @"\[(\w*)\]", match =>
+            {
+                foreach (var obj in pObjects.Where(x => x != null))
+                {
+                    var property = obj.GetType().GetProperty(match.Groups[1].Value);
+                    if (property != null && property.GetIndexParameters().Length == 0)
+                    {
+                        return property.GetValue(obj, null).ToFormatString();
+                    }
+                }
+                return match.Value;
+            });
         }
     }
 }

@@ -28,7 +28,6 @@ using EasyFirma.Reports;
 using EasyFirma.Reports.DataSources;
 using EasyFirma.SubControls;
 using DevExpress.XtraReports.UI;
-using EasyFirma.Vorlagen;
 
 namespace EasyFirma.UserControls
 {
@@ -149,6 +148,22 @@ namespace EasyFirma.UserControls
             tbLeistungsdatumText.Text = EinstellungCache.LeistungsdatumText;
 
             tbVorlagenVerzeichnisPfad.Text = EinstellungCache.VorlagenVerzeichnisPfad;
+            tbBestellungVorlagenPfad.Text = EinstellungCache.BestellungVorlagePfad;
+            tbMahnungVorlagenPfad.Text = EinstellungCache.MahnungVorlagePfad;
+
+            // The chart-of-accounts lists, one entry a line, as Save reads them back.
+            tbKontenplanAusgaben.Text = EinstellungCache.KontenplanAusgabenStr;
+            tbKontenplanBuchungen.Text = EinstellungCache.KontenplanAnfangBuchungenStr;
+            tbKontenplaZahlungsmittel.Text = EinstellungCache.KontenplanZahlungsmittelStr;
+            tbKontenplanErtrag.Text = EinstellungCache.KontenplanErtragskontoStr;
+            tbKontenplanSonstigerErtrag.Text = EinstellungCache.KontenplanSonstigeErtragskontoStr;
+            tbKontenplanOffeneForderung.Text = Helpers.FillWithValuesFromTextStr(EinstellungCache.KontenplanOffeneForderung);
+            tbKontenplanGutschriften.Text = Helpers.FillWithValuesFromTextStr(EinstellungCache.KontenplanGutschrift);
+            tbKontenplanVerbindlichkeitenGutschrift.Text = Helpers.FillWithValuesFromTextStr(EinstellungCache.KontenplanVerbindlichkeitGutschrift);
+            tbKontenplanGebühren.Text = Helpers.FillWithValuesFromTextStr(EinstellungCache.KontenplanGebühr);
+            tbKontenplanPrivat.Text = EinstellungCache.KontenplanPrivatStr;
+            tbKontenplanVorsteuer.Text = Helpers.FillWithValuesFromTextStr(EinstellungCache.KontenplanVorsteuer);
+            tbKontenplanUmsatzsteuer.Text = EinstellungCache.KontenplanUmsatzsteuerStr;
 
             allowReportRefresh = true;
 

@@ -616,11 +616,7 @@ namespace EasyFirma.UserControls
 					currentDokumentTypMahnung,
 					true, rtfHaupttextMahnung.RtfText);
 
-				// The third argument is the name of the currentDokumentTypMahnung enum member. In
-				// the four-text calls, this position holds the header text.
-				RefreshReport(currentReportMahnung,
-					currentDokumentTypMahnung,
-					Enum.GetName(typeof (DokumentTyp), currentDokumentTypMahnung));
+				RefreshReport(currentReportMahnung, currentDokumentTypMahnung);
 			}
 			catch (Exception exp)
 			{
@@ -822,8 +818,8 @@ namespace EasyFirma.UserControls
 
 
 		/// <summary>
-		/// Saves the closing text as the standard entry. Like the body standard handler, it passes
-		/// the enum member name as the third argument.
+		/// Saves the closing text as the standard entry and refreshes from the report and type only,
+		/// like the header standard handler.
 		/// </summary>
 		private void SchlusstextStandardClickMahnung(object sender, RoutedEventArgs e)
 		{
@@ -837,9 +833,7 @@ namespace EasyFirma.UserControls
 					currentDokumentTypMahnung,
 					true, rtfSchlusstextMahnung.RtfText);
 
-				RefreshReport(currentReportMahnung,
-					currentDokumentTypMahnung,
-					Enum.GetName(typeof(DokumentTyp), currentDokumentTypMahnung));
+				RefreshReport(currentReportMahnung, currentDokumentTypMahnung);
 			}
 			catch (Exception exp)
 			{

@@ -288,7 +288,7 @@ namespace EasyFirma.UserControls
         /// <summary>
         /// Saves the current settings first, then acts on the selected chart type. Index 0 writes
         /// the whole chart to a zip. Indices 1 to 3 each pass one chart text edit (Zahlungsmittel,
-        /// Buchungen, Ausgaben) to FillTextEditWithValuesFromSingleFile. Any other index, such as
+        /// Buchungen, Ausgaben) to ExportTextEditToSingleFile. Any other index, such as
         /// -1 when nothing is selected, only saves.
         /// </summary>
         private void BtnExportKontenplanClick(object sender, RoutedEventArgs e)
@@ -305,13 +305,13 @@ namespace EasyFirma.UserControls
                     ExportGesamtKontenplanToZip();
 
                 if (cbImportKontenplanTyp.SelectedIndex == 1)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplaZahlungsmittel);
+                    ExportTextEditToSingleFile(tbKontenplaZahlungsmittel);
 
                 if (cbImportKontenplanTyp.SelectedIndex == 2)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplanBuchungen);
+                    ExportTextEditToSingleFile(tbKontenplanBuchungen);
 
                 if (cbImportKontenplanTyp.SelectedIndex == 3)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplanAusgaben);
+                    ExportTextEditToSingleFile(tbKontenplanAusgaben);
             }
             catch (Exception exp)
             {

@@ -3,8 +3,6 @@
  * tree can handle it with a ShowEventHandler.
  */
 using DevExpress.Xpf.LayoutControl;
-using EasyFirma.Modules;
-using EasyFirma.Windows;
 using DevExpress.Xpf.RichEdit;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,7 +12,7 @@ using System.Windows.Threading;
 namespace EasyFirma.UserControls
 {
     /// <summary>Interaction logic for SettingsUserControl.xaml</summary>
-    public partial class SettingsUserControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class SettingsUserControl : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// The static initializer runs the registration once per AppDomain, and WPF rejects a

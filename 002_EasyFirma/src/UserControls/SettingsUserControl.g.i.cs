@@ -11,7 +11,7 @@ namespace EasyFirma.UserControls {
     /// <summary>
     /// SettingsUserControl
     /// </summary>
-    public partial class SettingsUserControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class SettingsUserControl : System.Windows.Controls.UserControl {
         
         private void FillWithValuesFromZip()
         {
@@ -119,6 +119,21 @@ namespace EasyFirma.UserControls {
             }
         }
         
+        private void ExportTextEditToSingleFile(DevExpress.Xpf.Editors.TextEdit pTextEdit)
+        {
+            var sfd = new Microsoft.Win32.SaveFileDialog
+                      {
+                          InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
+                          Title = "Bitte wählen Sie eine Kontenplandatei.",
+                          Filter = "*.txt|*.txt|Alle Dateien|*.*"
+                      };
+            if (sfd.ShowDialog().GetValueOrDefault(false))
+            {
+                // Datei schreiben, wie FillTextEditWithValuesFromSingleFile sie liest
+                System.IO.File.WriteAllText(sfd.FileName, pTextEdit.Text);
+            }
+        }
+        
         private void ExportGesamtKontenplanToZip()
         {
             // Initial Directory setzen
@@ -152,6 +167,7 @@ namespace EasyFirma.UserControls {
                                      {"Gebühren.txt", tbKontenplanGebühren.Text},
                                      {"VerbindlichkeitenGutschrift.txt", tbKontenplanVerbindlichkeitenGutschrift.Text},
                                      {"Buchungen.txt", tbKontenplanBuchungen.Text},
+                                     {"Forderungen.txt", tbKontenplanOffeneForderung.Text},
                                      {"Umsatzssteuer.txt", tbKontenplanUmsatzsteuer.Text},
                                      {"Vorsteuer.txt", tbKontenplanVorsteuer.Text},
                                      {"Ausgaben.txt", tbKontenplanAusgaben.Text}

@@ -20,14 +20,10 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using DevExpress.XtraBars;
 using EasyFirma.Dal;
-using EasyFirma.Filter;
 using EasyFirma.Konfig;
-using EasyFirma.LogIn;
-using EasyFirma.Login;
 using EasyFirma.Properties;
 using EasyFirma.Reports;
 using System.Drawing.Printing;
-using EasyFirma.Printing;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
 using EasyFirma.Reports.DataSources;
@@ -390,6 +386,12 @@ namespace EasyFirma.UserControls
             EinstellungCache.KontenplanPrivat = tbKontenplanPrivat.Text.Replace(Environment.NewLine, ";");
             EinstellungCache.KontenplanVorsteuer = tbKontenplanVorsteuer.Text.Replace(Environment.NewLine, ";");
             EinstellungCache.KontenplanUmsatzsteuer = tbKontenplanUmsatzsteuer.Text.Replace(Environment.NewLine, ";");
+            EinstellungCache.BestellungNummer = Convert.ToInt32(tbBestellungnummer.Text);
+            EinstellungCache.BestellungNameVorlage = tbBestellungtext.Text;
+            EinstellungCache.VertragsNummer = Convert.ToInt32(tbVertragnummer.Text);
+            EinstellungCache.VertragsNameVorlage = tbVertragtext.Text;
+            EinstellungCache.UStBefreiungText = tbUStBefreiungText.Text;
+            EinstellungCache.LeistungsdatumText = tbLeistungsdatumText.Text;
             // Save persists the cache values set above, including the two template paths. Refresh
             // runs only after both the database and the cache writes are done.
             EinstellungCache.Save();

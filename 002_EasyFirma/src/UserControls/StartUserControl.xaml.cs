@@ -679,6 +679,12 @@ namespace EasyFirma.UserControls
             // re-added to the visual tree, and each time Init runs again.
             if (DesignerProperties.GetIsInDesignMode(this)) return;
             Init();
+
+            // Reads the invoice template once in the background, so the first invoice opens
+            // without that wait.
+            var worker = new BackgroundWorker();
+            worker.DoWork += WorkerDoWork;
+            worker.RunWorkerAsync();
         }
 
         /// <summary>

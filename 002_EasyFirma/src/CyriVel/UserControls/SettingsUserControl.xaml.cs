@@ -14,14 +14,14 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.XtraReports.UI;
 using Microsoft.Win32;
-using CyriVel.Konfig;
+using EasyFirma.Konfig;
 
-namespace CyriVel.UserControls
+namespace EasyFirma.UserControls
 {
     /// <summary>
     /// Interaction logic for SettingsUserControl.xaml
     /// </summary>
-    public partial class SettingsUserControl : UserControl, System.Windows.Markup.IComponentConnector
+    public partial class SettingsUserControl : UserControl
     {
         #region Fields
 
@@ -36,7 +36,6 @@ namespace CyriVel.UserControls
         private XtraReport currentReportMahnung = null;
         private OpenFileDialog _ofdImportKonten;
         private SaveFileDialog _sfdExportKonten;
-        private bool _contentLoaded;
         /// <summary>
         /// CanLeaveOrClose sets this to false only while it calls the four text save handlers, and
         /// sets it back to true before Save(false). Any code that reads it sees false during that
@@ -50,221 +49,7 @@ namespace CyriVel.UserControls
         private DokumentTyp currentDokumentTyp = DokumentTyp.Rechnung;
         private DokumentTyp currentDokumentTypMahnung = DokumentTyp.Zahlungserinnerung;
 
-        /// <summary>
-        /// Static routed event behind the ShowControl event. NavigateHome raises it with a
-        /// ShowEventsArgs that names the control to show. Because the field is static, every
-        /// instance of this control shares it.
-        /// </summary>
-        public static RoutedEvent LoadControl;
-
         #endregion Fields
-
-        #region Controls
-
-        /// <summary>
-        /// Named elements of the settings layout. The DocumentPanel and LayoutGroup fields are the
-        /// units whose Visibility CheckVisibility and its helpers switch for each edition. The
-        /// editors, check boxes and radio buttons hold the individual setting values.
-        /// </summary>
-        internal DevExpress.Xpf.Docking.DocumentGroup panelsDocumentGroup;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpHome;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpDokumente;
-        internal System.Windows.Controls.Image bildImage;
-        internal CyriVel.SubControls.RtfTextControlUnbound tbKopfzeile;
-        internal CyriVel.SubControls.RtfTextControlUnbound tbAbsender;
-        internal CyriVel.SubControls.RtfTextControlUnbound tbFusszeile;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpTexte;
-        internal CyriVel.SubControls.DokumentSelectControl DokumenteZeilenSelectControl;
-        internal System.Windows.Controls.ComboBox cbKopftext;
-        internal DevExpress.Xpf.Editors.TextEdit tbKopftextName;
-        internal CyriVel.SubControls.RtfTextControl rtfKopftext;
-        internal System.Windows.Controls.ComboBox cbHaupttext;
-        internal DevExpress.Xpf.Editors.TextEdit tbHaupttextName;
-        internal CyriVel.SubControls.RtfTextControl rtfHaupttext;
-        internal System.Windows.Controls.ComboBox cbExtratext;
-        internal DevExpress.Xpf.Editors.TextEdit tbExtratextName;
-        internal CyriVel.SubControls.RtfTextControl rtfExtratext;
-        internal System.Windows.Controls.ComboBox cbSchlusstext;
-        internal DevExpress.Xpf.Editors.TextEdit tbSchlusstextName;
-        internal CyriVel.SubControls.RtfTextControl rtfSchlusstext;
-        internal DevExpress.Xpf.Editors.CheckEdit cbMailPersoenlicheAnrede;
-        internal System.Windows.Controls.ComboBox cbEMail;
-        internal DevExpress.Xpf.Editors.TextEdit tbEMailName;
-        internal System.Windows.Controls.TextBox tbEmailText;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpNummern;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteAngebot;
-        internal DevExpress.Xpf.Editors.TextEdit tbAngebottext;
-        internal DevExpress.Xpf.Editors.TextEdit tbAngebotnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteRechnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbRechnungtext;
-        internal DevExpress.Xpf.Editors.TextEdit tbRechnungnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteAuftrag;
-        internal DevExpress.Xpf.Editors.TextEdit tbAuftragtext;
-        internal DevExpress.Xpf.Editors.TextEdit tbAuftragnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteLieferschein;
-        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheintext;
-        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheinnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteGutschrift;
-        internal DevExpress.Xpf.Editors.TextEdit tbGutschrifttext;
-        internal DevExpress.Xpf.Editors.TextEdit tbGutschriftnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteKunden;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundentext;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundennummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteProdukte;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukttext;
-        internal DevExpress.Xpf.Editors.TextEdit tbProduktnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteVertraege;
-        internal DevExpress.Xpf.Editors.TextEdit tbVertragtext;
-        internal DevExpress.Xpf.Editors.TextEdit tbVertragnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteBestellung;
-        internal DevExpress.Xpf.Editors.TextEdit tbBestellungtext;
-        internal DevExpress.Xpf.Editors.TextEdit tbBestellungnummer;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgTexteMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungtext;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungnummer;
-        internal DevExpress.Xpf.Editors.TextEdit tbMwst1;
-        internal System.Windows.Controls.RadioButton rbMwst1Standard;
-        internal DevExpress.Xpf.Editors.TextEdit tbWaehrung;
-        internal DevExpress.Xpf.Editors.TextEdit tbMwst2;
-        internal System.Windows.Controls.RadioButton rbMwst2Standard;
-        internal System.Windows.Controls.RadioButton rbPreiseBrutto;
-        internal System.Windows.Controls.RadioButton rbPreiseNetto;
-        internal DevExpress.Xpf.Editors.TextEdit tbMwst3;
-        internal System.Windows.Controls.RadioButton rbMwst3Standard;
-        internal DevExpress.Xpf.Editors.ComboBoxEdit cbNachkommastellen;
-        internal DevExpress.Xpf.Editors.ComboBoxEdit cbLandRichtAdr;
-        internal System.Windows.Controls.CheckBox chkVerrechneMwst;
-        internal System.Windows.Controls.CheckBox chkRappenRundung;
-        internal DevExpress.Xpf.Editors.TextEdit tbUStBefreiungText;
-        internal DevExpress.Xpf.Editors.TextEdit tbLeistungsdatumText;
-        internal DevExpress.Xpf.Editors.ComboBoxEdit cbFontName;
-        internal DevExpress.Xpf.Editors.TextEdit tbFontSize;
-        internal DevExpress.Xpf.Editors.TextEdit tbAnredeFrau;
-        internal DevExpress.Xpf.Editors.TextEdit tbAnredeMann;
-        internal DevExpress.Xpf.Editors.TextEdit tbAnredeDefault;
-        internal System.Windows.Controls.Button btnSettingsWizard;
-        internal System.Windows.Controls.Button btnSave2;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpReportDesigner;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgAngebot;
-        internal DevExpress.Xpf.Editors.TextEdit tbAngebotVorlagenPfad;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgRechnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbRechnungVorlagenPfad;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgAuftrag;
-        internal DevExpress.Xpf.Editors.TextEdit tbAuftragVorlagenPfad;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgLieferschein;
-        internal DevExpress.Xpf.Editors.TextEdit tbLieferscheinVorlagenPfad;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgGutschrift;
-        internal DevExpress.Xpf.Editors.TextEdit tbGutschriftVorlagenPfad;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgBestellung;
-        internal DevExpress.Xpf.Editors.TextEdit tbBestellungVorlagenPfad;
-        internal System.Windows.Controls.Button btnRestoreDbAndVorlagen;
-        internal System.Windows.Controls.Button btnSaveDbAndVorlagen;
-        internal System.Windows.Controls.Button btnRestorVorlagen;
-        internal System.Windows.Controls.Button btnSaveVorlagen;
-        internal System.Windows.Controls.Button btnRestoreDb;
-        internal System.Windows.Controls.Button btnSaveDB;
-        internal System.Windows.Controls.CheckBox ckUseMandantNameInSaveFileName;
-        internal DevExpress.Xpf.Docking.LayoutControlItem lcImportProdukte;
-        internal System.Windows.Controls.Button btnImportProdukte;
-        internal System.Windows.Controls.Button btnImportKunden;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgNetzwerk;
-        internal DevExpress.Xpf.Editors.TextEdit tbDatenbankPath;
-        internal DevExpress.Xpf.Editors.TextEdit tbVorlagenVerzeichnisPfad;
-        internal DevExpress.Xpf.Editors.TextEdit tbDatenbankVersion;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpUpgrade;
-        internal CyriVel.SubControls.EnterLicenceControl enterLicenceControl;
-        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelStandard;
-        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelPremium;
-        internal DevExpress.Xpf.Editors.CheckEdit chkCyriVelUltimate;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpFreieFelder;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgLager;
-        internal System.Windows.Controls.CheckBox chkLager;
-        internal DevExpress.Xpf.Editors.TextEdit tbBestandDefault;
-        internal DevExpress.Xpf.Editors.TextEdit tbMaximalbestand;
-        internal DevExpress.Xpf.Editors.TextEdit tbMinimalbestand;
-        internal System.Windows.Controls.CheckBox ckAngebot;
-        internal System.Windows.Controls.CheckBox ckRechnung;
-        internal System.Windows.Controls.CheckBox ckAuftrag;
-        internal System.Windows.Controls.CheckBox ckLieferschein;
-        internal System.Windows.Controls.CheckBox ckGutschrift;
-        internal System.Windows.Controls.ComboBox cbMengeNachkommastellen;
-        internal DevExpress.Xpf.Docking.LayoutGroup lgVertrag;
-        internal DevExpress.Xpf.Editors.TextEdit tbPosFormat;
-        internal DevExpress.Xpf.Editors.TextEdit tbLeistungszeitraumBeschreibungFormat;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld1;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl1;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld2;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl2;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld3;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl3;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld4;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl4;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentFeld5;
-        internal DevExpress.Xpf.Editors.TextEdit tbDokumentZahl5;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld1;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl1;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld2;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl2;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld3;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl3;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld4;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl4;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteFeld5;
-        internal DevExpress.Xpf.Editors.TextEdit tbProdukteZahl5;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld1;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl1;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld2;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl2;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld3;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl3;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld4;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl4;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenFeld5;
-        internal DevExpress.Xpf.Editors.TextEdit tbKundenZahl5;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpMahnungen;
-        internal System.Windows.Controls.RadioButton rbZahlungserinnerung;
-        internal System.Windows.Controls.RadioButton rbErsteMahnung;
-        internal System.Windows.Controls.RadioButton rbLetzteMahnung;
-        internal DevExpress.Xpf.LayoutControl.LayoutGroup lgMahnungen;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungVorlagenPfad;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungBezeichnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungFrist;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungZinsen;
-        internal DevExpress.Xpf.Editors.TextEdit tbMahnungGebühr;
-        internal DevExpress.Xpf.LayoutControl.LayoutGroup lgTabMahnungen;
-        internal System.Windows.Controls.ComboBox cbKopftextMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbKopftextNameMahnung;
-        internal CyriVel.SubControls.RtfTextControl rtfKopftextMahnung;
-        internal System.Windows.Controls.ComboBox cbHaupttextMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbHaupttextNameMahnung;
-        internal CyriVel.SubControls.RtfTextControl rtfHaupttextMahnung;
-        internal System.Windows.Controls.ComboBox cbExtratextMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbExtratextNameMahnung;
-        internal CyriVel.SubControls.RtfTextControl rtfExtratextMahnung;
-        internal System.Windows.Controls.ComboBox cbSchlusstextMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbSchlusstextNameMahnung;
-        internal CyriVel.SubControls.RtfTextControl rtfSchlusstextMahnung;
-        internal DevExpress.Xpf.Editors.CheckEdit cbMailPersoenlicheAnredeMahnung;
-        internal System.Windows.Controls.ComboBox cbEMailMahnung;
-        internal DevExpress.Xpf.Editors.TextEdit tbEMailNameMahnung;
-        internal System.Windows.Controls.TextBox tbEmailTextMahnung;
-        internal DevExpress.Xpf.Docking.DocumentPanel dpEinnahmenAusgaben;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanErtrag;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanSonstigerErtrag;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplaZahlungsmittel;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanPrivat;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanGutschriften;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanVerbindlichkeitenGutschrift;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanGebühren;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanBuchungen;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanOffeneForderung;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanVorsteuer;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanUmsatzsteuer;
-        internal DevExpress.Xpf.Editors.TextEdit tbKontenplanAusgaben;
-        internal DevExpress.Xpf.Editors.ComboBoxEdit cbImportKontenplanTyp;
-        internal CyriVel.SubControls.DokumentVorschau Vorschau;
-
-        #endregion Controls
 
         #region Constructors (1)
 
@@ -275,6 +60,7 @@ namespace CyriVel.UserControls
         public SettingsUserControl()
         {
             InitializeComponent();
+            DataContext = new WindowVisibility { EnterLicenceVisibility = false };
         }
 
         #endregion Constructors
@@ -507,7 +293,7 @@ namespace CyriVel.UserControls
                     // Reload re-reads the persisted application settings and drops unsaved
                     // in-memory changes to Settings.Default, so choosing No leaves the stored
                     // values as they were.
-                    CyriVel.Properties.Settings.Default.Reload();
+                    EasyFirma.Properties.Settings.Default.Reload();
                     isDirty = false;
                     return true;
                 }
@@ -516,7 +302,7 @@ namespace CyriVel.UserControls
                     // Settings are reloaded here too, but isDirty stays true and the method
                     // returns false. The caller keeps the screen open, and a later attempt to
                     // leave asks again.
-                    CyriVel.Properties.Settings.Default.Reload();
+                    EasyFirma.Properties.Settings.Default.Reload();
                     return false;
                 }
             }
