@@ -1,6 +1,7 @@
 /*
  * Puts settings and cached lists into EinstellungCache the way a load from the database would, so
- * that code reading the cache runs on entity objects in memory (no ObjectContext opens under Mono).
+ * that code reading the cache runs on entity objects in memory (no ObjectContext opens under Mono);
+ * settings set by an earlier test and not saved are dropped.
  * Tests that use it share one collection, because the cache is static.
  */
 using System.Collections.Generic;
@@ -32,6 +33,7 @@ namespace EasyFirma.Tests
             einstellung.PreiseSindBrutto = pPreiseSindBrutto;
             Field("_einstellungsCache").SetValue(null, einstellung);
             Field("_einstellung2Cache").SetValue(null, pWerte);
+            ((List<Einstellung2>)Field("_einstellung2CacheChange").GetValue(null)).Clear();
             Field("_dokumenteListe").SetValue(null, new List<Dokument>());
             Field("_kundenListe").SetValue(null, new List<Kunde>());
             Field("_buchungenListe").SetValue(null, new List<Buchung>());
