@@ -244,24 +244,23 @@ namespace EasyFirma.UserControls
                 if (rbZahlungserinnerung.IsChecked.GetValueOrDefault(false))
                 {
                     EinstellungCache.MahnungZahlungserinnerungBez = tbMahnungBezeichnung.EditValue as string;
-                    // The as-casts give null whenever EditValue holds some other type. For
-                    // example, a deadline held as the string "14" or as a decimal would be stored
-                    // as null, not converted to 14.
-                    EinstellungCache.MahnungZahlungserinnerungFrist = tbMahnungFrist.EditValue as int?;
+                    // The as-casts give null whenever EditValue holds some other type; the
+                    // deadline, which the editor holds as text ("14"), is converted to 14.
+                    EinstellungCache.MahnungZahlungserinnerungFrist = Common.GetInteger(tbMahnungFrist.EditValue);
                     EinstellungCache.MahnungZahlungserinnerungZinsen = tbMahnungZinsen.EditValue as decimal?;
                     EinstellungCache.MahnungZahlungserinnerungGebühr = tbMahnungGebühr.EditValue as decimal?;
                 }
                 else if (rbErsteMahnung.IsChecked.GetValueOrDefault(false))
                 {
                     EinstellungCache.MahnungErsteMahnungBez = tbMahnungBezeichnung.EditValue as string;
-                    EinstellungCache.MahnungErsteMahnungFrist = tbMahnungFrist.EditValue as int?;
+                    EinstellungCache.MahnungErsteMahnungFrist = Common.GetInteger(tbMahnungFrist.EditValue);
                     EinstellungCache.MahnungErsteMahnungZinsen = tbMahnungZinsen.EditValue as decimal?;
                     EinstellungCache.MahnungErsteMahnungGebühr = tbMahnungGebühr.EditValue as decimal?;
                 }
                 else if (rbLetzteMahnung.IsChecked.GetValueOrDefault(false))
                 {
                     EinstellungCache.MahnungLetzteMahnungBez = tbMahnungBezeichnung.EditValue as string;
-                    EinstellungCache.MahnungLetzteMahnungFrist = tbMahnungFrist.EditValue as int?;
+                    EinstellungCache.MahnungLetzteMahnungFrist = Common.GetInteger(tbMahnungFrist.EditValue);
                     EinstellungCache.MahnungLetzteMahnungZinsen = tbMahnungZinsen.EditValue as decimal?;
                     EinstellungCache.MahnungLetzteMahnungGebühr = tbMahnungGebühr.EditValue as decimal?;
                 }
@@ -288,7 +287,7 @@ namespace EasyFirma.UserControls
         /// <summary>
         /// Saves the current settings first, then acts on the selected chart type. Index 0 writes
         /// the whole chart to a zip. Indices 1 to 3 each pass one chart text edit (Zahlungsmittel,
-        /// Buchungen, Ausgaben) to FillTextEditWithValuesFromSingleFile. Any other index, such as
+        /// Buchungen, Ausgaben) to ExportTextEditToSingleFile. Any other index, such as
         /// -1 when nothing is selected, only saves.
         /// </summary>
         private void BtnExportKontenplanClick(object sender, RoutedEventArgs e)
@@ -305,13 +304,13 @@ namespace EasyFirma.UserControls
                     ExportGesamtKontenplanToZip();
 
                 if (cbImportKontenplanTyp.SelectedIndex == 1)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplaZahlungsmittel);
+                    ExportTextEditToSingleFile(tbKontenplaZahlungsmittel);
 
                 if (cbImportKontenplanTyp.SelectedIndex == 2)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplanBuchungen);
+                    ExportTextEditToSingleFile(tbKontenplanBuchungen);
 
                 if (cbImportKontenplanTyp.SelectedIndex == 3)
-                    FillTextEditWithValuesFromSingleFile(tbKontenplanAusgaben);
+                    ExportTextEditToSingleFile(tbKontenplanAusgaben);
             }
             catch (Exception exp)
             {
