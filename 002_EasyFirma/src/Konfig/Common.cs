@@ -3,7 +3,8 @@
  * error with its inner exceptions and stack trace to the log file EasyFirma.log beside the program
  * and shows it in a message box only when asked to; the message boxes are the only WPF calls here,
  * so the logging paths also run where there is no WPF. SearchGridFields is the text match of the
- * search boxes, GetDecimal reads the amounts typed or shown in the editors, BitmapFromBuffer and
+ * search boxes, GetDecimal reads the amounts typed or shown in the editors (GetDecimalFromPercent the
+ * percentages), GetQuestionSaveResult asks whether to save changes, BitmapFromBuffer and
  * ImageFromBuffer turn a stored picture into a bitmap for the reports.
  */
 using System;
@@ -161,6 +162,25 @@ namespace EasyFirma.Konfig
                 return result;
             }
             return null;
+        }
+
+        /// <summary>
+        /// A percentage as an editor shows or takes it ("19 %", "19,00 %" or "19") as the fraction
+        /// that is stored (0.19). Null for an empty or unreadable value.
+        /// </summary>
+        public static decimal? GetDecimalFromPercent(this string pValue)
+        {
+            return GetDecimal(pValue) / 100m;
+        }
+
+        /// <summary>
+        /// Asks whether the changes are to be saved; with pShowCancel the user may also stay where
+        /// he is (Cancel).
+        /// </summary>
+        public static MessageBoxResult GetQuestionSaveResult(bool pShowCancel)
+        {
+            return MessageBox.Show("Die Daten wurden geändert. Möchten Sie die Änderungen speichern?", "Speichern?",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
         }
 
         private static decimal? ParseDecimal(object pValue, CultureInfo pCulture)

@@ -1,11 +1,13 @@
 /*
  * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
- * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
+ * texts put together from optional parts, the date or whole number in a value, ReplaceText for the
+ * [Key] placeholders of a text, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
  * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
  * database scripts (Database) and the spell-check dictionaries (Dictionaries), and the user's own
- * settings files (in the local application data). ToFormatString gives a value as it is printed
- * into a text, MakePathName a name usable as a file name.
+ * settings files (in the local application data) and work files (in the temporary files).
+ * ToFormatString gives a value as it is printed into a text, MakePathName a name usable as a file
+ * name.
  */
 using System;
 using System.Globalization;
@@ -115,6 +117,68 @@ namespace EasyFirma.Konfig
             return line;
         }
 
+        /// <summary>
+        /// The date in a value or in a text as the current culture writes it ("24.12.2014"); null
+        /// for an empty or unreadable value.
+        /// </summary>
+        public static DateTime? GetDate(this object pValue)
+        {
+            if (pValue is DateTime)
+            {
+                return (DateTime)pValue;
+            }
+            DateTime result;
+            if (DateTime.TryParse(pValue.ToNullString().Trim(), CultureInfo.CurrentCulture, DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The whole number in a value or a text ("12", "12,0"); null for an empty or unreadable
+        /// value.
+        /// </summary>
+        public static int? GetInteger(this object pValue)
+        {
+            var number = Common.GetDecimal(pValue);
+            return number == null ? (int?)null : (int)number.Value;
+        }
+
+        /// <summary>
+        /// The year of an optional date as text, an empty text for none.
+        /// </summary>
+        public static string ToNullYearString(this DateTime? pDate)
+        {
+            return pDate.ToNullYear().ToNullString();
+        }
+
+        /// <summary>
+        /// Fills the [Key] placeholders of a plain text (an e-mail text) with the formatted values of
+        /// the properties of that name of the passed objects, as RtfHelpers.ReplaceRtf does in an
+        /// RTF text; the first object that has the property gives the value, missing objects are
+        /// passed over and a placeholder without a property stays as it is.
+        /// </summary>
+        public static string ReplaceText(this string pText, params object[] pObjects)
+        {
+            if (pText == null)
+            {
+                return null;
+            }
+            return Regex.Replace(pText, @"\[(\w*)\]", match =>
+            {
+                foreach (var obj in pObjects.Where(x => x != null))
+                {
+                    var property = obj.GetType().GetProperty(match.Groups[1].Value);
+                    if (property != null && property.GetIndexParameters().Length == 0)
+                    {
+                        return property.GetValue(obj, null).ToFormatString();
+                    }
+                }
+                return match.Value;
+            });
+        }
+
         public static int? ToNullMonth(this DateTime? pDate)
         {
             return pDate == null ? (int?)null : pDate.Value.Month;
@@ -183,6 +247,17 @@ namespace EasyFirma.Konfig
         public static string GetDictionariesPath(this string pFileName)
         {
             return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Dictionaries", pFileName);
+        }
+
+        /// <summary>
+        /// The path of a work file (such as a PDF to be attached to an e-mail) in the program's
+        /// folder of the user's temporary files, which is made when missing.
+        /// </summary>
+        public static string GetWorkPath(this string pFileName)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "EasyFirma");
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, pFileName);
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ namespace EasyFirma.SubControls
             {
                 this.documentPreview.Model = model;
                 // First report only: starts from the saved default zoom.
-                this.documentPreview.Model.Zoom = EasyFirma.Properties.Settings.Default.DetailsDocumentPreviewZoom;
+                this.documentPreview.Model.Zoom = EasyFirma.Properties.Settings.Default.ReportDocumentPreviewZoom;
             }
         }
 
@@ -260,7 +260,7 @@ namespace EasyFirma.SubControls
                     documentPreview.Model.Zoom = 200;
                     break;
                 case 4:
-                    this.documentPreview.Model.Zoom = EasyFirma.Properties.Settings.Default.DetailsDocumentPreviewZoom;
+                    this.documentPreview.Model.Zoom = EasyFirma.Properties.Settings.Default.ReportDocumentPreviewZoom;
                     break;
                 case 5:
                     if( this.ActualHeight > 0 )

@@ -27,7 +27,6 @@ using EasyFirma.Konfig;
 using EasyFirma.Reports;
 using EasyFirma.Reports.DataSources;
 using EasyFirma.SubControls;
-using EasyFirma.UserControls.Utilities;
 using EasyFirma.UserControls.ViewItems;
 
 namespace EasyFirma.UserControls

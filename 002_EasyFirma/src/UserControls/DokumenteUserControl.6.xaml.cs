@@ -31,9 +31,7 @@ using EasyFirma.Konfig;
 using EasyFirma.SubControls;
 using EasyFirma.Dal;
 using EasyFirma.UserControls.ViewItems;
-using EasyFirma.WCFReportingServiceReference;
 using EasyFirma.Reports;
-using EasyFirma.Auth;
 
 namespace EasyFirma.UserControls
 {

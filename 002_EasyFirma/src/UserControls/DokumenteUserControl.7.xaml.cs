@@ -148,6 +148,10 @@ namespace EasyFirma.UserControls
             // they keep the loaded document's values.
             pDokument.ZuAbSchlagText1 = _ZuAbSchlagText1;
             pDokument.ZuAbSchlagText2 = _ZuAbSchlagText2;
+            // The surcharge VAT rates are set only by the no-VAT toggle; otherwise the stored ones
+            // stay.
+            if (_ZuAbSchlagUSt1.HasValue) pDokument.ZuAbSchlagUSt1 = _ZuAbSchlagUSt1;
+            if (_ZuAbSchlagUSt2.HasValue) pDokument.ZuAbSchlagUSt2 = _ZuAbSchlagUSt2;
             // The first surcharge amount is read as a percentage and the second as a plain decimal
             // amount.
             pDokument.ZuAbSchlagBetrag1 = tbZuAbSchlagBetrag1.DisplayText.GetDecimalFromPercent();
@@ -221,7 +225,7 @@ namespace EasyFirma.UserControls
                 KeineUSt = tbKeineUSt.IsChecked.GetValueOrDefault(false),
                 VerrechneMwst = !tbKeineUSt.IsChecked.GetValueOrDefault(false),
                 Uid = tbUid.Text,
-                Kundenreferenz = tbReferenz.Text,
+                Kundenreferenz = tbKundenreferenz.Text,
                 AdrStrasse = tbAdrStrasse.Text,
                 AdrPlz = tbAdrPlz.Text,
                 AdrOrt = tbAdrOrt.Text,
@@ -263,6 +267,8 @@ namespace EasyFirma.UserControls
             _tmpKundenID = dok.KundeID;
             _ZuAbSchlagText1 = dok.ZuAbSchlagText1;
             _ZuAbSchlagText2 = dok.ZuAbSchlagText2;
+            _ZuAbSchlagUSt1 = null;
+            _ZuAbSchlagUSt2 = null;
 
             // When the document's customer is known, the search box is hidden and the remove
             // button and customer number are shown. A missing customer or customer list shows the

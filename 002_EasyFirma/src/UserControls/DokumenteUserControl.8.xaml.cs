@@ -97,14 +97,11 @@ namespace EasyFirma.UserControls
             cbKundenFeld3.Text = selectedKunde.Feld3;
             cbKundenFeld4.Text = selectedKunde.Feld4;
             cbKundenFeld5.Text = selectedKunde.Feld5;
-            // `tbZahlPos1` to `tbZahlPos5` are the same controls that `MapProdukt` fills and
-            // `ClearPositionenControls` empties, so whichever of these runs last decides what they
-            // hold.
-            tbZahlPos1.Text = SetPreis(selectedKunde.Zahl1);
-            tbZahlPos2.Text = SetPreis(selectedKunde.Zahl2);
-            tbZahlPos3.Text = SetPreis(selectedKunde.Zahl3);
-            tbZahlPos4.Text = SetPreis(selectedKunde.Zahl4);
-            tbZahlPos5.Text = SetPreis(selectedKunde.Zahl5);
+            tbKundenZahl1.Text = SetPreis(selectedKunde.Zahl1);
+            tbKundenZahl2.Text = SetPreis(selectedKunde.Zahl2);
+            tbKundenZahl3.Text = SetPreis(selectedKunde.Zahl3);
+            tbKundenZahl4.Text = SetPreis(selectedKunde.Zahl4);
+            tbKundenZahl5.Text = SetPreis(selectedKunde.Zahl5);
         }
 
         /// <summary>

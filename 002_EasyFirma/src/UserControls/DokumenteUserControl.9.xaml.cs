@@ -30,7 +30,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
-using EasyFirma.Data;
 using EasyFirma.Dal;
 using EasyFirma.Forms;
 using EasyFirma.Konfig;
@@ -398,7 +397,7 @@ namespace EasyFirma.UserControls
                 // Clearing the text can start produkteTimer through the edit handler; stopping it
                 // prevents a second, redundant search after the direct rebind.
                 produkteTimer.Stop();
-                DataBindProdukte(_showProdukteDesKunden);
+                DataBindProdukte(_showProdukteDesKunden, produkteListBox.SelectedItem as Produkt);
             }
             catch (Exception ex)
             {

@@ -14,15 +14,10 @@ using DevExpress.XtraBars.Helpers;
 using DevExpress.XtraPrinting.Preview;
 using EasyFirma.Dal;
 using EasyFirma.Konfig;
-using EasyFirma.Localization;
-using EasyFirma.MenuPages;
 using EasyFirma.Properties;
 using EasyFirma.Reports.DataSources;
 using EasyFirma.SubControls;
 using EasyFirma.UserControls.ViewItems;
-using EasyFirma.XtraForms;
-using EasyFirma.XtraReports.Reports;
-using EasyFirma.XtraReports.UI;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Printing;
@@ -91,6 +86,14 @@ namespace EasyFirma.UserControls
         /// before it forms a complete name.
         /// </summary>
         public const string ReportDokumentePreFixK = "ReportsDokumente-";
+
+        /// <summary>
+        /// Bubbling routed event through which every button handler asks the hosting window to
+        /// switch controls; ShowControl is its CLR wrapper.
+        /// </summary>
+        public static RoutedEvent LoadControl = EventManager.RegisterRoutedEvent("LoadControl", RoutingStrategy.Bubble,
+                                                                                  typeof (ShowEventHandler),
+                                                                                  typeof (DokumenteUserControl));
 
         #endregion Public Fields
 

@@ -11,15 +11,15 @@
 using System.Linq;
 
 namespace EasyFirma.UserControls {
-    public partial class DokumenteUserControl : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector {
+    public partial class DokumenteUserControl : System.Windows.Controls.UserControl, System.ComponentModel.INotifyPropertyChanged {
         
         /// <summary>
-        /// Raises PropertyChanged through the ads field only when it is non-null, since with no
-        /// subscribers the field holds no delegate.
+        /// Raises PropertyChanged only when it is non-null, since with no subscribers the event
+        /// holds no delegate.
         /// </summary>
         private void NotifyPropertyChanged(string info) {
-            if ((this.ads != null)) {
-                this.ads(this, new System.ComponentModel.PropertyChangedEventArgs(info));
+            if ((this.PropertyChanged != null)) {
+                this.PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(info));
             }
         }
         
@@ -45,7 +45,7 @@ namespace EasyFirma.UserControls {
                 // Gives the user the chance to save pending edits before this screen is left.
                 this.AskSaveIfDirty(false, true);
                 EasyFirma.Dal.Kunde kunde = this.kundenListBox.SelectedItem as EasyFirma.Dal.Kunde;
-                EasyFirma.ShowEventsArgs args = new EasyFirma.ShowEventsArgs() {
+                ShowEventsArgs args = new ShowEventsArgs() {
                     ControlType = EasyFirma.ControlType.KundenControl,
                     CallingControl = EasyFirma.Konfig.Helpers.GetUserControlName(this.currentDokumentTyp),
                     Action = EasyFirma.ControlAction.ActionOpen,

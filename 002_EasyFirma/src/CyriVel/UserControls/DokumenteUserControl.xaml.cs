@@ -25,34 +25,22 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.XtraReports.UI;
-using CyriVel.Dal;
-using CyriVel.Import.Modelle;
-using CyriVel.Import.Providers;
-using CyriVel.Konfig;
-using CyriVel.Reports;
-using CyriVel.Reports.DataSources;
-using CyriVel.UserControls.ViewItems;
-using CyriVel.ElRechnung;
+using EasyFirma.Dal;
+using EasyFirma.Import.Providers;
+using EasyFirma.Konfig;
+using EasyFirma.Reports;
+using EasyFirma.Reports.DataSources;
+using EasyFirma.UserControls.ViewItems;
+using EasyFirma.ElRechnung;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;
 using Brushes = System.Windows.Media.Brushes;
 using MessageBox = System.Windows.MessageBox;
 
-namespace CyriVel.UserControls
+namespace EasyFirma.UserControls
 {
     public partial class DokumenteUserControl : UserControl, INotifyPropertyChanged
     {
-        /// <summary>
-        /// Holds the last grid print link built by MiDruckenGridClick; it is static, so every
-        /// instance of this control shares it.
-        /// </summary>
-        private static PrintableControlLink _printableControlLink;
-        /// <summary>
-        /// Written by StartPrint1 when the first document is printed and read by StartPrintRest for
-        /// every later one; it stays null until a first print dialog has started printing.
-        /// </summary>
-        private PrinterSettings prnSettings;
-
         #region Email
 
         /// <summary>
@@ -166,8 +154,8 @@ namespace CyriVel.UserControls
             MapiMailMessage pMessage)
         {
             // Typ is compared as an int, so only the three dunning levels enter this branch.
-            if (pItem.Typ == (int) DokumentTyp.Mahnung1 || pItem.Typ == (int) DokumentTyp.Mahnung2 ||
-                pItem.Typ == (int) DokumentTyp.Mahnung3)
+            if (pItem.Typ == (int) DokumentTyp.Zahlungserinnerung || pItem.Typ == (int) DokumentTyp.ErsteMahnung ||
+                pItem.Typ == (int) DokumentTyp.LetzteMahnung)
             {
                 // The dunning item's Referenz holds the Name of the document it reminds about; if
                 // none matches, nothing is attached and the text stays as it was.
@@ -477,7 +465,7 @@ namespace CyriVel.UserControls
                         var dokument = DokumentDal.Generate(true, DokumentTyp.Rechnung);
                         dal.Dokumente.Attach(dokument);
                         dokument.Nummer = dataRow[0].GetInteger();
-                        dokument.Status = (int) DokStatusTyp.Bezahlt;
+                        dokument.Status = (int) DokumentStatus.Bezahlt;
                         dokument.Datum = dataRow[1].GetDate();
                         dokument.Feld1 = dataRow[2].ToNullString();
                         dokument.Anrede = dataRow[3].ToNullString();
@@ -632,7 +620,7 @@ namespace CyriVel.UserControls
         /// </summary>
         private void NavigateHome()
         {
-            if (CanLeaveOrClose())
+            if (CanLeaveOrClose(false))
             {
                 var routedEventArgs = new ShowEventsArgs
                 {
@@ -675,10 +663,10 @@ namespace CyriVel.UserControls
                             // The handler is detached while the toggle is reset, so setting it
                             // back to false does not run this method again, and is attached
                             // afterwards.
-                            tbKeineUSt.EditValueChanged -= CheckKeineUStChecked;
+                            tbKeineUSt.Unchecked -= CheckKeineUStChecked;
                             tbKeineUSt.IsChecked = false;
                             tbKeineUSt.EditValue = false;
-                            tbKeineUSt.EditValueChanged += CheckKeineUStChecked;
+                            tbKeineUSt.Unchecked += CheckKeineUStChecked;
                         }
                         else
                         {
