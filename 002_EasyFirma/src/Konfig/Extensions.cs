@@ -1,13 +1,13 @@
 /*
  * Extension methods used throughout the program: ToNullString (empty text for null), CleanUp for
- * texts put together from optional parts, the date or whole number in a value, ReplaceText for the
- * [Key] placeholders of a text, the month, year and week of an optional date, DeepCopy of
+ * texts put together from optional parts, the month, year and week of an optional date, DeepCopy of
  * a serializable object graph (entities keep their keys), and the paths of the program's folders
  * beside the executable: the templates (Vorlagen, or the folder set in the settings), the
  * database scripts (Database) and the spell-check dictionaries (Dictionaries), and the user's own
- * settings files (in the local application data) and work files (in the temporary files).
- * ToFormatString gives a value as it is printed into a text, MakePathName a name usable as a file
- * name.
+ * settings files (in the local application data). ToFormatString gives a value as it is printed
+ * into a text, MakePathName a name usable as a file name.
+ * SetPropertyWert writes an imported value into the property of that name, GetImportBeispielPath
+ * gives the folder of the import samples (ImportBeispiele).
  */
 using System;
 using System.Globalization;
@@ -27,6 +27,30 @@ namespace EasyFirma.Konfig
         public static string ToNullString(this object pValue)
         {
             return pValue == null ? string.Empty : pValue.ToString();
+        }
+
+        /// <summary>
+        /// The value formatted in the current culture ("n2", "d", "p1", "0000"), an empty text
+        /// for null.
+        /// </summary>
+        public static string ToNullString(this object pValue, string pFormat)
+        {
+            var formattable = pValue as IFormattable;
+            return formattable == null ? pValue.ToNullString() : formattable.ToString(pFormat, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
+        /// The amount without its sign; null stays null. ToAbsolute is the same under the name the
+        /// charts use.
+        /// </summary>
+        public static decimal? Abs(this decimal? pValue)
+        {
+            return pValue == null ? (decimal?)null : Math.Abs(pValue.Value);
+        }
+
+        public static decimal? ToAbsolute(this decimal? pValue)
+        {
+            return pValue.Abs();
         }
 
         /// <summary>
@@ -117,68 +141,6 @@ namespace EasyFirma.Konfig
             return line;
         }
 
-        /// <summary>
-        /// The date in a value or in a text as the current culture writes it ("24.12.2014"); null
-        /// for an empty or unreadable value.
-        /// </summary>
-        public static DateTime? GetDate(this object pValue)
-        {
-            if (pValue is DateTime)
-            {
-                return (DateTime)pValue;
-            }
-            DateTime result;
-            if (DateTime.TryParse(pValue.ToNullString().Trim(), CultureInfo.CurrentCulture, DateTimeStyles.None, out result))
-            {
-                return result;
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// The whole number in a value or a text ("12", "12,0"); null for an empty or unreadable
-        /// value.
-        /// </summary>
-        public static int? GetInteger(this object pValue)
-        {
-            var number = Common.GetDecimal(pValue);
-            return number == null ? (int?)null : (int)number.Value;
-        }
-
-        /// <summary>
-        /// The year of an optional date as text, an empty text for none.
-        /// </summary>
-        public static string ToNullYearString(this DateTime? pDate)
-        {
-            return pDate.ToNullYear().ToNullString();
-        }
-
-        /// <summary>
-        /// Fills the [Key] placeholders of a plain text (an e-mail text) with the formatted values of
-        /// the properties of that name of the passed objects, as RtfHelpers.ReplaceRtf does in an
-        /// RTF text; the first object that has the property gives the value, missing objects are
-        /// passed over and a placeholder without a property stays as it is.
-        /// </summary>
-        public static string ReplaceText(this string pText, params object[] pObjects)
-        {
-            if (pText == null)
-            {
-                return null;
-            }
-            return Regex.Replace(pText, @"\[(\w*)\]", match =>
-            {
-                foreach (var obj in pObjects.Where(x => x != null))
-                {
-                    var property = obj.GetType().GetProperty(match.Groups[1].Value);
-                    if (property != null && property.GetIndexParameters().Length == 0)
-                    {
-                        return property.GetValue(obj, null).ToFormatString();
-                    }
-                }
-                return match.Value;
-            });
-        }
-
         public static int? ToNullMonth(this DateTime? pDate)
         {
             return pDate == null ? (int?)null : pDate.Value.Month;
@@ -187,6 +149,14 @@ namespace EasyFirma.Konfig
         public static int? ToNullYear(this DateTime? pDate)
         {
             return pDate == null ? (int?)null : pDate.Value.Year;
+        }
+
+        /// <summary>
+        /// The year as text ("2014"), null for no date.
+        /// </summary>
+        public static string ToNullYearString(this DateTime? pDate)
+        {
+            return pDate == null ? null : pDate.Value.Year.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -214,6 +184,52 @@ namespace EasyFirma.Konfig
                 formatter.Serialize(stream, pObject);
                 stream.Position = 0;
                 return (T)formatter.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// Sets the property pPropertyName of pObject to an imported value, converted to the
+        /// property's type: a number as the current culture writes it ("1.234,50"), other values
+        /// as Convert reads them ("True", "42", "31.12.2020"); an empty cell gives null for a
+        /// number, flag or date. A value that does not fit, or a name the type does not have,
+        /// throws; with pIgnoreErrors the property keeps its value instead.
+        /// </summary>
+        public static void SetPropertyWert(this object pObject, string pPropertyName, object pWert, bool pIgnoreErrors)
+        {
+            try
+            {
+                var property = pObject.GetType().GetProperty(pPropertyName);
+                if (property == null)
+                {
+                    throw new MissingMemberException(pObject.GetType().Name, pPropertyName);
+                }
+                var typ = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+                var text = pWert as string;
+                object wert;
+                if (typ == typeof(string) || pWert == null || pWert == DBNull.Value)
+                {
+                    wert = pWert == DBNull.Value ? null : pWert?.ToString();
+                }
+                else if (text != null && text.Trim().Length == 0)
+                {
+                    wert = null;
+                }
+                else if (typ == typeof(decimal))
+                {
+                    wert = Common.GetDecimal(pWert) ?? throw new FormatException();
+                }
+                else
+                {
+                    wert = Convert.ChangeType(text != null ? text.Trim() : pWert, typ, CultureInfo.CurrentCulture);
+                }
+                property.SetValue(pObject, wert, null);
+            }
+            catch (Exception ex)
+            {
+                if (!pIgnoreErrors)
+                {
+                    throw new Exception(string.Format("Der Wert \"{0}\" passt nicht in das Feld {1}.", pWert, pPropertyName), ex);
+                }
             }
         }
 
@@ -250,14 +266,13 @@ namespace EasyFirma.Konfig
         }
 
         /// <summary>
-        /// The path of a work file (such as a PDF to be attached to an e-mail) in the program's
-        /// folder of the user's temporary files, which is made when missing.
+        /// The path of a sample file for the import wizard (such as "Kunden.csv") in the
+        /// ImportBeispiele folder beside the program. "" gives the folder itself, ending in a
+        /// separator.
         /// </summary>
-        public static string GetWorkPath(this string pFileName)
+        public static string GetImportBeispielPath(this string pFileName)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "EasyFirma");
-            Directory.CreateDirectory(folder);
-            return Path.Combine(folder, pFileName);
+            return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ImportBeispiele") + Path.DirectorySeparatorChar + pFileName;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 //-----------------------------------------------------------GUID-START-----------------------------------------------------------
 // 73be40ff-6dcd-4054-8da1-dc60510370b8
 //------------------------------------------------------------GUID-END------------------------------------------------------------
-namespace CyriVel.Forms
+namespace EasyFirma.Forms
 {
     #region usings
 
@@ -424,6 +424,7 @@ namespace CyriVel.Forms
                 // document before it is attached below.
                 var onlyPositions = DokumentDal.Generate(true, dokType);
                 DokumentDal.CopyKundenFields(onlyPositions, _dokument);
+                MahnungId = onlyPositions.ID;
 
                 using (var dc = new DalContainer())
                 {
@@ -463,7 +464,7 @@ namespace CyriVel.Forms
                     }
                     // An interest position needs both a label and a rate; its amount is parsed
                     // back from the rounded two-decimal text shown by CalcBetrag, and with a rate
-                    // of "5" and "30" days its description reads "Verzugszinsen in der Höhe von 5
+                    // of "5,00 %" and "30" days its description reads "Verzugszinsen in der Höhe von 5,00 %
                     // für 30 Tage Zahlungsverzug.".
                     if (!string.IsNullOrWhiteSpace(tbVerzugszinsenText.DisplayText) && !string.IsNullOrWhiteSpace(tbVerzugszinsen.DisplayText))
                     {
