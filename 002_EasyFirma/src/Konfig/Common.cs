@@ -7,7 +7,8 @@
  * ImageFromBuffer turn a stored picture into a bitmap for the reports. GetDecimalFromPercent,
  * GetInteger, GetDate and GetGuid read an editor's text or an imported field the same way (also as
  * extensions, value.GetDate()); BitmapImageFromBuffer and BufferFromImage carry a picture between
- * its stored bytes and an Image control.
+ * its stored bytes and an Image control. GetQuestionSaveResult asks whether to save changes
+ * before a screen is left.
  */
 using System;
 using System.Diagnostics;
@@ -46,6 +47,16 @@ namespace EasyFirma.Konfig
         {
             return MessageBox.Show(GetMessage(pException) + Environment.NewLine + Environment.NewLine + "Trotzdem fortfahren?",
                 "Fehler", MessageBoxButton.YesNo, MessageBoxImage.Error);
+        }
+
+        /// <summary>
+        /// Asks whether unsaved changes are to be saved before leaving: Yes, No, and with
+        /// pShowCancel also Cancel (stay).
+        /// </summary>
+        public static MessageBoxResult GetQuestionSaveResult(bool pShowCancel)
+        {
+            return MessageBox.Show("Es gibt ungespeicherte Änderungen. Sollen sie gespeichert werden?", "Speichern",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
         }
 
         /// <summary>
