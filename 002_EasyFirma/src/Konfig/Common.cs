@@ -8,7 +8,7 @@
  * GetInteger, GetDate and GetGuid read an editor's text or an imported field the same way (also as
  * extensions, value.GetDate()); BitmapImageFromBuffer and BufferFromImage carry a picture between
  * its stored bytes and an Image control. GetQuestionSaveResult asks whether to save changes
- * before a screen is left.
+ * before a screen is left, GetQuestionDeleteResult before something is deleted.
  */
 using System;
 using System.Diagnostics;
@@ -328,6 +328,15 @@ namespace EasyFirma.Konfig
                 encoder.Save(stream);
                 return stream.ToArray();
             }
+        }
+
+        /// <summary>
+        /// Asks whether pName is to be deleted: Yes, No, and with pShowCancel also Cancel.
+        /// </summary>
+        public static MessageBoxResult GetQuestionDeleteResult(bool pShowCancel, string pName)
+        {
+            return MessageBox.Show(string.Format("Soll \"{0}\" gelöscht werden?", pName), "Löschen",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
         }
     }
 }
