@@ -20,13 +20,10 @@ using DevExpress.Xpf.Core;
 
 using EasyFirma.Konfig;
 using EasyFirma.UserControls;
-using EasyFirma.DbData;
 using System.Windows.Interop;
 using System.IO;
 using System.Reflection;
 using DevExpress.XtraReports.UserDesigner;
-using EasyFirma.Pdf;
-using EasyFirma.Updates;
 using DevExpress.Xpf.Grid;
 using EasyFirma.Reports;
 

@@ -329,5 +329,14 @@ namespace EasyFirma.Konfig
                 return stream.ToArray();
             }
         }
+
+        /// <summary>
+        /// Asks whether pName is to be deleted: Yes, No, and with pShowCancel also Cancel.
+        /// </summary>
+        public static MessageBoxResult GetQuestionDeleteResult(bool pShowCancel, string pName)
+        {
+            return MessageBox.Show(string.Format("Soll \"{0}\" gelöscht werden?", pName), "Löschen",
+                pShowCancel ? MessageBoxButton.YesNoCancel : MessageBoxButton.YesNo, MessageBoxImage.Question);
+        }
     }
 }
