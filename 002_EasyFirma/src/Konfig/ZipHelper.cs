@@ -313,7 +313,8 @@ public static void CopyStream(Stream inputStream, Stream outputStream)
         {
             // The keys are file names without folders, so two parts with the same name in
             // different folders make Add throw. Every part is read as text with StreamReader's
-            // default UTF-8 decoding.
+            // default UTF-8 decoding. A part URI holds a name such as Gebühren.txt escaped
+            // (Geb%C3%BChren.txt); the key is the name as written.
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             using (Package zip = Package.Open(pZipFilename, FileMode.OpenOrCreate))
             {
@@ -321,7 +322,7 @@ public static void CopyStream(Stream inputStream, Stream outputStream)
                 {
                     using (StreamReader reader = new StreamReader(packagePart.GetStream(FileMode.Open, FileAccess.Read)))
                     {
-                        string key = Path.GetFileName(packagePart.Uri.OriginalString);
+                        string key = Uri.UnescapeDataString(Path.GetFileName(packagePart.Uri.OriginalString));
                         string value = reader.ReadToEnd();
 
                         dictionary.Add(key, value);

@@ -1,7 +1,8 @@
 /*
- * Code-behind of the licence entry window, which hosts EnterLicenceControl; its constructor only
- * loads the XAML layout.
+ * Code-behind of the licence entry window, which hosts EnterLicenceControl: once the control has
+ * validated and saved a licence, the program goes on to the main window as the start window does.
  */
+using System.ComponentModel;
 using System.Windows;
 
 namespace EasyFirma.LicenceForms
@@ -14,6 +15,11 @@ namespace EasyFirma.LicenceForms
         public EnterLicencePage()
         {
             InitializeComponent();
+        }
+
+        private void EnterLicenceControlLicenceValidated(object sender, PropertyChangedEventArgs e)
+        {
+            StartPage.StartMainApp(this);
         }
     }
 }

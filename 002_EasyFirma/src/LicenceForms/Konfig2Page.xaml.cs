@@ -1,5 +1,6 @@
 /*
- * Runs the second setup window, where the company's details and logo are configured. On load it
+ * Runs the second setup window, where the company's details and logo are configured. The company
+ * fields are bound both ways to the cached settings (EinstellungCache.Mandant...). On load it
  * shows the logo from the cached settings. The image buttons replace or clear that logo and save
  * it through the cache; adding also writes it to the first settings row in the database. "Weiter"
  * saves the cache and the application settings, can build RTF header, sender line and footer from

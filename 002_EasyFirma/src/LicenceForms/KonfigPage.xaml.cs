@@ -178,14 +178,14 @@ namespace EasyFirma.LicenceForms
                                 EinstellungCache.KontenplanGutschrift = dictPlan["Gutschrift.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Gebühren.txt"))
                                 EinstellungCache.KontenplanGebühr = dictPlan["Gebühren.txt"].Replace(Environment.NewLine, ";");
-                            if (dictPlan.ContainsKey("VerbindlichkeitGutschrift.txt"))
-                                EinstellungCache.KontenplanVerbindlichkeitGutschrift = dictPlan["VerbindlichkeitGutschrift.txt"].Replace(Environment.NewLine, ";");
+                            if (dictPlan.ContainsKey("VerbindlichkeitenGutschrift.txt"))
+                                EinstellungCache.KontenplanVerbindlichkeitGutschrift = dictPlan["VerbindlichkeitenGutschrift.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Buchungen.txt"))
                                 EinstellungCache.KontenplanAnfangBuchungen = dictPlan["Buchungen.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Forderungen.txt"))
                                 EinstellungCache.KontenplanOffeneForderung = dictPlan["Forderungen.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Umsatzssteuer.txt"))
-                                EinstellungCache.KontenplanZahlungsmittel = dictPlan["Umsatzssteuer.txt"].Replace(Environment.NewLine, ";");
+                                EinstellungCache.KontenplanUmsatzsteuer = dictPlan["Umsatzssteuer.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Vorsteuer.txt"))
                                 EinstellungCache.KontenplanVorsteuer = dictPlan["Vorsteuer.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Ausgaben.txt"))
@@ -209,14 +209,14 @@ namespace EasyFirma.LicenceForms
                                 EinstellungCache.KontenplanGutschrift = dictPlan["Gutschrift.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Gebühren.txt"))
                                 EinstellungCache.KontenplanGebühr = dictPlan["Gebühren.txt"].Replace(Environment.NewLine, ";");
-                            if (dictPlan.ContainsKey("VerbindlichkeitGutschrift.txt"))
-                                EinstellungCache.KontenplanVerbindlichkeitGutschrift = dictPlan["VerbindlichkeitGutschrift.txt"].Replace(Environment.NewLine, ";");
+                            if (dictPlan.ContainsKey("VerbindlichkeitenGutschrift.txt"))
+                                EinstellungCache.KontenplanVerbindlichkeitGutschrift = dictPlan["VerbindlichkeitenGutschrift.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Buchungen.txt"))
                                 EinstellungCache.KontenplanAnfangBuchungen = dictPlan["Buchungen.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Forderungen.txt"))
                                 EinstellungCache.KontenplanOffeneForderung = dictPlan["Forderungen.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Umsatzssteuer.txt"))
-                                EinstellungCache.KontenplanZahlungsmittel = dictPlan["Umsatzssteuer.txt"].Replace(Environment.NewLine, ";");
+                                EinstellungCache.KontenplanUmsatzsteuer = dictPlan["Umsatzssteuer.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Vorsteuer.txt"))
                                 EinstellungCache.KontenplanVorsteuer = dictPlan["Vorsteuer.txt"].Replace(Environment.NewLine, ";");
                             if (dictPlan.ContainsKey("Ausgaben.txt"))

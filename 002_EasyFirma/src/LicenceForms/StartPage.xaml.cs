@@ -62,7 +62,7 @@ namespace EasyFirma.LicenceForms
                         else
                         {
                             //licencefile is ok     
-                            StartMainApp();
+                            StartMainApp(Window.GetWindow(this));
                             return;
                         }
                     }
@@ -150,7 +150,7 @@ namespace EasyFirma.LicenceForms
                     else
                     {
                         //öffne Main.
-                        StartMainApp();
+                        StartMainApp(Window.GetWindow(this));
                     }
 
                 }
@@ -194,7 +194,10 @@ namespace EasyFirma.LicenceForms
             }
         }
 
-        private void StartMainApp()
+        /// <summary>
+        /// Also called by the licence entry window once a licence is validated there.
+        /// </summary>
+        internal static void StartMainApp(Window pWindow)
         {
             try
             {
@@ -202,7 +205,7 @@ namespace EasyFirma.LicenceForms
                 // exception is handled here and the start window stays open.
                 DbHelpers.UpdateDB(true);
          
-                var window = Window.GetWindow(this);
+                var window = pWindow;
 
                 // Showing the main window before closing this one keeps a window open throughout
                 // the switch.
