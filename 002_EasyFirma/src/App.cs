@@ -120,7 +120,7 @@ namespace EasyFirma {
                 VersionCache.CheckFeatures(vCryptoLicense);
 
                 // full version wird geflaggt
-                if (VersionCache.VersionCode == EasyFirma.Konfig.VersionCode.Full) {
+                if (VersionCache.VersionCode == EasyFirma.Konfig.VersionCodes.Ulitmate) {
                     UsageReporter.LogAsync("Licence Check - " + vUsagesReporting);
                 }
 

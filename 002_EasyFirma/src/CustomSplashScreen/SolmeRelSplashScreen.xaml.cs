@@ -16,6 +16,9 @@ namespace EasyFirma.CustomSplashScreen
 {
     public partial class SolmeRelSplashScreen : ISplashScreen
     {
+        // The fade-out storyboard of the window's resources (a resource's x:Name makes no field).
+        private Storyboard board { get { return (Storyboard)Resources["board"]; } }
+
         public SolmeRelSplashScreen()
         {
             InitializeComponent();
