@@ -97,9 +97,9 @@ namespace EasyFirma.ElRechnung {
     public partial class BillerType {
         public string VATIdentificationNumber { get; set; }
 
-        public AddressType Address { get; set; }
-
         public string InvoiceRecipientsBillerID { get; set; }
+
+        public AddressType Address { get; set; }
     }
 
     [GeneratedCode("xsd", "4.0.30319.33440")]
@@ -186,11 +186,11 @@ namespace EasyFirma.ElRechnung {
     public partial class InvoiceRecipientType {
         public string VATIdentificationNumber { get; set; }
 
+        public string BillersInvoiceRecipientID { get; set; }
+
         public OrderReferenceType OrderReference { get; set; }
 
         public AddressType Address { get; set; }
-
-        public string BillersInvoiceRecipientID { get; set; }
     }
 
     [XmlInclude(typeof(OrderReferenceDetailType))]

@@ -55,7 +55,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypeUploadResponse {
         /// <summary>TypeSuccess or TypeError, as the service answers.</summary>
         [XmlElement("Error", typeof(TypeError))]
@@ -66,7 +66,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypeSuccess {
         public string DocumentID { get; set; }
 
@@ -76,7 +76,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypePrintableInvoice {
         [XmlText(DataType = "base64Binary")]
         public byte[] Value { get; set; }
@@ -85,7 +85,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypeError {
         public TypeErrorDetails ErrorDetails { get; set; }
     }
@@ -93,7 +93,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypeErrorDetails {
         [XmlElement("ErrorDetail")]
         public TypeErrorDetail[] ErrorDetail { get; set; }
@@ -102,7 +102,7 @@ namespace EasyFirma.ErbUpload_1_2 {
     [GeneratedCode("System.Xml", "4.0.30319.33440")]
     [Serializable]
     [DesignerCategory("code")]
-    [XmlType(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
+    [XmlType(Namespace = "http://www.brz.gv.at/schema/eproc/invoice-uploadstatus-1.0.0/")]
     public partial class TypeErrorDetail {
         public string Field { get; set; }
 
@@ -136,17 +136,17 @@ namespace EasyFirma.ErbUpload_1_2 {
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     [GeneratedCode("System.ServiceModel", "4.0.0.0")]
-    [MessageContract(IsWrapped = false)]
+    [MessageContract(WrapperName = "uploadDocumentResponse",
+        WrapperNamespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/", IsWrapped = true)]
     public partial class uploadDocumentResponse {
         [MessageBodyMember(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/", Order = 0)]
-        [XmlElement(Namespace = "http://erb.eproc.brz.gv.at/ws/documentupload/20121205/")]
-        public TypeUploadResponse uploadResponse;
+        public TypeUploadResponse @return;
 
         public uploadDocumentResponse() {
         }
 
-        public uploadDocumentResponse(TypeUploadResponse uploadResponse) {
-            this.uploadResponse = uploadResponse;
+        public uploadDocumentResponse(TypeUploadResponse @return) {
+            this.@return = @return;
         }
     }
 
@@ -164,7 +164,7 @@ namespace EasyFirma.ErbUpload_1_2 {
         public TypeUploadResponse uploadDocument(DocumentType Document, AttachmentType[] Attachment, SettingsType Settings) {
             var inValue = new uploadDocumentRequest(Document, Attachment, Settings);
             var retVal = ((wsupload) this).uploadDocument(inValue);
-            return retVal.uploadResponse;
+            return retVal.@return;
         }
     }
 }
