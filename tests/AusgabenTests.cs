@@ -1,6 +1,7 @@
 /*
- * Rows of the expenses journal as AusgabenViewItem builds them from stored bookings and from an
- * open invoice or credit note. The running balance, the split of payments by VAT rate and the
+ * Rows of the expenses journal as AusgabenViewItem builds them from stored bookings (each type the
+ * form writes also one the "Buchungen" list reads) and from an open invoice or credit note. The
+ * running balance, the split of payments by VAT rate and the
  * debit/credit lines are computed inside AusgabenUserControl (a WPF UserControl, not loadable under
  * Mono) and are not reached here.
  */
@@ -47,6 +48,32 @@ namespace EasyFirma.Tests
             var zahlung = Buchung(BuchungTyp.Zahlung, "Bank (2800)", null, 50m, 0.2m);
             zahlung.DokumentReference.EntityKey = new EntityKey("DalContainer.Dokumente", "ID", dokumentId);
             Assert.Equal(dokumentId, new AusgabenViewItem(zahlung).DokumentId);
+        }
+
+        [Fact]
+        public void EachBookingOfTheFormIsListedAndJournalledUnderTheNameOfItsTypeBox()
+        {
+            // The types of AusgabenDal.ReadAllManual's query (the "Buchungen" list; Mono opens no
+            // ObjectContext) and the type branches of AusgabenUserControl.ComputeBuchungen.
+            var liste = new[] { BuchungTyp.GgbBgBau, BuchungTyp.GgbBgDienstleistung, BuchungTyp.Manuell, BuchungTyp.SachbezugPkw, BuchungTyp.SteuerlicheBetriebsMittel, BuchungTyp.SyncAusgabe, BuchungTyp.Umbuchung };
+            var journal = new[]
+            {
+                new[] { BuchungTyp.Buchung, BuchungTyp.Einlage, BuchungTyp.Entnahme, BuchungTyp.Eröffnung },
+                new[] { BuchungTyp.Einnahme, BuchungTyp.SonstigeEinnahme }, new[] { BuchungTyp.Ausgabe, BuchungTyp.AusgabeNeu },
+                new[] { BuchungTyp.Zahlung }, new[] { BuchungTyp.ZahlungGutschrift }, new[] { BuchungTyp.Gebühr }, new[] { BuchungTyp.Skonto }
+            };
+            // MapAusgabenViewItem's type for each entry of the type box, in the box's order.
+            var form = new[] { BuchungTyp.AusgabeNeu, BuchungTyp.Buchung, BuchungTyp.Einlage, BuchungTyp.Entnahme, BuchungTyp.Eröffnung, BuchungTyp.SonstigeEinnahme };
+            var typBox = new[] { "Ausgabe", "Buchung", "Einlage", "Entnahme", "Eröffnung", "sonst. Einnahme" };
+
+            for (var i = 0; i < form.Length; i++)
+            {
+                var buchung = Buchung(form[i], "Bank (2800)", "Kassa (2700)", 100m, 0m);
+                Assert.Contains(liste, x => buchung.Typ == (int)x);
+                var zeile = new AusgabenViewItem(buchung);
+                Assert.Equal(typBox[i], zeile.TypText);
+                Assert.Single(journal, x => Array.IndexOf(x, zeile.Typ) >= 0);
+            }
         }
 
         [Fact]

@@ -72,6 +72,13 @@ namespace EasyFirma.Konfig
     /// Zahlung, Gutschrift (payment of a credit note) and Skontobetrag are the payments of a
     /// document. Skonto, Gebühr and ZahlungGutschrift are the names the expenses screen uses for
     /// the bookings that the payment window writes as Skontobetrag, Gebühren and Gutschrift.
+    /// The expenses screen's form (and its e-invoice import) writes AusgabeNeu, Buchung, Einlage,
+    /// Entnahme, Eröffnung and SonstigeEinnahme, which share the numbers of the types that its
+    /// "Buchungen" list reads (AusgabenDal.ReadAllManual); the journal knows them by the form's
+    /// names. A synced expense (SyncAusgabe) so reads as an AusgabeNeu. Enum.GetName finds a shared
+    /// number by a binary search over the members in declaration order, so the order within each
+    /// pair decides the name shown: it gives Buchung, Einlage, Entnahme and Eröffnung, the names
+    /// the form's type box knows (AusgabeNeu and SonstigeEinnahme get their own text).
     /// </summary>
     public enum BuchungTyp
     {
@@ -83,21 +90,21 @@ namespace EasyFirma.Konfig
         Gebühren = 4,
         Gebühr = 4,
         Manuell = 5,
+        Eröffnung = 5,
+        Buchung = 6,
         Umbuchung = 6,
         GgbBgBau = 7,
+        SonstigeEinnahme = 7,
         GgbBgDienstleistung = 8,
+        Entnahme = 9,
         SachbezugPkw = 9,
         SteuerlicheBetriebsMittel = 10,
+        Einlage = 10,
         SyncAusgabe = 11,
+        AusgabeNeu = 11,
         Skontobetrag = 12,
         Skonto = 12,
-        OffeneForderung = 13,
-        AusgabeNeu = 14,
-        Buchung = 15,
-        Einlage = 16,
-        Entnahme = 17,
-        Eröffnung = 18,
-        SonstigeEinnahme = 19
+        OffeneForderung = 13
     }
 
     /// <summary>
