@@ -126,6 +126,18 @@ namespace EasyFirma.UserControls.ViewItems
             }
         }
 
+        /// <summary>
+        /// The other end mode ("Bis zum"), which MapItem stores for every schedule not ended by
+        /// its count.
+        /// </summary>
+        public bool IstBisDatum
+        {
+            get
+            {
+                return !IstBisAnzahl;
+            }
+        }
+
         public int? Interval { get; set; }
 
         public string IntervalTyp { get; set; }
