@@ -169,7 +169,8 @@ namespace EasyFirma.Konfig
 
         /// <summary>
         /// The number in an editor's raw value whatever the culture: a number as it is, a text
-        /// with a decimal comma or point ("97,50" and "97.50" both give 97.5). Null for an empty
+        /// with a decimal comma or point ("97,50" and "97.50" both give 97.5), its thousands
+        /// grouped by the other mark ("1.190,00" and "1,190.00" give 1190). Null for an empty
         /// or unreadable value.
         /// </summary>
         public static decimal? GetDecimalEnUs(this object pValue)
@@ -179,8 +180,13 @@ namespace EasyFirma.Konfig
             {
                 return ParseDecimal(pValue, CultureInfo.InvariantCulture);
             }
+            text = text.Trim();
+            if (text.LastIndexOf(',') > text.LastIndexOf('.'))
+            {
+                text = text.Replace(".", string.Empty).Replace(',', '.');
+            }
             decimal result;
-            if (decimal.TryParse(text.Trim().Replace(',', '.'), NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out result))
+            if (decimal.TryParse(text, NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out result))
             {
                 return result;
             }

@@ -3,14 +3,13 @@
  * system's mail program through Simple MAPI (MAPISendMail in MAPI32.DLL). The mail program shows
  * its compose dialog (MAPI_DIALOG), asking for a logon first where it needs one (MAPI_LOGON_UI),
  * and the user sends or discards the mail there. The call runs on its own STA thread; ShowDialog
- * waits for it and throws any failure to its caller, while a cancelled dialog is no failure. The
+ * does not wait for it, and a failure is shown there, while a cancelled dialog is no failure. The
  * nested MAPIHelperInterop holds the MAPI structures and the import; Recipient and
  * RecipientCollection (MapiMail.cs) marshal the recipients into MapiRecipDesc entries.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -47,12 +46,12 @@ namespace EasyFirma.Konfig
 		public List<string> Files { get; } = new List<string>();
 
 		/// <summary>
-		/// Opens the mail program's compose dialog filled with this message and returns when the
-		/// dialog is closed. A MAPI error, or a missing MAPI32.DLL, is thrown here.
+		/// Opens the mail program's compose dialog filled with this message and returns at once, so
+		/// the program's windows stay usable. A MAPI error, or a missing MAPI32.DLL, is shown and
+		/// logged on the mail thread.
 		/// </summary>
 		public void ShowDialog()
 		{
-			Exception fehler = null;
 			var thread = new Thread(() =>
 			{
 				try
@@ -61,14 +60,11 @@ namespace EasyFirma.Konfig
 				}
 				catch (Exception ex)
 				{
-					fehler = ex;
+					Common.HandleException(ex, true, false);
 				}
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			thread.Join();
-			if (fehler != null)
-				ExceptionDispatchInfo.Capture(fehler).Throw();
 		}
 
 		private void SendMail()

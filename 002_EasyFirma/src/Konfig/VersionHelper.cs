@@ -27,16 +27,22 @@ namespace EasyFirma.Konfig
             }
             using (var client = new WebClient())
             {
-                return Version.Parse(client.DownloadString(url).Trim());
+                // A missing build or revision counts as 0, so "2.15" shows as 2.15.0.
+                var version = Version.Parse(client.DownloadString(url).Trim());
+                return new Version(version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0));
             }
         }
 
         /// <summary>
-        /// pManual: asked for through the menu, so the user also hears when there is no newer
-        /// version or none could be found.
+        /// pManual: asked for through the menu, so the version is read when none was passed and
+        /// the user also hears when there is no newer version or none could be found.
         /// </summary>
         public static void ShowUpdateWindow(Window pOwner, Version pInternetVersion, bool pManual)
         {
+            if (pManual && pInternetVersion == null)
+            {
+                pInternetVersion = GetInternetVersion();
+            }
             string text;
             if (pInternetVersion != null && pInternetVersion > GetAssemblyVersion())
             {

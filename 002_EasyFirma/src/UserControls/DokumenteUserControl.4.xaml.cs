@@ -179,6 +179,9 @@ namespace EasyFirma.UserControls
       InitControlNames(controlName);
       PreisLayoutControlItem.Caption = EinstellungCache.BruttoNettoText;
       miImportRechnungCsv.Visibility = Visibility.Collapsed;
+      if (VersionCache.HasCsvImport) {
+        miImportRechnungCsv.Visibility = Visibility.Visible;
+      }
 
       // The edition can only hide items shown by InitControlNames. Example: an invoice on Standard
       // first gets BtnWiederholung made visible, then collapsed here. Version codes without a case

@@ -61,6 +61,8 @@ namespace EasyFirma.UserControls
 
             kundenListBox.OpenKunde += kundenListBox_OpenKunde;
             produkteListBox.OpenProdukt += ProdukteListBox_OnOpenProdukt;
+            kundenListBox.MouseDoubleClick += KundenListBoxMouseDoubleClick;
+            produkteListBox.MouseDoubleClick += ProdukteListBox_OnMouseDoubleClick;
         }
 
         /// <summary>

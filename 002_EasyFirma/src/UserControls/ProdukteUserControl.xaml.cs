@@ -1,7 +1,7 @@
 /*
  * Drives the products screen, built like the customers and contracts screens: a home tab that
- * leads back to the start screen, a search-filtered grid of products with a saved layout, and a tab
- * with the document positions of the current product. Products are read through ProduktDal into
+ * leads back to the start screen and a search-filtered grid of products with a saved layout.
+ * Products are read through ProduktDal into
  * _produkteList, which backs the collection view that the grid binds to through DataContext; the
  * search box filters them with Helpers.SearchInProdukte once its input timer ticks. The price
  * column shows Produkt.Preis, gross or net as the settings say, and the stock columns show only in
@@ -187,12 +187,6 @@ namespace EasyFirma.UserControls
                 NavigateHome();
                 Mouse.OverrideCursor = null;
             }
-
-            // Case Positionen des Produkts
-            if (PanelsDocumentGroup.SelectedTabIndex == 2)
-            {
-                DataBindHistorie(GetCurrentItem());
-            }
         }
 
         /// <summary>
@@ -204,31 +198,6 @@ namespace EasyFirma.UserControls
             {
                 RaiseEvent(new ShowEventsArgs() { ControlType = ControlType.StartControl, RoutedEvent = LoadControl });
             }
-        }
-
-        /// <summary>
-        /// One row for each document position of the product, newest document first, as the
-        /// product dialog builds its history.
-        /// </summary>
-        void DataBindHistorie(Produkt pItem)
-        {
-            List<ProduktPositionHistorieViewItem> lItems = new List<ProduktPositionHistorieViewItem>();
-            if (pItem != null)
-            {
-                using (var dal = new DalContainer())
-                {
-                    Produkt lProdukt = dal.Produkte.FirstOrDefault(x => x.ID == pItem.ID);
-                    if (lProdukt != null)
-                    {
-                        foreach (Position lPosition in lProdukt.Positionen.ToList())
-                        {
-                            lPosition.Dokumente.Calc();
-                            lItems.Add(new ProduktPositionHistorieViewItem(lPosition, lItems.Count + 1));
-                        }
-                    }
-                }
-            }
-            historieDataGrid.ItemsSource = lItems.OrderByDescending(x => x.DokumentDatum).ThenBy(x => x.Typ).ThenBy(x => x.Index).ToList();
         }
 
         void TbSearchEditValueChanged(object sender, EditValueChangedEventArgs e)

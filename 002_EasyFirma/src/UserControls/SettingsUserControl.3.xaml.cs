@@ -616,7 +616,11 @@ namespace EasyFirma.UserControls
 					currentDokumentTypMahnung,
 					true, rtfHaupttextMahnung.RtfText);
 
-				RefreshReport(currentReportMahnung, currentDokumentTypMahnung);
+				// The third argument is the name of the currentDokumentTypMahnung enum member. In
+				// the four-text calls, this position holds the header text.
+				RefreshReport(currentReportMahnung,
+					currentDokumentTypMahnung,
+					Enum.GetName(typeof (DokumentTyp), currentDokumentTypMahnung));
 			}
 			catch (Exception exp)
 			{
@@ -818,8 +822,8 @@ namespace EasyFirma.UserControls
 
 
 		/// <summary>
-		/// Saves the closing text as the standard entry and refreshes from the report and type only,
-		/// like the header standard handler.
+		/// Saves the closing text as the standard entry. Like the body standard handler, it passes
+		/// the enum member name as the third argument.
 		/// </summary>
 		private void SchlusstextStandardClickMahnung(object sender, RoutedEventArgs e)
 		{
@@ -833,7 +837,9 @@ namespace EasyFirma.UserControls
 					currentDokumentTypMahnung,
 					true, rtfSchlusstextMahnung.RtfText);
 
-				RefreshReport(currentReportMahnung, currentDokumentTypMahnung);
+				RefreshReport(currentReportMahnung,
+					currentDokumentTypMahnung,
+					Enum.GetName(typeof(DokumentTyp), currentDokumentTypMahnung));
 			}
 			catch (Exception exp)
 			{

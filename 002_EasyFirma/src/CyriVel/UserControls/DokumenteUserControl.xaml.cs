@@ -662,11 +662,12 @@ namespace EasyFirma.UserControls
                         {
                             // The handler is detached while the toggle is reset, so setting it
                             // back to false does not run this method again, and is attached
-                            // afterwards.
+                            // afterwards; MapDok then keeps the stored surcharge rates.
                             tbKeineUSt.Unchecked -= CheckKeineUStChecked;
                             tbKeineUSt.IsChecked = false;
                             tbKeineUSt.EditValue = false;
                             tbKeineUSt.Unchecked += CheckKeineUStChecked;
+                            _ZuAbSchlagUSt1 = _ZuAbSchlagUSt2 = null;
                         }
                         else
                         {
@@ -701,9 +702,10 @@ namespace EasyFirma.UserControls
             else
             {
                 // Unticking by the user marks the document as changed; a change from binding does
-                // not.
+                // not. MapDok keeps the stored surcharge rates again.
                 if (tbKeineUSt != null && tbKeineUSt.IsKeyboardFocusWithin)
                     isDirty = true;
+                _ZuAbSchlagUSt1 = _ZuAbSchlagUSt2 = null;
                 // The default rate is only restored when no position is selected, so a selected
                 // position's rate stays in the box.
                 if (positonenLb.SelectedItem == null)
