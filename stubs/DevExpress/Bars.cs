@@ -1,14 +1,19 @@
 /*
  * STAND-IN for the DevExpress WPF bars (DevExpress.Xpf.Bars, and the office colour item of
- * DevExpress.Xpf.Office.UI): BarManager shows its content and holds its bars and items, which are
- * not drawn; a bar item holds its content and command. A BarButtonItem placed in a grid's row menu
+ * DevExpress.Xpf.Office.UI): BarManager shows each bar as a WPF ToolBar above its content, with a
+ * button for each linked item that runs the item's command on the rich text editor that names the
+ * manager, or a list to choose from where the command applies a chosen value (font, size, colour).
+ * A BarContainerControl shows nothing itself. A BarButtonItem placed in a grid's row menu
  * (TableView.RowCellMenuCustomizations) raises ItemClick when that menu entry is clicked.
  */
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Xpf.RichEdit;
 
 namespace DevExpress.Xpf.Bars
 {
@@ -30,13 +35,16 @@ namespace DevExpress.Xpf.Bars
     {
     }
 
-    /// <summary>Shows its content; the bars and items are only held.</summary>
-    public class BarManager : ContentControl
+    /// <summary>Shows its bars as ToolBars above its content.</summary>
+    public class BarManager : HeaderedContentControl
     {
+        private RichEditControl _editor;
+
         public BarManager()
         {
             Bars = new ObservableCollection<Bar>();
             Items = new ObservableCollection<BarItem>();
+            Template = Docking.GroupLayout.HeaderedTemplate(Dock.Top);
         }
 
         public ObservableCollection<Bar> Bars { get; }
@@ -44,6 +52,54 @@ namespace DevExpress.Xpf.Bars
         public ObservableCollection<BarItem> Items { get; }
 
         public GlyphSize ToolbarGlyphSize { get; set; }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            ShowBars(_editor);
+        }
+
+        /// <summary>Builds a ToolBar of each bar's item links, acting on editor.</summary>
+        internal void ShowBars(RichEditControl editor)
+        {
+            _editor = editor;
+            var tray = new ToolBarTray();
+            foreach (var bar in Bars)
+            {
+                var toolBar = new ToolBar();
+                foreach (var item in bar.ItemLinks.Select(x => Items.FirstOrDefault(y => y.Name == x.BarItemName)).Where(x => x != null))
+                {
+                    toolBar.Items.Add(ItemControl(item));
+                }
+                tray.ToolBars.Add(toolBar);
+            }
+            Header = tray;
+        }
+
+        private FrameworkElement ItemControl(BarItem item)
+        {
+            var format = item.Command as FormatCommand;
+            if (format == null)
+            {
+                var routed = item.Command as RoutedUICommand;
+                return new Button { Content = (item as BarButtonItem)?.Content ?? routed?.Text ?? item.Name, Command = item.Command, CommandTarget = _editor };
+            }
+            var box = new ComboBox { ItemsSource = format.Values, ToolTip = format.Text, MinWidth = 50 };
+            var edit = item as BarEditItem;
+            if (edit != null && edit.EditWidth > 0)
+            {
+                box.Width = edit.EditWidth;
+            }
+            box.SelectionChanged += (s, e) =>
+            {
+                if (box.SelectedItem != null && _editor != null)
+                {
+                    format.Execute(box.SelectedItem, _editor);
+                    _editor.Focus();
+                }
+            };
+            return box;
+        }
     }
 
     public class Bar : FrameworkContentElement

@@ -2,8 +2,11 @@
  * STAND-IN for the DevExpress WPF editors (DevExpress.Xpf.Editors): each editor is the plain WPF
  * control it resembles and keeps its EditValue in step with that control's own value (TextEdit
  * with Text, ComboBoxEdit with SelectedItem or the typed text, DateEdit with SelectedDate,
- * CheckEdit with IsChecked). EditValueChanged is raised whenever EditValue changes. A numeric mask
- * makes EditValue a decimal and formats it with the mask; there is no further mask handling.
+ * CheckEdit with IsChecked). EditValueChanged is raised whenever EditValue changes. As WPF's own
+ * controls do, an editor writes the user's input with SetCurrentValue, so a OneWay binding of its
+ * value stays. A numeric mask makes EditValue a decimal and formats it with the mask when the box
+ * is left; while the user types, a text set to the value just typed leaves the typed text as it is.
+ * There is no further mask handling.
  */
 using System;
 using System.Collections;
@@ -12,6 +15,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -65,6 +69,12 @@ namespace DevExpress.Xpf.Editors
             BaseEdit.EditValueProperty.AddOwner(typeof(TextEdit), BaseEdit.Metadata(OnEditValueChanged));
 
         private bool _syncing;
+        private bool _takingInput;
+
+        static TextEdit()
+        {
+            TextProperty.OverrideMetadata(typeof(TextEdit), new FrameworkPropertyMetadata { CoerceValueCallback = CoerceText });
+        }
 
         public event EditValueChangedEventHandler EditValueChanged;
 
@@ -74,6 +84,13 @@ namespace DevExpress.Xpf.Editors
         {
             get { return GetValue(EditValueProperty); }
             set { SetValue(EditValueProperty, value); }
+        }
+
+        /// <summary>Set by the program as the user's input is: a OneWay binding of Text stays.</summary>
+        public new string Text
+        {
+            get { return base.Text; }
+            set { SetCurrentValue(TextProperty, value); }
         }
 
         public string Mask { get; set; }
@@ -108,34 +125,79 @@ namespace DevExpress.Xpf.Editors
             {
                 return;
             }
-            EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
-            _syncing = true;
+            bool takingInput = _takingInput;
+            _takingInput = true;
             try
             {
-                EditValue = value;
+                EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
+                _syncing = true;
+                try
+                {
+                    SetCurrentValue(EditValueProperty, value);
+                }
+                finally
+                {
+                    _syncing = false;
+                }
+                EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(value));
             }
             finally
             {
-                _syncing = false;
+                _takingInput = takingInput;
             }
+        }
+
+        /// <summary>A numeric box shows its value in the mask's format once it is left.</summary>
+        protected override void OnLostKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnLostKeyboardFocus(e);
+            if (IsNumeric && !IsKeyboardFocusWithin)
+            {
+                SetTextFromValue(EditValue);
+            }
+        }
+
+        /// <summary>
+        /// While the user's input is handed on, a text that means the value the box holds, as the
+        /// typed text does, leaves the typed text and caret alone. Null becomes "", as in TextBox.
+        /// </summary>
+        private static object CoerceText(DependencyObject d, object value)
+        {
+            var edit = (TextEdit)d;
+            if (value == null)
+            {
+                return String.Empty;
+            }
+            if (edit._takingInput && value is string && Equals(edit.ParseText((string)value), edit.EditValue)
+                && Equals(edit.ParseText(edit.Text), edit.EditValue))
+            {
+                return edit.Text;
+            }
+            return value;
         }
 
         private static void OnEditValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var edit = (TextEdit)d;
-            if (!edit._syncing)
+            if (edit._syncing)
             {
-                edit._syncing = true;
-                try
-                {
-                    edit.Text = edit.FormatValue(e.NewValue);
-                }
-                finally
-                {
-                    edit._syncing = false;
-                }
+                return;
             }
+            edit.SetTextFromValue(e.NewValue);
             edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
+        }
+
+        private void SetTextFromValue(object value)
+        {
+            _syncing = true;
+            try
+            {
+                SetCurrentValue(TextProperty, FormatValue(value));
+            }
+            finally
+            {
+                _syncing = false;
+            }
         }
 
         private bool IsPercentMask
@@ -184,8 +246,9 @@ namespace DevExpress.Xpf.Editors
 
     /// <summary>
     /// A ComboBox whose EditValue is the selected item (its ValueMember value when one is set), or
-    /// the typed text when no item matches. With CheckedComboBoxStyleSettings each chosen item is
-    /// toggled in SelectedItems and EditValue holds the checked values.
+    /// the typed text when no item matches. With CheckedComboBoxStyleSettings each item the user
+    /// picks is toggled in SelectedItems, EditValue holds the checked values and the box shows them;
+    /// the program setting SelectedIndex or SelectedItem checks that item alone, null none.
     /// </summary>
     public class ComboBoxEdit : ComboBox
     {
@@ -249,7 +312,55 @@ namespace DevExpress.Xpf.Editors
 
         public string SeparatorString { get; set; }
 
-        public BaseEditStyleSettings StyleSettings { get; set; }
+        /// <summary>Checked style shows the checked items as the box's read-only text.</summary>
+        public BaseEditStyleSettings StyleSettings
+        {
+            get { return _styleSettings; }
+            set
+            {
+                _styleSettings = value;
+                if (IsChecked)
+                {
+                    IsEditable = true;
+                    IsReadOnly = true;
+                    IsTextSearchEnabled = false;
+                }
+            }
+        }
+
+        private BaseEditStyleSettings _styleSettings;
+
+        public new int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set
+            {
+                if (IsChecked)
+                {
+                    CheckOnly(value >= 0 && value < Items.Count ? Items[value] : null);
+                }
+                else
+                {
+                    base.SelectedIndex = value;
+                }
+            }
+        }
+
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (IsChecked)
+                {
+                    CheckOnly(value);
+                }
+                else
+                {
+                    base.SelectedItem = value;
+                }
+            }
+        }
 
         public ObservableCollection<object> SelectedItems { get; }
 
@@ -277,7 +388,7 @@ namespace DevExpress.Xpf.Editors
                 {
                     SelectedItems.Add(item);
                 }
-                SetFromSelection(SelectedItems.ToList(), String.Join(SeparatorString ?? ", ", SelectedItems));
+                SetFromSelection(SelectedItems.ToList(), CheckedText);
             }
             else if (!IsChecked)
             {
@@ -286,17 +397,33 @@ namespace DevExpress.Xpf.Editors
             SelectedIndexChanged?.Invoke(this, new RoutedEventArgs(e.RoutedEvent, this));
         }
 
+        private string CheckedText
+        {
+            get { return String.Join(SeparatorString ?? ", ", SelectedItems); }
+        }
+
+        private void CheckOnly(object item)
+        {
+            SelectedItems.Clear();
+            if (item != null)
+            {
+                SelectedItems.Add(item);
+            }
+            SetFromSelection(SelectedItems.ToList(), CheckedText);
+        }
+
+        /// <summary>In checked style the selection is cleared again, so any item can be picked next.</summary>
         private void SetFromSelection(object value, string text)
         {
             EditValueChanging?.Invoke(this, new EditValueChangingEventArgs(value));
             _syncing = true;
             try
             {
-                EditValue = value;
+                SetCurrentValue(EditValueProperty, value);
                 if (text != null)
                 {
-                    SelectedIndex = -1;
-                    Text = text;
+                    SetCurrentValue(SelectedIndexProperty, -1);
+                    SetCurrentValue(TextProperty, text);
                 }
             }
             finally
@@ -316,7 +443,7 @@ namespace DevExpress.Xpf.Editors
             _syncing = true;
             try
             {
-                EditValue = value;
+                SetCurrentValue(EditValueProperty, value);
             }
             finally
             {
@@ -351,20 +478,20 @@ namespace DevExpress.Xpf.Editors
                 {
                     SelectedItems.Add(item);
                 }
-                Text = String.Join(SeparatorString ?? ", ", SelectedItems);
+                SetCurrentValue(TextProperty, CheckedText);
                 return;
             }
             if (!String.IsNullOrEmpty(ValueMember))
             {
-                SelectedValue = value;
+                SetCurrentValue(SelectedValueProperty, value);
             }
             else
             {
-                SelectedItem = Items.Contains(value) ? value : null;
+                SetCurrentValue(SelectedItemProperty, Items.Contains(value) ? value : null);
             }
             if (SelectedItem == null)
             {
-                Text = value == null ? String.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
+                SetCurrentValue(TextProperty, value == null ? String.Empty : Convert.ToString(value, CultureInfo.CurrentCulture));
             }
         }
     }
@@ -406,7 +533,7 @@ namespace DevExpress.Xpf.Editors
             _syncing = true;
             try
             {
-                EditValue = SelectedDate;
+                SetCurrentValue(EditValueProperty, SelectedDate);
             }
             finally
             {
@@ -422,7 +549,7 @@ namespace DevExpress.Xpf.Editors
                 edit._syncing = true;
                 try
                 {
-                    edit.SelectedDate = e.NewValue == null ? (DateTime?)null : Convert.ToDateTime(e.NewValue, CultureInfo.CurrentCulture);
+                    edit.SetCurrentValue(SelectedDateProperty, e.NewValue == null ? (DateTime?)null : Convert.ToDateTime(e.NewValue, CultureInfo.CurrentCulture));
                 }
                 finally
                 {
@@ -470,7 +597,7 @@ namespace DevExpress.Xpf.Editors
             _syncing = true;
             try
             {
-                EditValue = IsChecked;
+                SetCurrentValue(EditValueProperty, IsChecked);
             }
             finally
             {
@@ -486,7 +613,7 @@ namespace DevExpress.Xpf.Editors
                 edit._syncing = true;
                 try
                 {
-                    edit.IsChecked = e.NewValue == null ? (bool?)null : Convert.ToBoolean(e.NewValue, CultureInfo.InvariantCulture);
+                    edit.SetCurrentValue(IsCheckedProperty, e.NewValue == null ? (bool?)null : Convert.ToBoolean(e.NewValue, CultureInfo.InvariantCulture));
                 }
                 finally
                 {

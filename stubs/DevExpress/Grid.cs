@@ -4,7 +4,9 @@
  * (sorted and filtered) view. Unbound columns ask CustomUnboundColumnData for their values and hand
  * changed values back through it. TableView holds the view settings and applies them to its grid.
  * FilterString understands the one form the program uses, "[Field] In ('a','b')". The layout
- * saved to XML is the columns' width, visibility, order and sorting.
+ * saved to XML is the columns' width, visibility, order and sorting. As in a DevExpress grid, the
+ * focused row, the selection and the items' current item move together, a cell of a read-only
+ * property is not edited, the Del key deletes no row, and the total summary is shown below the rows.
  */
 using System;
 using System.Collections.ObjectModel;
@@ -18,6 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Xml.Linq;
 using DevExpress.Data;
 using DevExpress.Utils;
@@ -66,18 +69,44 @@ namespace DevExpress.Xpf.Grid
 
     public abstract class DataControlBase : DataGrid
     {
+        /// <summary>
+        /// Of its own name, so that compiled XAML, which sets an attribute through the dependency
+        /// property of that name, finds this one before DataGrid's Boolean one; it switches that one.
+        /// </summary>
+        public static new readonly DependencyProperty AutoGenerateColumnsProperty =
+            DependencyProperty.Register("AutoGenerateColumns", typeof(AutoGenerateColumnsMode), typeof(DataControlBase),
+                new PropertyMetadata(AutoGenerateColumnsMode.None, (d, e) =>
+                    d.SetValue(DataGrid.AutoGenerateColumnsProperty, (AutoGenerateColumnsMode)e.NewValue != AutoGenerateColumnsMode.None)));
+
         protected DataControlBase()
         {
-            AutoGenerateColumns = AutoGenerateColumnsMode.None;
+            base.AutoGenerateColumns = false;
             CanUserAddRows = false;
+            CanUserDeleteRows = false;
+            IsSynchronizedWithCurrentItem = true;
         }
 
         public static bool AllowInfiniteGridSize { get; set; }
 
         public new AutoGenerateColumnsMode AutoGenerateColumns
         {
-            get { return base.AutoGenerateColumns ? AutoGenerateColumnsMode.AddNew : AutoGenerateColumnsMode.None; }
-            set { base.AutoGenerateColumns = value != AutoGenerateColumnsMode.None; }
+            get { return (AutoGenerateColumnsMode)GetValue(AutoGenerateColumnsProperty); }
+            set { SetValue(AutoGenerateColumnsProperty, value); }
+        }
+
+        /// <summary>The focused row; setting it selects that row alone and brings it into view.</summary>
+        public new object CurrentItem
+        {
+            get { return base.CurrentItem; }
+            set
+            {
+                SelectedItem = value;
+                SetCurrentValue(CurrentItemProperty, value);
+                if (value != null)
+                {
+                    ScrollIntoView(value);
+                }
+            }
         }
 
         public bool AutoPopulateColumns
@@ -117,6 +146,28 @@ namespace DevExpress.Xpf.Grid
             Items.Refresh();
         }
 
+        /// <summary>A single selected row becomes the focused row too.</summary>
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedItems.Count == 1 && !Equals(base.CurrentItem, SelectedItem))
+            {
+                SetCurrentValue(CurrentItemProperty, SelectedItem);
+            }
+        }
+
+        /// <summary>A cell whose field is a read-only property is not edited.</summary>
+        protected override void OnBeginningEdit(DataGridBeginningEditEventArgs e)
+        {
+            var column = e.Column as GridColumn;
+            if (column != null && column.UnboundType == UnboundColumnType.Bound && !String.IsNullOrEmpty(column.FieldName))
+            {
+                var property = TypeDescriptor.GetProperties(e.Row.Item)[column.FieldName];
+                e.Cancel |= property != null && property.IsReadOnly;
+            }
+            base.OnBeginningEdit(e);
+        }
+
         internal static object ReadField(object row, string fieldName)
         {
             if (row == null)
@@ -130,11 +181,11 @@ namespace DevExpress.Xpf.Grid
 
     public class GridControl : DataControlBase
     {
+        private readonly TextBlock _summary = new TextBlock { Margin = new Thickness(2) };
         private TableView _view;
 
         public GridControl()
         {
-            TotalSummary = new Collection<GridSummaryItem>();
             Columns.CollectionChanged += (s, e) =>
             {
                 foreach (var column in Columns.OfType<GridColumn>())
@@ -146,7 +197,7 @@ namespace DevExpress.Xpf.Grid
 
         public event GridColumnDataEventHandler CustomUnboundColumnData;
 
-        public Collection<GridSummaryItem> TotalSummary { get; }
+        public Collection<GridSummaryItem> TotalSummary { get; } = new Collection<GridSummaryItem>();
 
         public TableView View
         {
@@ -235,6 +286,7 @@ namespace DevExpress.Xpf.Grid
 
         internal void ApplyView()
         {
+            ShowSummary();
             IsReadOnly = !_view.AllowEditing;
             ColumnWidth = _view.AutoWidth ? new DataGridLength(1, DataGridLengthUnitType.Star) : DataGridLength.Auto;
             if (_view.RowCellMenuCustomizations.Count > 0)
@@ -249,6 +301,46 @@ namespace DevExpress.Xpf.Grid
                 }
                 ContextMenu = menu;
             }
+        }
+
+        /// <summary>Puts the total summary line below the rows that the template shows.</summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            var border = VisualTreeHelper.GetChildrenCount(this) > 0 ? VisualTreeHelper.GetChild(this, 0) as Decorator : null;
+            if (border == null || border.Child == null || TotalSummary.Count == 0)
+            {
+                return;
+            }
+            (_summary.Parent as Panel)?.Children.Remove(_summary);
+            var rows = border.Child;
+            border.Child = null;
+            var panel = new DockPanel();
+            DockPanel.SetDock(_summary, Dock.Bottom);
+            panel.Children.Add(_summary);
+            panel.Children.Add(rows);
+            border.Child = panel;
+            ShowSummary();
+        }
+
+        protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            ShowSummary();
+        }
+
+        /// <summary>Each summary item as "column: Count=n" or "column: Sum=s" over the shown rows.</summary>
+        private void ShowSummary()
+        {
+            _summary.Visibility = _view != null && _view.ShowTotalSummary ? Visibility.Visible : Visibility.Collapsed;
+            _summary.Text = String.Join("    ", TotalSummary.Select(item =>
+            {
+                var column = Columns.OfType<GridColumn>().FirstOrDefault(x => x.FieldName == item.FieldName);
+                object value = item.SummaryType == SummaryItemType.Count
+                    ? (object)Items.Count
+                    : Items.Cast<object>().Sum(x => Convert.ToDecimal(ReadField(x, item.FieldName) ?? 0m, CultureInfo.CurrentCulture));
+                return String.Format(CultureInfo.CurrentCulture, "{0}: {1}={2}", column == null ? item.FieldName : column.Header, item.SummaryType, value);
+            }));
         }
 
         protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
@@ -442,10 +534,12 @@ namespace DevExpress.Xpf.Grid
     {
         private bool _allowEditing = true;
         private bool _autoWidth;
+        private bool _showTotalSummary;
 
         public TableView()
         {
             RowCellMenuCustomizations = new ObservableCollection<object>();
+            RowCellMenuCustomizations.CollectionChanged += (s, e) => Grid?.ApplyView();
         }
 
         public bool AllowEditing
@@ -470,7 +564,15 @@ namespace DevExpress.Xpf.Grid
 
         public bool ShowGroupPanel { get; set; }
 
-        public bool ShowTotalSummary { get; set; }
+        public bool ShowTotalSummary
+        {
+            get { return _showTotalSummary; }
+            set
+            {
+                _showTotalSummary = value;
+                Grid?.ApplyView();
+            }
+        }
 
         /// <summary>Bar items that the grid offers in its row context menu.</summary>
         public ObservableCollection<object> RowCellMenuCustomizations { get; }

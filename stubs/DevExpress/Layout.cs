@@ -1,9 +1,10 @@
 /*
  * STAND-IN for the DevExpress docking suite (DevExpress.Xpf.Docking) and layout control
  * (DevExpress.Xpf.LayoutControl): groups place their children in one row or column, panels and
- * items are headered content controls showing their caption or label, a DocumentGroup is a tab
- * control of DocumentPanels. Nothing docks, floats or is dragged. The layout saved to XML
- * is the visibility of the named items and the selected tab of each document group.
+ * items and groups are shown with their caption, header or label, a DocumentGroup is a tab
+ * control of DocumentPanels. Nothing docks, floats or is dragged. The layout saved to XML is the
+ * visibility of the manager's own named layout items (not those of nested managers or user controls)
+ * and the selected tab of each document group.
  */
 using System;
 using System.Collections.Generic;
@@ -59,16 +60,18 @@ namespace DevExpress.Xpf.Docking
             }
         }
 
+        /// <summary>The named layout items below parent, short of nested managers and user controls.</summary>
         private static IEnumerable<FrameworkElement> Named(DependencyObject parent)
         {
             foreach (object child in LogicalTreeHelper.GetChildren(parent))
             {
                 var element = child as FrameworkElement;
-                if (element == null)
+                if (element == null || element is DockLayoutManager || element is UserControl)
                 {
                     continue;
                 }
-                if (!String.IsNullOrEmpty(element.Name))
+                if (!String.IsNullOrEmpty(element.Name)
+                    && (element is LayoutGroup || element is LayoutPanel || element is LayoutControlItem || element is DocumentPanel))
                 {
                     yield return element;
                 }
@@ -81,12 +84,15 @@ namespace DevExpress.Xpf.Docking
     }
 
     /// <summary>
-    /// Holds layout items: a plain group places them side by side (Orientation), a DocumentGroup
-    /// shows them as tabs. SelectedTabIndex is the selected tab; SelectedItemChanged reports its change.
+    /// Holds layout items: a plain group places them side by side (Orientation) below its caption,
+    /// a DocumentGroup shows them as tabs. SelectedTabIndex is the selected tab; SelectedItemChanged
+    /// reports its change.
     /// </summary>
     public class LayoutGroup : TabControl
     {
         private Orientation _orientation = Orientation.Horizontal;
+        private string _caption;
+        private bool _showCaption = true;
 
         public LayoutGroup()
         {
@@ -99,9 +105,25 @@ namespace DevExpress.Xpf.Docking
 
         public event SelectedItemChangedEventHandler SelectedItemChanged;
 
-        public string Caption { get; set; }
+        public string Caption
+        {
+            get { return _caption; }
+            set
+            {
+                _caption = value;
+                ShowCaptionText();
+            }
+        }
 
-        public bool ShowCaption { get; set; }
+        public bool ShowCaption
+        {
+            get { return _showCaption; }
+            set
+            {
+                _showCaption = value;
+                ShowCaptionText();
+            }
+        }
 
         public GroupBorderStyle GroupBorderStyle { get; set; }
 
@@ -129,6 +151,22 @@ namespace DevExpress.Xpf.Docking
         protected override bool IsItemItsOwnContainerOverride(object item)
         {
             return !IsTabbed || base.IsItemItsOwnContainerOverride(item);
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            ShowCaptionText();
+        }
+
+        private void ShowCaptionText()
+        {
+            var caption = GetTemplateChild(GroupLayout.CaptionName) as TextBlock;
+            if (caption != null)
+            {
+                caption.Text = _showCaption ? _caption : null;
+                caption.Visibility = _showCaption && !String.IsNullOrEmpty(_caption) ? Visibility.Visible : Visibility.Collapsed;
+            }
         }
 
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
@@ -310,9 +348,19 @@ namespace DevExpress.Xpf.Docking
             return fills ? new GridLength(1, GridUnitType.Star) : GridLength.Auto;
         }
 
+        internal const string CaptionName = "PART_Caption";
+
+        /// <summary>The items below a caption line (a TextBlock named CaptionName).</summary>
         internal static ControlTemplate ItemsTemplate()
         {
-            return new ControlTemplate(typeof(ItemsControl)) { VisualTree = new FrameworkElementFactory(typeof(ItemsPresenter)) };
+            var panel = new FrameworkElementFactory(typeof(DockPanel));
+            var caption = new FrameworkElementFactory(typeof(TextBlock), CaptionName);
+            caption.SetValue(DockPanel.DockProperty, Dock.Top);
+            caption.SetValue(FrameworkElement.MarginProperty, new Thickness(2));
+            caption.SetValue(UIElement.VisibilityProperty, Visibility.Collapsed);
+            panel.AppendChild(caption);
+            panel.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
+            return new ControlTemplate(typeof(ItemsControl)) { VisualTree = panel };
         }
 
         internal static ControlTemplate HeaderedTemplate(Dock headerDock)
@@ -357,12 +405,27 @@ namespace DevExpress.Xpf.LayoutControl
         GroupBox
     }
 
-    /// <summary>Places its children side by side (Orientation) in a Grid.</summary>
+    /// <summary>Places its children side by side (Orientation) in a Grid, its header first.</summary>
     public class LayoutGroup : WpfGrid
     {
         private Orientation _orientation = Orientation.Horizontal;
+        private object _header;
+        private TextBlock _headerText;
 
-        public object Header { get; set; }
+        public object Header
+        {
+            get { return _header; }
+            set
+            {
+                _header = value;
+                if (_headerText == null)
+                {
+                    _headerText = new TextBlock { Margin = new Thickness(2) };
+                    Children.Insert(0, _headerText);
+                }
+                _headerText.Text = Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
+            }
+        }
 
         public LayoutGroupView View { get; set; }
 

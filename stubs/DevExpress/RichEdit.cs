@@ -4,26 +4,41 @@
  * WPF's own RTF converter; the Windows Forms RichEditControl (DevExpress.XtraRichEdit) is a Windows
  * Forms RichTextBox whose Document (DevExpress.XtraRichEdit.API.Native) is a thin view of it, where
  * positions and ranges count the characters of its Text. RichEditUICommand offers the WPF editing
- * commands under the names that the XAML binds, where WPF has one (not for font name, size and
- * colours).
+ * commands under the names that the XAML binds; for font name, size and colours, which WPF has no
+ * command for, it offers commands that apply the chosen value to the editor's selection.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using System.Windows.Media;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.RichEdit
 {
+    /// <summary>A RichTextBox; the toolbars of its BarManager act on it.</summary>
     public class RichEditControl : RichTextBox
     {
         public static readonly DependencyProperty BarManagerProperty =
-            DependencyProperty.Register("BarManager", typeof(Bars.BarManager), typeof(RichEditControl));
+            DependencyProperty.Register("BarManager", typeof(Bars.BarManager), typeof(RichEditControl),
+                new PropertyMetadata((d, e) => (e.NewValue as Bars.BarManager)?.ShowBars((RichEditControl)d)));
+
+        static RichEditControl()
+        {
+            foreach (var command in new[] { FormatCommand.FontName, FormatCommand.FontSize, FormatCommand.BackColor, FormatCommand.ForeColor })
+            {
+                CommandManager.RegisterClassCommandBinding(typeof(RichEditControl), new CommandBinding(command,
+                    (s, e) => ((RichTextBox)s).Selection.ApplyPropertyValue(command.Property, command.ToValue(e.Parameter)),
+                    (s, e) => e.CanExecute = e.Parameter != null));
+            }
+        }
 
         public Bars.BarManager BarManager
         {
@@ -58,6 +73,26 @@ namespace DevExpress.Xpf.RichEdit
     /// <summary>The commands that the toolbar items bind, by name.</summary>
     public class RichEditUICommand
     {
+        public ICommand FormatFontName
+        {
+            get { return FormatCommand.FontName; }
+        }
+
+        public ICommand FormatFontSize
+        {
+            get { return FormatCommand.FontSize; }
+        }
+
+        public ICommand FormatFontBackColor
+        {
+            get { return FormatCommand.BackColor; }
+        }
+
+        public ICommand FormatFontForeColor
+        {
+            get { return FormatCommand.ForeColor; }
+        }
+
         public ICommand FormatFontBold
         {
             get { return EditingCommands.ToggleBold; }
@@ -106,6 +141,52 @@ namespace DevExpress.Xpf.RichEdit
 
     public class RichEditFontSizeEditSettings : BaseEditSettings
     {
+    }
+
+    /// <summary>
+    /// Sets Property of the selection to the chosen one of Values (the command's parameter), which
+    /// ToValue turns into the property's value: font families, sizes in points, colour names.
+    /// </summary>
+    internal class FormatCommand : RoutedUICommand
+    {
+        internal static readonly FormatCommand FontName = new FormatCommand("Font", TextElement.FontFamilyProperty,
+            Fonts.SystemFontFamilies.OrderBy(x => x.Source).ToList(), x => x);
+
+        internal static readonly FormatCommand FontSize = new FormatCommand("Size", TextElement.FontSizeProperty,
+            new List<object> { 8d, 9d, 10d, 11d, 12d, 14d, 16d, 18d, 20d, 22d, 24d, 26d, 28d, 36d, 48d, 72d }, x => Convert.ToDouble(x) * 96 / 72);
+
+        internal static readonly FormatCommand BackColor = new FormatCommand("Background", TextElement.BackgroundProperty, ColorNames(), ToBrush);
+
+        internal static readonly FormatCommand ForeColor = new FormatCommand("Foreground", TextElement.ForegroundProperty, ColorNames(), ToBrush);
+
+        private readonly Func<object, object> _toValue;
+
+        private FormatCommand(string text, DependencyProperty property, System.Collections.IList values, Func<object, object> toValue)
+            : base(text, text, typeof(FormatCommand))
+        {
+            Property = property;
+            Values = values;
+            _toValue = toValue;
+        }
+
+        internal DependencyProperty Property { get; }
+
+        internal System.Collections.IList Values { get; }
+
+        internal object ToValue(object choice)
+        {
+            return _toValue(choice);
+        }
+
+        private static List<string> ColorNames()
+        {
+            return typeof(Colors).GetProperties(BindingFlags.Public | BindingFlags.Static).Select(x => x.Name).ToList();
+        }
+
+        private static object ToBrush(object name)
+        {
+            return new BrushConverter().ConvertFromString((string)name);
+        }
     }
 
     internal static class RtfConverter
