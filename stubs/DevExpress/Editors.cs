@@ -5,8 +5,8 @@
  * CheckEdit with IsChecked). EditValueChanged is raised whenever EditValue changes. As WPF's own
  * controls do, an editor writes the user's input with SetCurrentValue, so a OneWay binding of its
  * value stays. A numeric mask makes EditValue a decimal and formats it with the mask when the box
- * is left; while the user types, a text set to the value just typed leaves the typed text as it is.
- * There is no further mask handling.
+ * is left; while the user types, a text set to the value or number just typed leaves the typed text
+ * as it is, and another text leaves the caret at its end. There is no further mask handling.
  */
 using System;
 using System.Collections;
@@ -159,7 +159,8 @@ namespace DevExpress.Xpf.Editors
 
         /// <summary>
         /// While the user's input is handed on, a text that means the value the box holds, as the
-        /// typed text does, leaves the typed text and caret alone. Null becomes "", as in TextBox.
+        /// typed text does, or the same number as the typed text ("5," for 5), leaves the typed
+        /// text and caret alone. Null becomes "", as in TextBox.
         /// </summary>
         private static object CoerceText(DependencyObject d, object value)
         {
@@ -168,12 +169,20 @@ namespace DevExpress.Xpf.Editors
             {
                 return String.Empty;
             }
-            if (edit._takingInput && value is string && Equals(edit.ParseText((string)value), edit.EditValue)
-                && Equals(edit.ParseText(edit.Text), edit.EditValue))
+            if (edit._takingInput && value is string && (Equals(edit.ParseText((string)value), edit.EditValue)
+                && Equals(edit.ParseText(edit.Text), edit.EditValue) || SameNumber((string)value, edit.Text)))
             {
                 return edit.Text;
             }
             return value;
+        }
+
+        private static bool SameNumber(string text, string typed)
+        {
+            decimal number, typedNumber;
+            return Decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out number)
+                && Decimal.TryParse(typed, NumberStyles.Number, CultureInfo.CurrentCulture, out typedNumber)
+                && number == typedNumber;
         }
 
         private static void OnEditValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -187,12 +196,17 @@ namespace DevExpress.Xpf.Editors
             edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
 
+        /// <summary>A text written while the user types leaves the caret at its end.</summary>
         private void SetTextFromValue(object value)
         {
             _syncing = true;
             try
             {
                 SetCurrentValue(TextProperty, FormatValue(value));
+                if (_takingInput)
+                {
+                    CaretIndex = Text.Length;
+                }
             }
             finally
             {

@@ -294,8 +294,10 @@ namespace DevExpress.Xpf.Grid
                 var menu = new ContextMenu();
                 foreach (var item in _view.RowCellMenuCustomizations.OfType<BarButtonItem>())
                 {
-                    var menuItem = new MenuItem { Header = item.Content };
+                    var menuItem = new MenuItem();
                     var barItem = item;
+                    // The XAML loader may add an item before setting its Content.
+                    menu.Opened += (s, e) => menuItem.Header = barItem.Content;
                     menuItem.Click += (s, e) => barItem.PerformClick();
                     menu.Items.Add(menuItem);
                 }

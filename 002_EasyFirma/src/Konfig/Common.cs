@@ -170,8 +170,9 @@ namespace EasyFirma.Konfig
         /// <summary>
         /// The number in an editor's raw value whatever the culture: a number as it is, a text
         /// with a decimal comma or point ("97,50" and "97.50" both give 97.5), its thousands
-        /// grouped by the other mark ("1.190,00" and "1,190.00" give 1190). Null for an empty
-        /// or unreadable value.
+        /// grouped by the other mark ("1.190,00" and "1,190.00" give 1190), by an apostrophe
+        /// ("1'190.00", "1’190.00") or by a space ("1 190,00"). Null for an empty or unreadable
+        /// value.
         /// </summary>
         public static decimal? GetDecimalEnUs(this object pValue)
         {
@@ -180,7 +181,7 @@ namespace EasyFirma.Konfig
             {
                 return ParseDecimal(pValue, CultureInfo.InvariantCulture);
             }
-            text = text.Trim();
+            text = Regex.Replace(text, @"[\s'\u2019]", string.Empty);
             if (text.LastIndexOf(',') > text.LastIndexOf('.'))
             {
                 text = text.Replace(".", string.Empty).Replace(',', '.');

@@ -155,14 +155,14 @@ namespace EasyFirma.ElRechnung {
                                                                , Contact = report.Kunde.TitelName
                                                                , Name = report.Kunde.Firma.WhitespaceToNullString()
                                                                         ?? report.Kunde.TitelName
-                                                               , Street = report.Kunde.AdrStrasse
-                                                               , POBox = report.Kunde.AdrPostfach
-                                                               , Town = report.Kunde.AdrOrt
-                                                               , ZIP = report.Kunde.AdrPlz
+                                                               , Street = report.Kunde.ReAd.Strasse
+                                                               , POBox = report.Kunde.ReAd.Postfach
+                                                               , Town = report.Kunde.ReAd.Ort
+                                                               , ZIP = report.Kunde.ReAd.Plz
                                                                , Country
                                                                    = new CountryType {
                                                                                        CountryCodeSpecified = false
-                                                                                     , Text = new[] { report.Kunde.AdrLand }
+                                                                                     , Text = new[] { report.Kunde.ReAd.Land }
                                                                                      }
                                                                }
                                          };
