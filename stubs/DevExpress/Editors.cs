@@ -196,14 +196,15 @@ namespace DevExpress.Xpf.Editors
             edit.EditValueChanged?.Invoke(edit, new EditValueChangedEventArgs(e.NewValue));
         }
 
-        /// <summary>A text written while the user types leaves the caret at its end.</summary>
+        /// <summary>A text changed while the user types leaves the caret at its end.</summary>
         private void SetTextFromValue(object value)
         {
             _syncing = true;
             try
             {
+                string typed = Text;
                 SetCurrentValue(TextProperty, FormatValue(value));
-                if (_takingInput)
+                if (_takingInput && Text != typed)
                 {
                     CaretIndex = Text.Length;
                 }
