@@ -181,7 +181,7 @@ namespace EasyFirma {
                         _solmeRelSplashScreen.Close();
                         Common.WriteToLogfile(t.Exception.ToNullString(), string.Empty);
                         // t.Exception is an AggregateException wrapping whatever InitDB threw.
-                        ShowExceptionMesseageAndExit(t.Exception);
+                        ShowExceptionMesseageAndExit(t.Exception.GetBaseException());
                     }
                 }, 
                 TaskScheduler.FromCurrentSynchronizationContext());           
@@ -206,7 +206,7 @@ namespace EasyFirma {
                     } else {
                         _solmeRelSplashScreen.Close();
                         Common.WriteToLogfile(t.Exception.ToNullString(), string.Empty);
-                        ShowExceptionMesseageAndExit(t.Exception);
+                        ShowExceptionMesseageAndExit(t.Exception.GetBaseException());
                     }
                 },
                 TaskScheduler.FromCurrentSynchronizationContext());
