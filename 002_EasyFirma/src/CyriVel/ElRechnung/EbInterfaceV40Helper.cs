@@ -35,9 +35,10 @@ namespace EasyFirma.ElRechnung {
         var invoice = MakeEbInterface_Invoice(pItem);
 
         var serializer = new XmlSerializer(typeof (InvoiceType));
-        TextWriter writer = new StreamWriter(pFileName);
-        serializer.Serialize(writer, invoice);
-        writer.Close();
+        using (TextWriter writer = new StreamWriter(pFileName)) {
+          serializer.Serialize(writer, invoice);
+          writer.Close();
+        }
       } catch (Exception ex) {
         var msg = string.Format("Fehlerhaftes Dokument: {0}\nPfad: {1}\n\n", pItem.Name, pFileName);
         throw new Exception(msg, ex);
