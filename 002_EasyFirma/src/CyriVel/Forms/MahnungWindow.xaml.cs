@@ -415,7 +415,8 @@ namespace EasyFirma.Forms
                     // For "Keine Mahnung" only the status of the opened document is written,
                     // through its own new context, and the method returns before any document is
                     // created or the settings cache is saved.
-                    DokumentDal.SetMahnstatus(_dokument, mahnStatus, new DalContainer());
+                    using (var statusDc = new DalContainer())
+                        DokumentDal.SetMahnstatus(_dokument, mahnStatus, statusDc);
                     DialogResult = true;
                     return;
                 }
@@ -488,8 +489,8 @@ namespace EasyFirma.Forms
 
                     // If the opened document is not a reminder, including when Typ is null, the
                     // new reminder refers to it by name and it takes the new status. If it is a
-                    // reminder, the new status goes to the first document whose Referenz equals
-                    // that reminder's name, and nothing changes when no such document exists.
+                    // reminder, the new status goes to the first document whose name equals
+                    // that reminder's Referenz, and nothing changes when no such document exists.
                     if (_dokument.Typ != (int)DokumentTyp.Zahlungserinnerung && _dokument.Typ != (int)DokumentTyp.ErsteMahnung && _dokument.Typ != (int)DokumentTyp.LetzteMahnung)
                     {
                         onlyPositions.Referenz = _dokument.Name;
@@ -497,7 +498,8 @@ namespace EasyFirma.Forms
                     }
                     else
                     {
-                        var parentDokument = dc.Dokumente.FirstOrDefault(x => x.Referenz == _dokument.Name);
+                        var referenz = dc.Dokumente.Where(x => x.ID == _dokumentId).Select(x => x.Referenz).FirstOrDefault();
+                        var parentDokument = dc.Dokumente.FirstOrDefault(x => x.Name == referenz);
                         if (parentDokument != null)
                             DokumentDal.SetMahnstatus(new DokumentViewItem(parentDokument), mahnStatus, dc);
                     }
