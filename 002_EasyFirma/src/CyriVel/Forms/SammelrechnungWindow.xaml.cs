@@ -104,7 +104,7 @@ namespace EasyFirma.Forms {
 
     /// <summary>
     /// One grid row per document. The amount is gross or net, following the price setting, and a
-    /// document without a number is shown as -1.
+    /// document without a number gets a negative Nummer from its row position.
     /// </summary>
     private void AddDokumentToViewItemList(Dokument dokument) {
       decimal? totalPrice;
@@ -117,7 +117,7 @@ namespace EasyFirma.Forms {
         Betreff = dokument.Betreff,
         Datum = dokument.Datum,
         Name = dokument.Name,
-        Nummer = dokument.Nummer ?? -1,
+        Nummer = dokument.Nummer ?? -(viewItemsList.Count + 1),
         DokumentId = dokument.ID
 
       });
@@ -289,7 +289,7 @@ namespace EasyFirma.Forms {
         // One-to-one mode: each selected source document gets its own new document, and all of
         // them are saved in one call.
         if (rbEinsZuEins.IsChecked == true && dokumentTyp != DokumentTyp.Bestellung) {
-          var selectedRows = dokumentsList.Where(x => selectedValues.ContainsKey(x.Nummer ?? -987));
+          var selectedRows = dokumentsList.Where(x => viewItemsList.Any(v => v.DokumentId == x.ID && selectedValues.ContainsKey(v.Nummer)));
           using (var dal = new DalContainer()) {
             foreach (var dok in selectedRows) {
               var neuerDok = DokumentDal.Generate(true, dokumentTyp);
@@ -330,6 +330,7 @@ namespace EasyFirma.Forms {
                 // position. They are rebuilt from the row's text, VAT rate and amount, and the
                 // source document's name is kept as the description.
                 var pos = dal.Positionen.FirstOrDefault(x => x.ID == viewItem.PosId);
+                var istGespeichert = pos != null;
                 if (pos == null) {
                   // item is not a position but zu/abschlag or another dokument
                   pos = new Position {
@@ -346,8 +347,11 @@ namespace EasyFirma.Forms {
                 }
                 // Positions are numbered 1, 2, 3 in the order they were selected, whatever their
                 // index in the source document.
+                var alterIndex = pos.Index;
                 pos.Index = i + 1;
                 DokumentDal.CopyPosition(dal, neuerDok, dokumentTyp, pos);
+                if (istGespeichert)
+                  pos.Index = alterIndex;
               }
             }
             // Customer fields are copied from the first document only if all loaded source
@@ -499,6 +503,7 @@ namespace EasyFirma.Forms {
                 newBestPos.RenewPreise();
                 newDokument.Positionen.Add(newBestPos);
               }
+              newDokument.Calc();
             }
             // All orders and positions in this branch are written in one SaveChanges call.
             dal.SaveChanges();
@@ -510,7 +515,7 @@ namespace EasyFirma.Forms {
           var dokIds = new List<Guid>();
           if (rbEinsZuEins.IsChecked.GetValueOrDefault(false)) {
             IEnumerable<Dokument> selectedRows =
-              dokumentsList.Where(x => selectedValues.ContainsKey(x.Nummer ?? -987));
+              dokumentsList.Where(x => viewItemsList.Any(v => v.DokumentId == x.ID && selectedValues.ContainsKey(v.Nummer)));
             dokIds = selectedRows.Select(x => x.ID).Distinct().ToList();
           } else {
             var selectedRows =
@@ -556,11 +561,11 @@ namespace EasyFirma.Forms {
       try {
         if (rbEinsZuEins.IsChecked != true)
           return;
+        colBetreff.Header = "Betreff";
+        BindListRechnungen(dokumentsList, false);
         if (viewItemsList.Count() != 1) {
           lgNameSumme.IsEnabled = false;
         }
-        colBetreff.Header = "Betreff";
-        BindListRechnungen(dokumentsList, false);
         SelectAll();
       } catch (Exception ex) {
         Common.HandleException(ex);
