@@ -212,8 +212,8 @@ namespace EasyFirma.Forms
           return;
         }
         Mouse.OverrideCursor = Cursors.Wait;
-        // The new values come from the entry row, not the grid. Only date, account, subject and
-        // amount are overwritten; GKonto, number and type stay as they were.
+        // The new values come from the entry row, not the grid. Only date, account (GKonto for a
+        // credit note), subject and amount are overwritten; number and type stay as they were.
         var betrag = tbZahlungBetrag.DisplayText.GetDecimal();
         if (betrag == null || betrag <= 0)
         {
@@ -235,7 +235,14 @@ namespace EasyFirma.Forms
               if (buchung != null)
               {
                 buchung.Datum = deZahlungDatum.DateTime;
-                buchung.Konto = cbZahlungKonto.Text;
+                if (buchung.Typ == (int)BuchungTyp.Gutschrift)
+                {
+                  buchung.GKonto = cbZahlungKonto.Text;
+                }
+                else
+                {
+                  buchung.Konto = cbZahlungKonto.Text;
+                }
                 buchung.Text = cbZahlungBetreff.Text;
                 buchung.Netto = betrag;
               }
