@@ -122,9 +122,11 @@ namespace EasyFirma.UserControls
                         if (EinstellungCache.MailPersoenlicheAnrede)
                             mapiMailMessage.Body = reportDokument.Kunde.PersönlicheAnrede + "\n\n";
                         if (pText != null)
-                            pText = PerformForMahnungen(pText, dokumentViewItem, dal, mapiMailMessage);
-                        pText = pText.ReplaceText(new object[] {reportDokument.Kunde, reportDokument.Summen, reportDokument.Mahnung});
-                        mapiMailMessage.Body += pText;
+                        {
+                            var text = PerformForMahnungen(pText, dokumentViewItem, dal, mapiMailMessage);
+                            text = text.ReplaceText(new object[] {reportDokument.Kunde, reportDokument.Summen, reportDokument.Mahnung});
+                            mapiMailMessage.Body += text;
+                        }
                     }
                 }
                 // Rebinding shows the new "E-Mail" history entries while keeping the row read
@@ -201,8 +203,11 @@ namespace EasyFirma.UserControls
                 // One report object is reused for every document; its data source is swapped and
                 // CreateDocument rebuilds the pages before each print.
                 var report = ReportHelper.ReadReport(currentDokumentTyp);
+                prnSettings = null;
                 for (var i = 0; i < GetSelectedItems().Count; i++)
                 {
+                    if (i > 0 && prnSettings == null)
+                        break;
                     var dokumentViewItem = GetSelectedItems()[i];
                     using (var dal = new DalContainer())
                     {
