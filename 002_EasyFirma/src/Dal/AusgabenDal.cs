@@ -4,7 +4,8 @@
  * SaveChanges before the container is disposed. Edits never reuse entities from the caller; each
  * one reloads the entity by the view item's Id and uses MapBuchungToItem or a targeted field
  * change. EinstellungCache.AusgabenNumber is shared state. Generate advances it after a successful
- * insert, and Delete recomputes it from the remaining Ausgabe bookings.
+ * insert, and Delete recomputes it from the highest number of the remaining bookings without a
+ * document.
  */
 namespace EasyFirma.Dal
 {
@@ -374,12 +375,13 @@ namespace EasyFirma.Dal
                 dal.SaveChanges();
 
                 // This query runs after SaveChanges, so the deleted booking is no longer counted.
-                List<Buchung> buchungList = ReadBuchungen(dal, BuchungTyp.Ausgabe);
+                // Generate numbers every booking it stores, and none of them is linked to a
+                // document; payments carry their own numbers per document.
+                int? maxNummer = dal.Buchungen.Where(x => x.Dokument == null).Max(x => x.Nummer);
 
-                // The next number is the count of remaining Ausgabe bookings plus one. For
-                // example, five remaining bookings give 6, regardless of the numbers those
-                // bookings actually carry.
-                EinstellungCache.AusgabenNummer = buchungList.Count + 1;
+                // The next number is the highest number still in use plus one, or 1 when none
+                // remain.
+                EinstellungCache.AusgabenNummer = (maxNummer ?? 0) + 1;
                 EinstellungCache.Save();
             } // using DalContainer
         } // Delete()
