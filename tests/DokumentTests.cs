@@ -82,6 +82,20 @@ namespace EasyFirma.Tests
 
             Assert.Equal(new[] { "1.1.1", "1.1.2", "1.2.1", "2.1", "3", "4" },
                 dok.Positionen.OrderBy(x => x.Index).Select(x => x.PositionIndex).ToArray());
+
+            // Subcategories without a category, the first position's category never set.
+            dok = NewDokument();
+            foreach (var subkategorie in new[] { "x", "x", "y" })
+            {
+                var pos = PositionTests.Pos(dok.Positionen.Count, 1m, 1, 0m);
+                pos.Subkategorie = subkategorie;
+                dok.Positionen.Add(pos);
+            }
+
+            dok.Calc();
+
+            Assert.Equal(new[] { "1.1.1", "1.1.2", "1.2.1" },
+                dok.Positionen.OrderBy(x => x.Index).Select(x => x.PositionIndex).ToArray());
         }
 
         private static Buchung Zahlung(int pNummer, BuchungTyp pTyp, decimal pBetrag, DateTime pDatum)

@@ -76,5 +76,22 @@ namespace EasyFirma.Tests
             Assert.Equal("Wartung", report.ExportOptions.Pdf.DocumentOptions.Subject);
             Assert.Equal("RE 12_2020", report.Name);
         }
+
+        [Fact]
+        public void AGrossPricedPositionPrintsItsNetAndGrossUnitPrice()
+        {
+            var einstellung = CacheState.Load(true);
+            einstellung.Mwst1 = 0m;
+            einstellung.Mwst2 = 0.07m;
+            einstellung.Mwst3 = 0.19m;
+            var dok = Dokument.CreateDokument(Guid.NewGuid(), string.Empty, string.Empty, string.Empty, string.Empty);
+            dok.Typ = (int)DokumentTyp.Rechnung;
+            dok.Positionen.Add(PositionTests.Pos(1, 119m, 1, 0.19m, pBrutto: true));
+
+            var position = dok.GenerateReportDokument(true, EinstellungCache.ProduktListe, pGenerateZahlungen: false).ArtikelPositionen.Single();
+
+            Assert.Equal(100m, position.NettoPreis);
+            Assert.Equal(119m, position.BruttoPreis);
+        }
     }
 }

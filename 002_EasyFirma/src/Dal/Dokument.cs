@@ -2088,7 +2088,7 @@ namespace EasyFirma.Dal
                             posIndex = 1;
                             unterIndex = 1;
                         }
-                        if (posKategorie != lastPosKategorie)
+                        if (i > 0 && posKategorie != lastPosKategorie)
                         {
                             posIndex += 1;
                             unterIndex = 1;
@@ -2487,7 +2487,7 @@ namespace EasyFirma.Dal
                 {
                     reportPosition.Einzelpreis = position.Brutto;
                     reportPosition.NettoPreis = Helpers.Divide(position.Brutto, 1 + position.Ustprozent - (position.Rabatt ?? 0m), 0m);
-                    reportPosition.BruttoPreis = reportPosition.NettoPreis * position.Ustprozent;
+                    reportPosition.BruttoPreis = reportPosition.NettoPreis * (1 + position.Ustprozent);
                 }
                 else
                 {
