@@ -415,7 +415,18 @@ namespace EasyFirma.Dal
                 // contribute only their lines and names.
                 if (pSourceDokuments.Count() > 0)
                 {
-                    DokumentDal.CopyDokumentFields(pNewDok, pSourceDokuments.FirstOrDefault());
+                    if (pCopyAll)
+                    {
+                        DokumentDal.CopyDokumentFields(pNewDok, pSourceDokuments.FirstOrDefault());
+                    }
+                    if (pCopyTexte)
+                    {
+                        var firstDok = pSourceDokuments.FirstOrDefault().GetDokument();
+                        pNewDok.Kopftext = firstDok.Kopftext;
+                        pNewDok.Haupttext = firstDok.Haupttext;
+                        pNewDok.Extratext = firstDok.Extratext;
+                        pNewDok.Schlusstext = firstDok.Schlusstext;
+                    }
                 }
 
                 foreach (var pSourceDokument in pSourceDokuments)
