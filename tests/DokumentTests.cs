@@ -31,10 +31,10 @@ namespace EasyFirma.Tests
 
             dok.Calc();
 
-            // Positions: net 180 + 50 + 59.97 = 289.97, VAT 34.2 + 3.5 + 11.3943 = 49.0943, gross
+            // Positions: net 180 + 50 + 59.97 = 289.97, VAT 34.2 + 3.5 + 11.39 = 49.09, gross
             // 214.20 + 53.50 + 71.36 = 339.06. The discount rounds to -33.91 gross, -4.91 VAT.
             Assert.Equal(260.97m, dok.Netto);
-            Assert.Equal(44.1843m, dok.Ust);
+            Assert.Equal(44.18m, dok.Ust);
             Assert.Equal(305.15m, dok.Brutto);
             Assert.Equal(20m, dok.Rabatt);
             Assert.Equal(305.15m, dok.GesamtPreisBrutto);
@@ -43,7 +43,7 @@ namespace EasyFirma.Tests
             dok.CalcUStItemList(true);
             Assert.Equal(new[] { 0.07m, 0.19m }, dok.UStItemList.Select(x => x.Prozent).ToArray());
             Assert.Equal(new[] { 50m, 239.97m }, dok.UStItemList.Select(x => x.Summe).ToArray());
-            Assert.Equal(new[] { 3.5m, 45.5943m }, dok.UStItemList.Select(x => x.Betrag).ToArray());
+            Assert.Equal(new[] { 3.5m, 45.59m }, dok.UStItemList.Select(x => x.Betrag).ToArray());
         }
 
         [Fact]

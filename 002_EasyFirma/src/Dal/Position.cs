@@ -807,7 +807,7 @@ namespace EasyFirma.Dal
             this.RabattGesamt = Helpers.RoundTo2Decimal(this.RabattGesamt.GetValueOrDefault(0));
             // Rounding follows the side the price was entered on. That side's total is rounded
             // directly, and the other total is derived from it, so net plus VAT matches gross
-            // exactly. UstGesamt itself keeps full precision in both branches.
+            // exactly. UstGesamt is then set to the difference of the two rounded totals.
             if (this.IstPreisBrutto.GetValueOrDefault(false))
             {
                 // Gross example: Brutto 10, Ustprozent 0.19, Menge 3 gives Netto 10 / 1.19 ≈
@@ -827,6 +827,7 @@ namespace EasyFirma.Dal
                 // then rounded; in the example 270 + 51.3 gives 321.30.
                 this.BruttoGesamt = (this.NettoGesamt + this.UstGesamt).RoundTo2Decimal();
             }
+            this.UstGesamt = this.BruttoGesamt - this.NettoGesamt;
             // The same instance is returned, which allows calls like
             // item.RenewPreise().GesamtPreis.
             return this;
