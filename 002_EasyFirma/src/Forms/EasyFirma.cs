@@ -71,10 +71,22 @@ namespace EasyFirma.Konfig
                     // prints as 1234,50 and dates use the culture's short date pattern. The null
                     // arguments and any unset nullable values print as empty text, which leaves
                     // empty columns between the semicolons.
-                    var line = String.Format("EUR;{0:f2};{1};{2:d};{3};{4};{5};{6};{7};{8};{9};{10};{11:d};{12:d}", dokument.GesamtPreisBrutto, dokument.Nummer, dokument.Datum, null, dokument.KundenBezeichnung, dokument.AdresseGesamt, null, null, null, null, dokument.Betreff, dokument.Nextmahnung, dokument.Zahldatum);
+                    var line = String.Format("EUR;{0:f2};{1};{2:d};{3};{4};{5};{6};{7};{8};{9};{10};{11:d};{12:d}", dokument.GesamtPreisBrutto, dokument.Nummer, dokument.Datum, null, Quote(dokument.KundenBezeichnung), Quote(dokument.AdresseGesamt), null, null, null, null, Quote(dokument.Betreff), dokument.Nextmahnung, dokument.Zahldatum);
                     sw.WriteLine(line);
                 }
             }
+        }
+
+        /// <summary>
+        /// Wraps a text value that holds a semicolon, a quote or a line break in double quotes and
+        /// doubles any quotes inside it; other values are written as they are.
+        /// </summary>
+        private static string Quote(object pValue)
+        {
+            var text = Convert.ToString(pValue);
+            if (text.IndexOfAny(new[] { ';', '"', '\r', '\n' }) < 0)
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
     }
 }
@@ -119,7 +131,9 @@ namespace EasyFirma.Konfig
 
             richEditControl1.EndUpdate();
 
-            return richEditControl1.RtfText;
+            var rtfText = richEditControl1.RtfText;
+            richEditControl1.Dispose();
+            return rtfText;
         }
 
         /// <summary>
@@ -139,7 +153,9 @@ namespace EasyFirma.Konfig
             doc.InsertRtfText(pos, pRtfText);
             richEditControl1.EndUpdate();
 
-            return richEditControl1.Text;
+            var plainText = richEditControl1.Text;
+            richEditControl1.Dispose();
+            return plainText;
         }
 
         /// <summary>
@@ -215,9 +231,12 @@ namespace EasyFirma.Konfig
             // never gets a re-serialized copy of an unchanged template.
             if (hasFoundAnything)
             {
-                return tempRichEditControl.RtfText;
+                var rtfText = tempRichEditControl.RtfText;
+                tempRichEditControl.Dispose();
+                return rtfText;
             }
 
+            tempRichEditControl.Dispose();
             return pRtf;
         }
 
