@@ -105,7 +105,9 @@ namespace EasyFirma.Forms
                 btnExport.Visibility = Visibility.Collapsed;
 
                 //Package öffnen
-                using (var package = Package.Open(_vorlagenPath, FileMode.OpenOrCreate))
+                try
+                {
+                using (var package = File.Exists(_vorlagenPath) ? Package.Open(_vorlagenPath, FileMode.Open, FileAccess.Read) : Package.Open(_vorlagenPath, FileMode.OpenOrCreate))
                 {
                     // FileMode.OpenOrCreate creates a new package when no file exists at the path,
                     // and the list then stays empty.
@@ -117,6 +119,11 @@ namespace EasyFirma.Forms
                         if (fName != null && fName.EndsWith(".repx"))
                             importVorlagenViewItemList.Add(new ImportVorlagenViewItem { Name = fName });
                     }
+                }
+                }
+                catch (Exception ex)
+                {
+                    ex.HandleException(true, true);
                 }
             }
 
@@ -249,7 +256,7 @@ namespace EasyFirma.Forms
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
 
-                    using (var package = Package.Open(tbVorlagenPfad.Text, FileMode.OpenOrCreate))
+                    using (var package = File.Exists(tbVorlagenPfad.Text) ? Package.Open(tbVorlagenPfad.Text, FileMode.Open, FileAccess.Read) : Package.Open(tbVorlagenPfad.Text, FileMode.OpenOrCreate))
                     {
                         foreach (var part in package.GetParts())
                         {
@@ -262,7 +269,7 @@ namespace EasyFirma.Forms
                                     var vorlagenPath = Extensions.GetVorlagenPath("");
                                     // The name is appended directly, so the folder path must
                                     // already end with a separator for the file to land inside it.
-                                    var fullpath = string.Format(@"{0}{1}", vorlagenPath, fName);
+                                    var fullpath = string.Format(@"{0}{1}", vorlagenPath, Uri.UnescapeDataString(fName));
                                     // Writes a file that is missing, or an existing one only when
                                     // the overwrite box is checked; a null IsChecked counts as
                                     // unchecked, and skipped files are not reported.
