@@ -107,11 +107,12 @@ namespace EasyFirma.Forms
 		}
 
 		/// <summary>
-		/// The dialog closes with true in every case, because DialogResult is set in finally, even
-		/// after an exception or when MapKunde returns false.
+		/// The dialog closes with true only when MapKunde succeeds and the update is written;
+		/// otherwise it stays open.
 		/// </summary>
 		private void BtnExitClick(object sender, RoutedEventArgs e)
 		{
+			bool saved = false;
 			try
 			{
 				Kunde kunde = EditKunde.GetKunde();
@@ -126,6 +127,7 @@ namespace EasyFirma.Forms
 						dalcontainer.Attach(kunde);
 						dalcontainer.ObjectStateManager.ChangeObjectState(kunde, System.Data.EntityState.Modified);
 						dalcontainer.SaveChanges();
+						saved = true;
 					}
 				}
 				SaveEinstellungen();
@@ -137,7 +139,10 @@ namespace EasyFirma.Forms
 			}
 			finally
 			{
-				DialogResult = true;
+				if (saved)
+				{
+					DialogResult = true;
+				}
 			}
 		}
 
@@ -267,6 +272,7 @@ namespace EasyFirma.Forms
 			catch (Exception e)
 			{
 				Common.HandleException(e);
+				Common.ShowExcpeptionMessageBox(e);
 				ret = false;
 			}
 			return ret;
