@@ -121,7 +121,7 @@ namespace EasyFirma.Forms
 
         /// <summary>
         /// Adds one row for a whole invoice; the amount is gross or net depending on the price
-        /// setting, and an invoice without number gets Nummer -1.
+        /// setting, and an invoice without number gets a negative Nummer from its row position.
         /// </summary>
         private void AddDokumentToViewItemList(Dokument pDokument)
         {
@@ -140,7 +140,7 @@ namespace EasyFirma.Forms
                                       Betreff = pDokument.Betreff,
                                       Datum = pDokument.Datum,
                                       Name = pDokument.Name,
-                                      Nummer = pDokument.Nummer.GetValueOrDefault(-1),
+                                      Nummer = pDokument.Nummer.GetValueOrDefault(-(viewItemsList.Count + 1)),
                                       Kunde = pDokument.KundenBezeichnung
                                   });
         }
