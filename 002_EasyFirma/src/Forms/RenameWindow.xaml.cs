@@ -54,6 +54,7 @@ namespace EasyFirma.Forms
 				
 				var defNameOrg = cbKontoOriginal.SelectedItem.ToNullString();
 				var defNameNew = cbKontoNeu.Text.ToNullString();
+				var renamed = new List<AusgabenViewItem>();
 
 				// If either name is blank nothing is written, yet the dialog still closes with a
 				// true result.
@@ -68,23 +69,22 @@ namespace EasyFirma.Forms
 							// old name in both fields has both renamed.
 							if (item.Konto == defNameOrg)
 							{
-								item.Konto = defNameNew;
 								change = true;
 							}
 							if (item.Kategorie == defNameOrg)
 							{
-								item.Kategorie = defNameNew;
 								change = true;
 							}
 							if (change)
 							{
 								// A booking with no database row keeps the renamed values in
 								// memory only.
+								renamed.Add(item);
 								var buc = db.Buchungen.FirstOrDefault(x => x.ID == item.Id);
 								if (buc != null)
 								{
-									buc.Konto = item.Konto;
-									buc.GKonto = item.Kategorie;
+									buc.Konto = item.Konto == defNameOrg ? defNameNew : item.Konto;
+									buc.GKonto = item.Kategorie == defNameOrg ? defNameNew : item.Kategorie;
 								}
 							}
 						}
@@ -93,12 +93,24 @@ namespace EasyFirma.Forms
 					}
 				}
 
+				foreach (var item in renamed)
+				{
+					if (item.Konto == defNameOrg)
+					{
+						item.Konto = defNameNew;
+					}
+					if (item.Kategorie == defNameOrg)
+					{
+						item.Kategorie = defNameNew;
+					}
+				}
+
 				DialogResult = true;
 			}
 			catch (Exception ex)
 			{
-				// On failure the dialog stays open, and view items already renamed are not
-				// reverted.
+				// On failure the dialog stays open, and view items keep their previous
+				// names.
 				EasyFirma.Konfig.Common.HandleException(ex);
 				EasyFirma.Konfig.Common.ShowExcpeptionMessageBox(ex);
 			}
