@@ -50,6 +50,9 @@ namespace EasyFirma.Forms
         {
             try
             {
+                // Copies the header controls into _vertrag before anything is removed, so unsaved
+                // header edits are kept and a mapping error leaves the positions untouched.
+                _vertrag = MapControlToVertrag();
                 foreach (var selectedValue in selectedValues)
                     if (selectedValue.Value)
                     {
@@ -57,8 +60,6 @@ namespace EasyFirma.Forms
                         if (item != null)
                             _vertrag.VertragsPositionen.Remove(item);
                     }
-                // Redraws from _vertrag without first reading the controls back, so unsaved header
-                // edits are replaced by _vertrag's values.
                 MapVertragToControl(_vertrag);
             }
             catch (Exception ex)
