@@ -77,11 +77,17 @@ namespace EasyFirma.Forms
         
         private void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs after success, cancellation or an exception, and always fills the bar.
-            progressBar1.Value = 100;
+            // Runs after success, cancellation or an exception; the bar is filled unless an exception occurred.
+            if (e.Error == null) progressBar1.Value = 100;
             BtnFinish.Visibility = Visibility.Visible;
             BtnCancel.Visibility = Visibility.Collapsed;
             Mouse.OverrideCursor = null;
+
+            if (e.Error != null)
+            {
+                Common.HandleException(e.Error);
+                Common.ShowExcpeptionMessageBox(e.Error);
+            }
         }
         
         /// <summary>
