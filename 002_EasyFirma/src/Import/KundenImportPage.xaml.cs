@@ -258,9 +258,6 @@ namespace EasyFirma.Import
                             }
                         }
 
-                        // Inverts VerrechneMwst on every processed row, new or updated, whether or
-                        // not that column was mapped.
-                        kunde.VerrechneMwst = !kunde.VerrechneMwst;
                         // A customer without Typ becomes Firma when Firma has a value and Privat
                         // otherwise, stored as the enum member name.
                         if (string.IsNullOrEmpty(kunde.Typ))
