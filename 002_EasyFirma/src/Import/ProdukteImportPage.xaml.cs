@@ -231,6 +231,7 @@ namespace EasyFirma.Import
                             tmpItem = dal.Produkte.FirstOrDefault(x => x.ID == tmpProdukt.ID);
                         }
 
+                        bool preisGesetzt = false;
                         foreach (var mapping in _mappingList)
                         {
                             // Mappings without a Field and cells holding DBNull are skipped, so
@@ -238,11 +239,12 @@ namespace EasyFirma.Import
                             if (!string.IsNullOrEmpty(mapping.Field) && row[mapping.Field] != DBNull.Value)
                             {
                                 tmpItem.SetPropertyWert(mapping.Name, row[mapping.Field], _ignoreErrors);
+                                if (mapping.Name == "Nettopreis") preisGesetzt = true;
                             }
                         }
 
                         // Wenn Preise sind Brutto --> Brutto auf Netto umrechnen
-                        if (EinstellungCache.PreiseSindBrutto)
+                        if (EinstellungCache.PreiseSindBrutto && preisGesetzt)
                         {
                             // Ust is used as a fraction: a gross 119 with Ust 0.19 becomes 119 /
                             // 1.19 = 100; a null Ust leaves the price unchanged.
