@@ -54,5 +54,22 @@ namespace EasyFirma.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void ALongLineWithBracesStopsReadingWithTheLineInTheMessage()
+        {
+            var path = WriteCsv("Nummer;Firma;Ort", "1;{Muster};Wien;x");
+            try
+            {
+                var ex = Assert.Throws<DataException>(() => DelimitedTextReader.ReadFile(path, ";"));
+
+                Assert.Contains("Die Datenzeile hat 4 Spalten, aber es sind 3 Spalten", ex.Message);
+                Assert.Contains("Datenzeile: 1;{Muster};Wien;x", ex.Message);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -69,11 +69,11 @@ namespace EasyFirma.Import.Providers
                     var fields = theline.Split(new[] { delimiter }, StringSplitOptions.None);
                     if (fields.Length != columnNames.Length)
                     {
-                        var ErrorMessage = "Die Datenzeile hat {0} Spalten, aber es sind {1} Spalten in der " +
-                                                    "Kopfzeile der Tabelle definiert." + Environment.NewLine;
+                        var ErrorMessage = String.Format("Die Datenzeile hat {0} Spalten, aber es sind {1} Spalten in der " +
+                                                    "Kopfzeile der Tabelle definiert." + Environment.NewLine, fields.Length, columnNames.Length);
                         var bigErrorMessage = ErrorMessage + ("Kopfzeile: " + headerText + Environment.NewLine);
                         bigErrorMessage += "Datenzeile: " + theline + Environment.NewLine;
-                        throw new DataException(String.Format(bigErrorMessage, fields.Length, columnNames.Length));
+                        throw new DataException(bigErrorMessage);
                     }
 
                     dt.Rows.Add(fields);
