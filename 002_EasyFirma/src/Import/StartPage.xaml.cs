@@ -36,6 +36,7 @@ namespace EasyFirma.Import
 
         private void PageLoaded(object sender, RoutedEventArgs e)
         {
+            if (cboImportType.Items.Count > 0) return;
             cboImportType.Items.Add("Textfiles *.csv, *.txt");
             cboImportType.Items.Add("Excel *.xls, *.xlsx");
             // Choosing index 0 starts with the text option, which is the branch where the
