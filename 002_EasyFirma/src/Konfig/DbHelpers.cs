@@ -78,13 +78,9 @@ namespace EasyFirma.Konfig {
         private static void SetUSt(Dal.Produkt pField, decimal pUst0, decimal pUst1, decimal pUst2) {
             if (pField.Ust == 0 && pField.Ust.HasValue) {
                 pField.Ust = pUst0;
-            }
-
-            if (pField.Ust == 0.07m && pField.Ust.HasValue) {
+            } else if (pField.Ust == 0.07m && pField.Ust.HasValue) {
                 pField.Ust = pUst1;
-            }
-
-            if (pField.Ust == 0.19m && pField.Ust.HasValue) {
+            } else if (pField.Ust == 0.19m && pField.Ust.HasValue) {
                 pField.Ust = pUst2;
             }
         }
@@ -97,13 +93,9 @@ namespace EasyFirma.Konfig {
             if (dokument.ZuAbSchlagUSt1.HasValue) {
                 if (dokument.ZuAbSchlagUSt1 == 0) {
                     dokument.ZuAbSchlagUSt1 = pUst0;
-                }
-
-                if (dokument.ZuAbSchlagUSt1 == 0.07m) {
+                } else if (dokument.ZuAbSchlagUSt1 == 0.07m) {
                     dokument.ZuAbSchlagUSt1 = pUst1;
-                }
-
-                if (dokument.ZuAbSchlagUSt1 == 0.19m) {
+                } else if (dokument.ZuAbSchlagUSt1 == 0.19m) {
                     dokument.ZuAbSchlagUSt1 = pUst2;
                 }
             }
@@ -111,13 +103,9 @@ namespace EasyFirma.Konfig {
             if (dokument.ZuAbSchlagUSt2.HasValue) {
                 if (dokument.ZuAbSchlagUSt2 == 0) {
                     dokument.ZuAbSchlagUSt2 = pUst0;
-                }
-
-                if (dokument.ZuAbSchlagUSt2 == 0.07m) {
+                } else if (dokument.ZuAbSchlagUSt2 == 0.07m) {
                     dokument.ZuAbSchlagUSt2 = pUst1;
-                }
-
-                if (dokument.ZuAbSchlagUSt2 == 0.19m) {
+                } else if (dokument.ZuAbSchlagUSt2 == 0.19m) {
                     dokument.ZuAbSchlagUSt2 = pUst2;
                 }
             }
@@ -320,7 +308,7 @@ namespace EasyFirma.Konfig {
         internal static void PerformDBScript(string pFileName) {
             var loDBScript = Extensions.GetDatabasePath(pFileName);
 
-            var loFile = new StreamReader(loDBScript);
+            using (var loFile = new StreamReader(loDBScript))
             while (loFile.Peek() >= 0) {
                 using (var loC = new Dal.DalContainer()) {
                     var loSql = loFile.ReadLine();
