@@ -1756,6 +1756,10 @@ namespace EasyFirma.Konfig
         /// </summary>
         private static void SetValue(string pValue, string pKey)
         {
+            if (_einstellung2Cache == null)
+            {
+                Refresh();
+            }
             EasyFirma.Dal.Einstellung2 einstell2 =
                 _einstellung2CacheChange.Where(x => x.Name == pKey).FirstOrDefault() ??
                 _einstellung2Cache.Where(x => x.Name == pKey).FirstOrDefault();
