@@ -201,8 +201,8 @@ public static void CopyStream(Stream inputStream, Stream outputStream)
                         // slashes removed. For example, /Vorlagen/Brief.docx gives Brief.docx and
                         // Vorlagen, so the target becomes pFolder\Vorlagen\Brief.docx; a part at
                         // the root gets an empty folder name.
-                        string filename = Path.GetFileName(packagePart.Uri.OriginalString);
-                        string path = packagePart.Uri.OriginalString.Replace(filename, "");
+                        string filename = Path.GetFileName(Uri.UnescapeDataString(packagePart.Uri.OriginalString));
+                        string path = Uri.UnescapeDataString(packagePart.Uri.OriginalString).Replace(filename, "");
                         path = path.Replace("/", "");
 
                         string destFileName = string.Format("{0}\\{1}\\{2}", pFolder, path, filename);
@@ -456,12 +456,14 @@ public static void CopyStream(Stream inputStream, Stream outputStream)
                 string zipfilename = openDialog.FileName;
 
                 Mouse.OverrideCursor = Cursors.Wait;
+                try
+                {
                 if (pRestoreAlsoSingleDb)
                 {
                     // A picked .sdf file is copied over the database path, with overwrite. Only
                     // the database update and the cache refresh follow, without the first-start
                     // and culture steps that extraction runs.
-                    if (zipfilename.EndsWith(".sdf"))
+                    if (zipfilename.EndsWith(".sdf", StringComparison.OrdinalIgnoreCase))
                     {
                         path = DbHelpers.GetAbsoluteConnectionStringPath();
                         File.Copy(zipfilename, path, true);
@@ -492,7 +494,11 @@ public static void CopyStream(Stream inputStream, Stream outputStream)
                     string info = string.Format("Sicherung {0} wurde erfolgreich eingepielt.", openDialog.FileName);
                     MessageBox.Show(info, "Sicherung eingespielt.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                Mouse.OverrideCursor = null;
+                }
+                finally
+                {
+                    Mouse.OverrideCursor = null;
+                }
             }
         }
 
