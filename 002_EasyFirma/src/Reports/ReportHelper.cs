@@ -154,9 +154,12 @@ namespace EasyFirma.Reports
 
                     lDesignMdiController.OpenReport(lXtraReport);
 
-                    // Reports from ReadReport always carry their path in Tag; a report passed in
-                    // must carry a Tag as well.
-                    lXrDesignForm.ActiveDesignPanel.FileName = lXtraReport.Tag.ToString();
+                    // Reports from ReadReport normally carry their path in Tag; a report without a
+                    // Tag opens without a file name.
+                    if (lXtraReport.Tag != null)
+                    {
+                        lXrDesignForm.ActiveDesignPanel.FileName = lXtraReport.Tag.ToNullString();
+                    }
                     lXrDesignForm.DesignDockManager[DesignDockPanelType.FieldList].Show();
 
                     lXrDesignForm.ShowDialog();
