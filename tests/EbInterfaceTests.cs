@@ -97,7 +97,7 @@ namespace EasyFirma.Tests
             Assert.Equal(new[] { ItemsChoiceType4.Reduction, ItemsChoiceType4.Reduction }, invoice.ReductionAndSurchargeDetails.ItemsElementName);
             Assert.Equal(5m, invoice.ReductionAndSurchargeDetails.Items[1].Percentage);
             Assert.Equal(10m, invoice.ReductionAndSurchargeDetails.Items[1].TaxRate.Value);
-            // What the expenses import books per rate: gross, rate and VAT amount.
+            // What the expenses import books per rate: net (taxed) amount, rate and VAT amount.
             Assert.Equal(new[] { "228.00 20 45.60", "47.50 10 4.75" },
                 invoice.Tax.VAT.Items.Select(x => x.TaxedAmount + " " + x.TaxRate.Value + " " + x.Amount));
             Assert.Equal(325.85m, invoice.TotalGrossAmount);

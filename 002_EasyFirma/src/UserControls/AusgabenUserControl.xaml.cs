@@ -2250,7 +2250,7 @@ namespace EasyFirma.UserControls
                     ItemType item = dummieTest as ItemType;
                     if (item != null)
                     {
-                        Dal.AusgabenDal.Generate(new ViewItems.AusgabenViewItem { Brutto = item.TaxedAmount, Netto = item.TaxedAmount - item.Amount, Ust = item.TaxRate.Value / 100, UstBetrag = item.Amount, Datum = DateTime.Now, BelegDatum = invoice.InvoiceDate, Beleg = invoice.InvoiceNumber, Text = invoice.DocumentTitle, Typ = BuchungTyp.AusgabeNeu, Konto = "Import Ausgabe", Kategorie = "Sonstige Verbindlichkeiten" });
+                        Dal.AusgabenDal.Generate(new ViewItems.AusgabenViewItem { Brutto = item.TaxedAmount + item.Amount, Netto = item.TaxedAmount, Ust = item.TaxRate.Value / 100, UstBetrag = item.Amount, Datum = DateTime.Now, BelegDatum = invoice.InvoiceDate, Beleg = invoice.InvoiceNumber, Text = invoice.DocumentTitle, Typ = BuchungTyp.AusgabeNeu, Konto = "Import Ausgabe", Kategorie = "Sonstige Verbindlichkeiten" });
                     }
                 }
                 DataBind(null);
