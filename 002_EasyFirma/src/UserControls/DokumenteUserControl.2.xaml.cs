@@ -445,6 +445,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
@@ -564,6 +567,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
@@ -615,6 +621,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
