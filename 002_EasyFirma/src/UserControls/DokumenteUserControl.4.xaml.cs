@@ -125,6 +125,7 @@ namespace EasyFirma.UserControls
           }
         }
       } catch (System.Exception ex) {
+        Mouse.OverrideCursor = null;
         EasyFirma.Konfig.Common.HandleException(ex, true, true);
       }
       return false;
