@@ -155,11 +155,11 @@ namespace EasyFirma.UserControls
                 // This chain goes from the customer's documents to their positions via DokumentID,
                 // then to products via ProduktID. The key is cast to Guid? so it matches the
                 // position's key, and a position with a null ProduktID never matches. Join yields
-                // one product per matching position, so a product that appears on three positions
-                // is listed three times.
+                // one product per matching position, and Distinct then keeps each product
+                // only once.
                 var dokumente = EinstellungCache.DokumentenListe.Where(x => x.KundeID == current.KundeID).ToList();
                 var positionen = EinstellungCache.PositonenListe.Join(dokumente, pos => pos.DokumentID, dok => dok.ID, (pos, dok) => pos).ToList();
-                var tmp = EinstellungCache.ProduktListe.Join(positionen, prod => (Guid?)prod.ID, pos => pos.ProduktID, (prod, pos) => prod).ToList();
+                var tmp = EinstellungCache.ProduktListe.Join(positionen, prod => (Guid?)prod.ID, pos => pos.ProduktID, (prod, pos) => prod).Distinct().ToList();
                 // Sorted by Nummer descending, the same order as the full list in the else branch.
                 produkte = tmp.OrderByDescending(x => x.Nummer).ToList();
             }
