@@ -327,6 +327,8 @@ namespace EasyFirma.UserControls
                     // layouts are restored do not reach `DgStepsSelectedItemChanged`. It is hooked
                     // again at the end.
                     dgSteps.SelectedItemChanged -= DgStepsSelectedItemChanged;
+                    try
+                    {
 
                     if (File.Exists(DokumentePageSettingsK.GetSettingsPath()))
                         dokumenteDockLayoutManager.RestoreLayoutFromXml(DokumentePageSettingsK.GetSettingsPath());
@@ -340,7 +342,11 @@ namespace EasyFirma.UserControls
                         dlKundenManager.RestoreLayoutFromXml(KundeStep1SettingsK.GetSettingsPath());
                     if (File.Exists(ProdukteStep2SettingsK.GetSettingsPath()))
                         dlProdukteManager.RestoreLayoutFromXml(ProdukteStep2SettingsK.GetSettingsPath());
-                    dgSteps.SelectedItemChanged += DgStepsSelectedItemChanged;
+                    }
+                    finally
+                    {
+                        dgSteps.SelectedItemChanged += DgStepsSelectedItemChanged;
+                    }
                 }
             }
             catch (Exception ex)
@@ -429,19 +435,26 @@ namespace EasyFirma.UserControls
         }
 
         /// <summary>
-        /// Works like the other text handlers, but sets no wait cursor and has no try/catch. An
-        /// exception from `SaveDokument` or `RefreshReport` therefore leaves this method.
+        /// Works like the other text handlers, but sets no wait cursor. An exception from
+        /// `SaveDokument` or `RefreshReport` goes to `HandleException`.
         /// </summary>
         private void CbKopftext_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (DesignerProperties.GetIsInDesignMode(this))
                 return;
 
+            try
+            {
             if (cbKopftext.SelectedItem is DokText)
             {
                 rtfKopftext.RtfText = (cbKopftext.SelectedItem as DokText).Text;
                 SaveDokument();
                 RefreshReport();
+            }
+            }
+            catch (Exception ex)
+            {
+                Common.HandleException(ex, true, true);
             }
         }
 
