@@ -521,7 +521,7 @@ namespace EasyFirma.UserControls
                 DokumentViewItem viewItem = GetCurrentDokumentViewItem();
                 // Looks up the full Dokument behind the current row by ID; if none matches, the
                 // report keeps a null data source.
-                Dokument dokument = _mainDokumentList.FirstOrDefault(x => x.ID == viewItem.Id);
+                Dokument dokument = viewItem == null ? null : _mainDokumentList.FirstOrDefault(x => x.ID == viewItem.Id);
                 if (dokument != null)
                 {
                     // The single-document source wraps one report document, which is built with
