@@ -126,6 +126,8 @@ namespace EasyFirma.UserControls {
                 }
             }
             catch (System.Exception ex) {
+                this.positonenLb.SelectionChanged -= new System.Windows.Controls.SelectionChangedEventHandler(this.PositonenLbSelectionChanged);
+                this.positonenLb.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(this.PositonenLbSelectionChanged);
                 EasyFirma.Konfig.Common.HandleException(ex, true, true);
             }
             finally {
@@ -297,6 +299,7 @@ namespace EasyFirma.UserControls {
                 this.RefreshReport();
             }
             catch (System.Exception ex) {
+                this.allowReportRefresh = true;
                 EasyFirma.Konfig.Common.HandleException(ex, true, true);
             }
             finally {
@@ -326,6 +329,7 @@ namespace EasyFirma.UserControls {
                 this.RefreshReport();
             }
             catch (System.Exception ex) {
+                this.allowReportRefresh = true;
                 EasyFirma.Konfig.Common.HandleException(ex, true, true);
             }
             finally {
