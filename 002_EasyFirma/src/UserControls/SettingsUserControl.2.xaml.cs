@@ -669,8 +669,12 @@ namespace EasyFirma.UserControls
                         this.bildImage.Source = bildImage;
                     }
                 }
+                else
+                {
+                    return;
+                }
 
-                // This runs even if the dialog was cancelled, so a cancel still saves and reloads.
+                // This runs only after a file was chosen in the dialog.
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 this.Save(true);
