@@ -616,11 +616,10 @@ namespace EasyFirma.UserControls
 					currentDokumentTypMahnung,
 					true, rtfHaupttextMahnung.RtfText);
 
-				// The third argument is the name of the currentDokumentTypMahnung enum member. In
-				// the four-text calls, this position holds the header text.
+				// Like the header standard handler, the preview is refreshed from the report and
+				// type only.
 				RefreshReport(currentReportMahnung,
-					currentDokumentTypMahnung,
-					Enum.GetName(typeof (DokumentTyp), currentDokumentTypMahnung));
+					currentDokumentTypMahnung);
 			}
 			catch (Exception exp)
 			{
@@ -822,8 +821,8 @@ namespace EasyFirma.UserControls
 
 
 		/// <summary>
-		/// Saves the closing text as the standard entry. Like the body standard handler, it passes
-		/// the enum member name as the third argument.
+		/// Saves the closing text as the standard entry. Like the body standard handler, it
+		/// refreshes from the report and type only.
 		/// </summary>
 		private void SchlusstextStandardClickMahnung(object sender, RoutedEventArgs e)
 		{
@@ -838,8 +837,7 @@ namespace EasyFirma.UserControls
 					true, rtfSchlusstextMahnung.RtfText);
 
 				RefreshReport(currentReportMahnung,
-					currentDokumentTypMahnung,
-					Enum.GetName(typeof(DokumentTyp), currentDokumentTypMahnung));
+					currentDokumentTypMahnung);
 			}
 			catch (Exception exp)
 			{
