@@ -183,9 +183,9 @@ namespace EasyFirma.UserControls
                                          System.IO.Path.GetFileName(lFileName);
                 pTextEdit.Text = System.IO.Path.GetFileName(lFileName);
                 // A file picked from the template folder itself has identical source and target
-                // paths. File.Copy onto itself would throw, so the copy is skipped; the exact
-                // string comparison means differing case still goes on to copy.
-                if (lFileName == pTargetFilePath)
+                // paths. File.Copy onto itself would throw, so the copy is skipped; the
+                // comparison ignores letter case, as file paths do.
+                if (String.Equals(lFileName, pTargetFilePath, StringComparison.OrdinalIgnoreCase))
                 {
                     return;
                 }
