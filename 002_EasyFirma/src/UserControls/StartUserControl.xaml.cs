@@ -841,7 +841,7 @@ namespace EasyFirma.UserControls
                 // The fourth argument is the negative word that fits the noun's grammatical
                 // gender, "kein" or "keine", and is used only when the count is 0.
                 AngebotTB.Text = GetText("Angebot", "Angebote", angebotCount, "kein");
-                RechnungenTB.Text = GetText("Rechung", "Rechnungen", rechnungCount, "keine");
+                RechnungenTB.Text = GetText("Rechnung", "Rechnungen", rechnungCount, "keine");
                 AuftragTB.Text = GetText("Auftrag", "Aufträge", auftragCount, "kein");
                 LieferscheinTB.Text = GetText("Lieferschein", "Lieferscheine", lieferscheinCount, "kein");
                 GutschriftTB.Text = GetText("Gutschrift", "Gutschriften", gutschriftCount, "keine");
