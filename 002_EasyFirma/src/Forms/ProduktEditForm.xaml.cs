@@ -152,23 +152,20 @@ namespace EasyFirma.Forms
         }
 
         /// <summary>
-        /// The finally closes the dialog with true even when Save throws, after the error has been
-        /// logged and shown.
+        /// Closes the dialog with true once Save has run; when Save throws, the error is logged and
+        /// shown and the dialog stays open.
         /// </summary>
         private void BtnExitClick(object sender, System.Windows.RoutedEventArgs e)
         {
             try
             {
                 this.Save();
+                this.DialogResult = true;
             }
             catch (Exception pEx)
             {
                 Common.HandleException(pEx);
                 Common.ShowExcpeptionMessageBox(pEx);
-            }
-            finally
-            {
-                this.DialogResult = true;
             }
         }
 
