@@ -127,6 +127,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
@@ -203,6 +204,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
@@ -312,6 +316,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
@@ -378,6 +385,9 @@ namespace EasyFirma.UserControls
             }
             finally
             {
+                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+                allowReportRefresh = true;
                 Mouse.OverrideCursor = null;
             }
         }
