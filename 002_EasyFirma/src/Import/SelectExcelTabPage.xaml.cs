@@ -38,6 +38,7 @@ namespace EasyFirma.Import
         {
             try
             {
+                if (this.lbTables.Items.Count > 0) return;
                 var excelObject = new ExcelObject(this.parameters.FilePath);
                 var schemaTable = excelObject.GetSchema();
 
