@@ -226,6 +226,7 @@ namespace EasyFirma.Import
         {
             try
             {
+                if (this.FieldsListView.ItemsSource != null) return;
                 // Binding must come first, because the automatic matching reads both lists.
                 DataBind();
                 this.BtnAutoClick(sender, e);
