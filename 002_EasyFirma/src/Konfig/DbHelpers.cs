@@ -120,7 +120,7 @@ namespace EasyFirma.Konfig {
                 // Failures while checking or upgrading the file format are always reported here
                 // and do not stop the versioned scripts below.
                 try {
-                    var loCon = GetGetEntityConnectionStringConnectionString();
+                    var loCon = GetProviderConnectionString();
                     if (string.IsNullOrWhiteSpace(loCon)) {
                         var loEx = new Exception("Der Connection String ist leer!");
                         throw loEx;
@@ -138,8 +138,8 @@ namespace EasyFirma.Konfig {
                         // upgraded by SqlCeEngine.Upgrade with the same connection string as
                         // destination.
                         var loPath = GetAbsoluteConnectionStringPath();
-                        var lsv = DetermineVersion(loPath);
-                        if (lsv != SQLCEVersion.SQLCE40) {
+                        var loDbVersion = DetermineVersion(loPath);
+                        if (loDbVersion != SQLCEVersion.SQLCE40) {
                             using (var loMigration = new SqlCeEngine(loCon)) {
                                 loMigration.Upgrade(loCon);
                             }
@@ -262,7 +262,7 @@ namespace EasyFirma.Konfig {
         /// needing an upgrade.
         /// </summary>
         private static SQLCEVersion DetermineVersion(string filename) {
-            var lols = new Dictionary<int, SQLCEVersion> {
+            var loVersionBySignature = new Dictionary<int, SQLCEVersion> {
                 {1935762017, SQLCEVersion.SQLCE20},
                 {3004180, SQLCEVersion.SQLCE30},
                 {3505053, SQLCEVersion.SQLCE35},
@@ -274,9 +274,9 @@ namespace EasyFirma.Konfig {
             using (var fs = new FileStream(filename, FileMode.Open)) {
                 fs.Seek(0x10, SeekOrigin.Begin);
                 using (var br = new BinaryReader(fs)) {
-                    var retInt32 = br.ReadInt32();
-                    if (lols.ContainsKey(retInt32)) {
-                        return lols[retInt32];
+                    var loSignature = br.ReadInt32();
+                    if (loVersionBySignature.ContainsKey(loSignature)) {
+                        return loVersionBySignature[loSignature];
                     }
                 }
             }
@@ -378,7 +378,7 @@ namespace EasyFirma.Konfig {
         /// Returns only the provider part of the DalContainer string, which UpdateDB checks and
         /// passes to SqlCeEngine.
         /// </summary>
-        public static string GetGetEntityConnectionStringConnectionString() {
+        public static string GetProviderConnectionString() {
             var lsEntityCon = GetConnectionString();
 
             var loCon = new EntityConnectionStringBuilder(lsEntityCon);
