@@ -344,8 +344,7 @@ namespace EasyFirma.Konfig {
 
             var loBuilder = new EntityConnectionStringBuilder(loConnectionString);
             var loSqlBuilder = new SqlConnectionStringBuilder(loBuilder.ProviderConnectionString);
-            var lsDataSource = loSqlBuilder.DataSource;
-            return lsDataSource;
+            return loSqlBuilder.DataSource;
         }
 
         /// <summary>
@@ -368,9 +367,8 @@ namespace EasyFirma.Konfig {
         /// </summary>
         public static string GetConnectionString() {
             var loSettings = System.Configuration.ConfigurationManager.ConnectionStrings["DalContainer"];
-            var lsReturnString = loSettings.ConnectionString;
 
-            return lsReturnString;
+            return loSettings.ConnectionString;
         }
 
 
