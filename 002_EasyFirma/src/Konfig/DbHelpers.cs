@@ -159,7 +159,7 @@ namespace EasyFirma.Konfig {
                         // The database version marker is a DokTexte row with DokumentTyp 99 and
                         // Name "UpdateDBVersion"; its Text holds a version string.
                         loUpgradeDBField = (from x in loC.DokTexte
-                                            where x.DokumentTyp == 99 && x.Name == "UpdateDBVersion"
+                                            where x.DokumentTyp == (int)DokumentTyp.NotForPrint && x.Name == "UpdateDBVersion"
                                             select x).FirstOrDefault();
                         // A database without the marker is treated as version 2.13.20. Of the
                         // scripts below, only Upgrade 2-14-1 can then run, and the new marker row
@@ -167,7 +167,7 @@ namespace EasyFirma.Konfig {
                         if (loUpgradeDBField == null) {
                             loUpgradeDBField = new Dal.DokText {
                                 ID = Guid.NewGuid(),
-                                DokumentTyp = 99,
+                                DokumentTyp = (int)DokumentTyp.NotForPrint,
                                 Name = "UpdateDBVersion",
                                 Text = "2.13.20"
                             };
