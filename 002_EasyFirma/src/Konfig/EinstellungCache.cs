@@ -878,8 +878,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetGruppen(List<EasyFirma.Dal.Kunde> kundenListe)
         {
-            var test = kundenListe.Select(x => x.Gruppe.CleanUp());
-            _gruppenCache = test.Distinct().OrderBy(x => x).ToList();
+            var gruppen = kundenListe.Select(x => x.Gruppe.CleanUp());
+            _gruppenCache = gruppen.Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_gruppenCache);
             return _gruppenCache;
         }
@@ -1088,8 +1088,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetEinheiten(List<EasyFirma.Dal.Position> pPositonenListe)
         {
-            var oops = _einheitenCache.Union(pPositonenListe.Select(x => x.Einheit.CleanUp()));
-            _einheitenCache = oops.Distinct().OrderBy(x => x).ToList();
+            var einheiten = _einheitenCache.Union(pPositonenListe.Select(x => x.Einheit.CleanUp()));
+            _einheitenCache = einheiten.Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_einheitenCache);
             return _einheitenCache;
         }
@@ -1152,8 +1152,8 @@ namespace EasyFirma.Konfig
         {
             // Adds position categories to the current list. Categories from products stay in the
             // list only if an earlier call put them there.
-            var oops = _kategorienCache.Union(pPositonenListe.Select(x => x.Kategorie.CleanUp()));
-            _kategorienCache = oops.Distinct().OrderBy(x => x).ToList();
+            var kategorien = _kategorienCache.Union(pPositonenListe.Select(x => x.Kategorie.CleanUp()));
+            _kategorienCache = kategorien.Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kategorienCache);
             return _kategorienCache;
         }
@@ -1528,13 +1528,13 @@ namespace EasyFirma.Konfig
             List<string> sachbearbeiter = new List<string> { pDokument.Sachbearbeiter, pDokument.Sachbearbeiter };
             _sachbearbeiterCache = _sachbearbeiterCache.Union(sachbearbeiter).Distinct().Where(x => !string.IsNullOrEmpty(x)).OrderBy(x => x).ToList();
 
-            List<string> einheiten = new List<string> { pDokument.ZuAbSchlagText1 };
+            List<string> zuAbSchlagTexte1 = new List<string> { pDokument.ZuAbSchlagText1 };
             // These two lists are merged without the empty filter. The normalizing calls at the
             // end remove null and blank entries anyway.
-            _zuAbSchlagProzentCache = _zuAbSchlagProzentCache.Union(einheiten).Distinct().OrderBy(x => x).ToList();
+            _zuAbSchlagProzentCache = _zuAbSchlagProzentCache.Union(zuAbSchlagTexte1).Distinct().OrderBy(x => x).ToList();
 
-            List<string> kategorie = new List<string> { pDokument.ZuAbSchlagText2 };
-            _zuAbSchlagBetragCache = _zuAbSchlagBetragCache.Union(kategorie).Distinct().OrderBy(x => x).ToList();
+            List<string> zuAbSchlagTexte2 = new List<string> { pDokument.ZuAbSchlagText2 };
+            _zuAbSchlagBetragCache = _zuAbSchlagBetragCache.Union(zuAbSchlagTexte2).Distinct().OrderBy(x => x).ToList();
 
             // Normalizing runs after every merge is done, so each list ends with exactly one blank
             // at index 0.
@@ -2727,10 +2727,10 @@ namespace EasyFirma.Konfig
         /// </summary>
         internal static List<string> GetAusgabenKonto(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
-            IEnumerable<string> test =
+            IEnumerable<string> konten =
                 from position in pAusgabenViewItems
                 select position.Konto;
-            _kontoCache = test.Distinct().OrderBy(x => x).ToList();
+            _kontoCache = konten.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_kontoCache);
             return _kontoCache;
         }
@@ -2784,10 +2784,10 @@ namespace EasyFirma.Konfig
         /// </summary>
         internal static List<string> GetAusgabenText(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
-            var tex =
+            var texte =
                 from position in pAusgabenViewItems
                 select position.Text;
-            _texteCache = tex.Distinct().OrderBy(x => x).ToList();
+            _texteCache = texte.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_texteCache);
             return _texteCache;
         }
