@@ -1072,8 +1072,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetEinheiten(IEnumerable<EasyFirma.Dal.Produkt> pProdukte, List<EasyFirma.Dal.Position> pPositonenListe)
         {
-            _einheitenCache = (from position in pProdukte
-                               select position.Einheit.CleanUp()).Distinct().OrderBy(x => x).ToList();
+            _einheitenCache = (from produkt in pProdukte
+                               select produkt.Einheit.CleanUp()).Distinct().OrderBy(x => x).ToList();
             if (pPositonenListe != null)
             {
                 GetEinheiten(pPositonenListe);
@@ -1138,8 +1138,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetKategorien(IEnumerable<EasyFirma.Dal.Produkt> pProdukte)
         {
-            _kategorienCache = (from position in pProdukte
-                                select position.Kategorie.CleanUp()).Distinct().OrderBy(x => x).ToList();
+            _kategorienCache = (from produkt in pProdukte
+                                select produkt.Kategorie.CleanUp()).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kategorienCache);
             return _kategorienCache;
         }
@@ -1164,8 +1164,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static IEnumerable GetKategorien(List<EasyFirma.Dal.Produkt> pProdukte, List<EasyFirma.Dal.Position> pPositions)
         {
-            _kategorienCache = _kategorienCache.Union(from position in pProdukte
-                                                      select position.Kategorie.CleanUp()).Union(
+            _kategorienCache = _kategorienCache.Union(from produkt in pProdukte
+                                                      select produkt.Kategorie.CleanUp()).Union(
                 from position in pPositions
                 select position.Kategorie.CleanUp()).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kategorienCache);
@@ -1180,8 +1180,8 @@ namespace EasyFirma.Konfig
         {
             if (pDokuments != null)
             {
-                _zuAbSchlagProzentCache = _zuAbSchlagProzentCache.Union(from dokuent in pDokuments
-                                                                        select dokuent.ZuAbSchlagText1.CleanUp()).Distinct().OrderBy(x => x).ToList();
+                _zuAbSchlagProzentCache = _zuAbSchlagProzentCache.Union(from dokument in pDokuments
+                                                                        select dokument.ZuAbSchlagText1.CleanUp()).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_zuAbSchlagProzentCache);
             return _zuAbSchlagProzentCache;
@@ -1191,8 +1191,8 @@ namespace EasyFirma.Konfig
         {
             if (pDokuments != null)
             {
-                _zuAbSchlagBetragCache = _zuAbSchlagBetragCache.Union(from dokuent in pDokuments
-                                                                      select dokuent.ZuAbSchlagText2.CleanUp()).Distinct().OrderBy(x => x).ToList();
+                _zuAbSchlagBetragCache = _zuAbSchlagBetragCache.Union(from dokument in pDokuments
+                                                                      select dokument.ZuAbSchlagText2.CleanUp()).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_zuAbSchlagBetragCache);
             return _zuAbSchlagBetragCache;
@@ -1206,36 +1206,36 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetFeld1(IEnumerable<EasyFirma.Dal.Dokument> pDokumente)
         {
-            _dokumentfeld1Cache = (from position in pDokumente
-                                   select position.Feld1).Distinct().OrderBy(x => x).ToList();
+            _dokumentfeld1Cache = (from dokument in pDokumente
+                                   select dokument.Feld1).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_dokumentfeld1Cache);
             return _dokumentfeld1Cache;
         }
         public static List<string> GetFeld2(IEnumerable<EasyFirma.Dal.Dokument> pDokumente)
         {
-            _dokumentfeld2Cache = (from position in pDokumente
-                                   select position.Feld2).Distinct().OrderBy(x => x).ToList();
+            _dokumentfeld2Cache = (from dokument in pDokumente
+                                   select dokument.Feld2).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_dokumentfeld2Cache);
             return _dokumentfeld2Cache;
         }
         public static List<string> GetFeld3(IEnumerable<EasyFirma.Dal.Dokument> pDokumente)
         {
-            _dokumentfeld3Cache = (from position in pDokumente
-                                   select position.Feld3).Distinct().OrderBy(x => x).ToList();
+            _dokumentfeld3Cache = (from dokument in pDokumente
+                                   select dokument.Feld3).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_dokumentfeld3Cache);
             return _dokumentfeld3Cache;
         }
         public static List<string> GetFeld4(IEnumerable<EasyFirma.Dal.Dokument> pDokumente)
         {
-            _dokumentfeld4Cache = (from position in pDokumente
-                                   select position.Feld4).Distinct().OrderBy(x => x).ToList();
+            _dokumentfeld4Cache = (from dokument in pDokumente
+                                   select dokument.Feld4).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_dokumentfeld4Cache);
             return _dokumentfeld4Cache;
         }
         public static List<string> GetFeld5(IEnumerable<EasyFirma.Dal.Dokument> pDokumente)
         {
-            _dokumentfeld5Cache = (from position in pDokumente
-                                   select position.Feld5).Distinct().OrderBy(x => x).ToList();
+            _dokumentfeld5Cache = (from dokument in pDokumente
+                                   select dokument.Feld5).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_dokumentfeld5Cache);
             return _dokumentfeld5Cache;
         }
@@ -1250,14 +1250,14 @@ namespace EasyFirma.Konfig
         {
             if (pKundenListe != null)
             {
-                _dokumentKundenfeld1Cache = (from position in pKundenListe
-                                             select position.Feld1).Union(_dokumentKundenfeld1Cache).ToList();
+                _dokumentKundenfeld1Cache = (from kunde in pKundenListe
+                                             select kunde.Feld1).Union(_dokumentKundenfeld1Cache).ToList();
             }
 
             if (pDokumente != null)
             {
-                _dokumentKundenfeld1Cache = (from position in pDokumente
-                                             select position.KundeFeld1).Union(_kunde1Cache).Distinct().OrderBy(x => x).ToList();
+                _dokumentKundenfeld1Cache = (from dokument in pDokumente
+                                             select dokument.KundeFeld1).Union(_kunde1Cache).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_dokumentKundenfeld1Cache);
 
@@ -1271,13 +1271,13 @@ namespace EasyFirma.Konfig
         {
             if (pKundenListe != null)
             {
-                _dokumentKundenfeld2Cache = (from position in pKundenListe
-                                             select position.Feld2).Union(_dokumentKundenfeld2Cache).ToList();
+                _dokumentKundenfeld2Cache = (from kunde in pKundenListe
+                                             select kunde.Feld2).Union(_dokumentKundenfeld2Cache).ToList();
             }
             if (pDokumente != null)
             {
-                _dokumentKundenfeld2Cache = (from position in pDokumente
-                                             select position.KundeFeld2).Union(_kunde2Cache).Distinct().OrderBy(x => x).ToList();
+                _dokumentKundenfeld2Cache = (from dokument in pDokumente
+                                             select dokument.KundeFeld2).Union(_kunde2Cache).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_dokumentKundenfeld2Cache);
             return _dokumentKundenfeld2Cache;
@@ -1287,13 +1287,13 @@ namespace EasyFirma.Konfig
         {
             if (pKundenListe != null)
             {
-                _dokumentKundenfeld3Cache = (from position in pKundenListe
-                                             select position.Feld3).Union(_dokumentKundenfeld3Cache).ToList();
+                _dokumentKundenfeld3Cache = (from kunde in pKundenListe
+                                             select kunde.Feld3).Union(_dokumentKundenfeld3Cache).ToList();
             }
             if (pDokumente != null)
             {
-                _dokumentKundenfeld3Cache = (from position in pDokumente
-                                             select position.KundeFeld3).Union(_kunde3Cache).Distinct().OrderBy(x => x).ToList();
+                _dokumentKundenfeld3Cache = (from dokument in pDokumente
+                                             select dokument.KundeFeld3).Union(_kunde3Cache).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_dokumentKundenfeld3Cache);
             return _dokumentKundenfeld3Cache;
@@ -1302,13 +1302,13 @@ namespace EasyFirma.Konfig
         {
             if (pKundenListe != null)
             {
-                _dokumentKundenfeld4Cache = (from position in pKundenListe
-                                             select position.Feld4).Union(_dokumentKundenfeld4Cache).ToList();
+                _dokumentKundenfeld4Cache = (from kunde in pKundenListe
+                                             select kunde.Feld4).Union(_dokumentKundenfeld4Cache).ToList();
             }
             if (pDokumente != null)
             {
-                _dokumentKundenfeld4Cache = (from position in pDokumente
-                                             select position.KundeFeld4).Union(_kunde4Cache).Distinct().OrderBy(x => x).ToList();
+                _dokumentKundenfeld4Cache = (from dokument in pDokumente
+                                             select dokument.KundeFeld4).Union(_kunde4Cache).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_dokumentKundenfeld4Cache);
             return _dokumentKundenfeld4Cache;
@@ -1317,13 +1317,13 @@ namespace EasyFirma.Konfig
         {
             if (pKundenListe != null)
             {
-                _dokumentKundenfeld5Cache = (from position in pKundenListe
-                                             select position.Feld5).Union(_dokumentKundenfeld5Cache).ToList();
+                _dokumentKundenfeld5Cache = (from kunde in pKundenListe
+                                             select kunde.Feld5).Union(_dokumentKundenfeld5Cache).ToList();
             }
             if (pDokumente != null)
             {
-                _dokumentKundenfeld5Cache = (from position in pDokumente
-                                             select position.KundeFeld5).Union(_kunde5Cache).Distinct().OrderBy(x => x).ToList();
+                _dokumentKundenfeld5Cache = (from dokument in pDokumente
+                                             select dokument.KundeFeld5).Union(_kunde5Cache).Distinct().OrderBy(x => x).ToList();
             }
             RemoveNullAndInsertStringEmpty(_dokumentKundenfeld5Cache);
             return _dokumentKundenfeld5Cache;
@@ -1337,8 +1337,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetFeld1(IEnumerable<EasyFirma.Dal.Produkt> pProdukte)
         {
-            _produkt1Cache = (from position in pProdukte
-                              select position.Feld1).Distinct().OrderBy(x => x).ToList();
+            _produkt1Cache = (from produkt in pProdukte
+                              select produkt.Feld1).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_produkt1Cache);
             return _produkt1Cache;
         }
@@ -1353,24 +1353,24 @@ namespace EasyFirma.Konfig
         public static List<string> GetFeld3(IEnumerable<EasyFirma.Dal.Produkt> pProdukte)
         {
 
-            _produkt3Cache = (from position in pProdukte
-                              select position.Feld3).Distinct().OrderBy(x => x).ToList();
+            _produkt3Cache = (from produkt in pProdukte
+                              select produkt.Feld3).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_produkt3Cache);
             return _produkt3Cache;
         }
         public static List<string> GetFeld4(IEnumerable<EasyFirma.Dal.Produkt> pProdukte)
         {
 
-            _produkt4Cache = (from position in pProdukte
-                              select position.Feld4).Distinct().OrderBy(x => x).ToList();
+            _produkt4Cache = (from produkt in pProdukte
+                              select produkt.Feld4).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_produkt4Cache);
             return _produkt4Cache;
         }
 
         public static List<string> GetFeld5(IEnumerable<EasyFirma.Dal.Produkt> pProdukte)
         {
-            _produkt5Cache = (from position in pProdukte
-                              select position.Feld5).Distinct().OrderBy(x => x).ToList();
+            _produkt5Cache = (from produkt in pProdukte
+                              select produkt.Feld5).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_produkt5Cache);
             return _produkt5Cache;
         }
@@ -1382,8 +1382,8 @@ namespace EasyFirma.Konfig
         /// </summary>
         public static List<string> GetFeld1(IEnumerable<EasyFirma.Dal.Kunde> pkunde)
         {
-            _kunde1Cache = (from position in pkunde
-                            select position.Feld1).Distinct().OrderBy(x => x).ToList();
+            _kunde1Cache = (from kunde in pkunde
+                            select kunde.Feld1).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kunde1Cache);
             return _kunde1Cache;
         }
@@ -1398,8 +1398,8 @@ namespace EasyFirma.Konfig
 
         public static List<string> GetFeld2(IEnumerable<EasyFirma.Dal.Kunde> pkunde)
         {
-            _kunde2Cache = (from position in pkunde
-                            select position.Feld2).Distinct().OrderBy(x => x).ToList();
+            _kunde2Cache = (from kunde in pkunde
+                            select kunde.Feld2).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kunde2Cache);
             return _kunde2Cache;
         }
@@ -1411,8 +1411,8 @@ namespace EasyFirma.Konfig
 
         public static List<string> GetFeld3(IEnumerable<EasyFirma.Dal.Kunde> pkunde)
         {
-            _kunde3Cache = (from position in pkunde
-                            select position.Feld3).Distinct().OrderBy(x => x).ToList();
+            _kunde3Cache = (from kunde in pkunde
+                            select kunde.Feld3).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kunde3Cache);
             return _kunde3Cache;
         }
@@ -1424,8 +1424,8 @@ namespace EasyFirma.Konfig
 
         public static List<string> GetFeld4(IEnumerable<EasyFirma.Dal.Kunde> pkunde)
         {
-            _kunde4Cache = (from position in pkunde
-                            select position.Feld4).Distinct().OrderBy(x => x).ToList();
+            _kunde4Cache = (from kunde in pkunde
+                            select kunde.Feld4).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kunde4Cache);
             return _kunde4Cache;
         }
@@ -1437,8 +1437,8 @@ namespace EasyFirma.Konfig
 
         public static List<string> GetFeld5(IEnumerable<EasyFirma.Dal.Kunde> pkunde)
         {
-            _kunde5Cache = (from position in pkunde
-                            select position.Feld5).Distinct().OrderBy(x => x).ToList();
+            _kunde5Cache = (from kunde in pkunde
+                            select kunde.Feld5).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_kunde5Cache);
             return _kunde5Cache;
         }
@@ -1457,8 +1457,8 @@ namespace EasyFirma.Konfig
         {
             _positionenProduktCacheFeld1 = (from produkt in pProdukte
                                             select produkt.Feld1).Union(
-                from minidok in pPositonenListe
-                select minidok.Feld1).Distinct().OrderBy(x => x).ToList();
+                from position in pPositonenListe
+                select position.Feld1).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_positionenProduktCacheFeld1);
             return _positionenProduktCacheFeld1;
         }
@@ -1466,8 +1466,8 @@ namespace EasyFirma.Konfig
         {
             _positionenProduktCacheFeld2 = (from produkt in pProdukte
                                             select produkt.Feld2).Union(
-                from minidok in pPositonenListe
-                select minidok.Feld2).Distinct().OrderBy(x => x).ToList();
+                from position in pPositonenListe
+                select position.Feld2).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_positionenProduktCacheFeld2);
             return _positionenProduktCacheFeld2;
         }
@@ -1475,8 +1475,8 @@ namespace EasyFirma.Konfig
         {
             _positionenProduktCacheFeld3 = (from produkt in pProdukte
                                             select produkt.Feld3).Union(
-                from minidok in pPositonenListe
-                select minidok.Feld3).Distinct().OrderBy(x => x).ToList();
+                from position in pPositonenListe
+                select position.Feld3).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_positionenProduktCacheFeld3);
             return _positionenProduktCacheFeld3;
         }
@@ -1484,8 +1484,8 @@ namespace EasyFirma.Konfig
         {
             _positionenProduktCacheFeld4 = (from produkt in pProdukte
                                             select produkt.Feld4).Union(
-                from minidok in pPositonenListe
-                select minidok.Feld4).Distinct().OrderBy(x => x).ToList();
+                from position in pPositonenListe
+                select position.Feld4).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_positionenProduktCacheFeld4);
             return _positionenProduktCacheFeld4;
         }
@@ -1493,8 +1493,8 @@ namespace EasyFirma.Konfig
         {
             _positionenProduktCacheFeld5 = (from produkt in pProdukte
                                             select produkt.Feld5).Union(
-                from minidok in pPositonenListe
-                select minidok.Feld5).Distinct().OrderBy(x => x).ToList();
+                from position in pPositonenListe
+                select position.Feld5).Distinct().OrderBy(x => x).ToList();
             RemoveNullAndInsertStringEmpty(_positionenProduktCacheFeld5);
             return _positionenProduktCacheFeld5;
         }
@@ -2728,8 +2728,8 @@ namespace EasyFirma.Konfig
         internal static List<string> GetAusgabenKonto(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
             IEnumerable<string> konten =
-                from position in pAusgabenViewItems
-                select position.Konto;
+                from buchung in pAusgabenViewItems
+                select buchung.Konto;
             _kontoCache = konten.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_kontoCache);
             return _kontoCache;
@@ -2747,8 +2747,8 @@ namespace EasyFirma.Konfig
         internal static List<string> GetAusgabenKategorie(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
             var kat =
-                from position in pAusgabenViewItems
-                select position.Kategorie;
+                from buchung in pAusgabenViewItems
+                select buchung.Kategorie;
             _kategorieCache = kat.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_kategorieCache);
             return _kategorieCache;
@@ -2767,8 +2767,8 @@ namespace EasyFirma.Konfig
         internal static List<string> GetAusgabenKategorieEinnahme(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
             var kat =
-                from position in pAusgabenViewItems.Where(x => x.Typ == BuchungTyp.Einnahme)
-                select position.Kategorie;
+                from buchung in pAusgabenViewItems.Where(x => x.Typ == BuchungTyp.Einnahme)
+                select buchung.Kategorie;
             _kategorieEinnahmenCache = kat.Distinct().Union(Konfig.EinstellungCache.KontenplanZahlungsmittelList).OrderBy(x => x).ToList();
             RemoveNull(_kategorieEinnahmenCache);
             return _kategorieEinnahmenCache;
@@ -2785,8 +2785,8 @@ namespace EasyFirma.Konfig
         internal static List<string> GetAusgabenText(IEnumerable<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
             var texte =
-                from position in pAusgabenViewItems
-                select position.Text;
+                from buchung in pAusgabenViewItems
+                select buchung.Text;
             _texteCache = texte.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_texteCache);
             return _texteCache;
@@ -2799,8 +2799,8 @@ namespace EasyFirma.Konfig
         internal static IEnumerable GetAusgabenBeleg(List<UserControls.ViewItems.AusgabenViewItem> pAusgabenViewItems)
         {
             var result =
-                from position in pAusgabenViewItems
-                select position.Beleg;
+                from buchung in pAusgabenViewItems
+                select buchung.Beleg;
             _ausgabenBelegCache = result.Distinct().OrderBy(x => x).ToList();
             RemoveNull(_ausgabenBelegCache);
             return _ausgabenBelegCache;
