@@ -2334,7 +2334,7 @@ namespace EasyFirma.Konfig
         {
             get
             {
-                return GetValueD("MahnungErsteMahnungGebühr", (decimal)45);
+                return GetValueD("MahnungErsteMahnungGebühr", 45);
             }
             set
             {
@@ -2345,7 +2345,7 @@ namespace EasyFirma.Konfig
         {
             get
             {
-                return GetValueD("MahnungLetzteMahnungGebühr", (decimal)85);
+                return GetValueD("MahnungLetzteMahnungGebühr", 85);
             }
             set
             {
