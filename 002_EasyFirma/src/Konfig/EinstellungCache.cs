@@ -1562,8 +1562,7 @@ namespace EasyFirma.Konfig
 
         public static IEnumerable<string> GetWiederholungIntervalTypen()
         {
-            List<string> wiTypen = Enum.GetNames(typeof(WiederholungIntervalTyp)).ToList();
-            return wiTypen;
+            return Enum.GetNames(typeof(WiederholungIntervalTyp)).ToList();
         }
 
         /// <summary>
