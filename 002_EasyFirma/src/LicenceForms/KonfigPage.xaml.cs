@@ -457,14 +457,14 @@ namespace EasyFirma.LicenceForms
                 throw exp;
             }
             // Maps the checked rate button to 0, 1 or 2; with none checked the index stays 0.
-            var vstKindOfNow = 0;
-            if (rbSt0.IsChecked == true) vstKindOfNow = 0;
-            else if (rbSt1.IsChecked == true) vstKindOfNow = 1;
-            else if (rbSt2.IsChecked == true) vstKindOfNow = 2;
+            var standardMwstIndex = 0;
+            if (rbSt0.IsChecked == true) standardMwstIndex = 0;
+            else if (rbSt1.IsChecked == true) standardMwstIndex = 1;
+            else if (rbSt2.IsChecked == true) standardMwstIndex = 2;
             // The three rates, the chosen index, gross or net prices, currency and culture name
             // are handed over together for the database conversion.
             DbHelpers.UpgradeDBFromBackup(vstOld, vstMitte, vstNew,
-                vstKindOfNow, (rbPreiseBrutto.IsChecked == true), curr, cultureName);
+                standardMwstIndex, (rbPreiseBrutto.IsChecked == true), curr, cultureName);
 
             // Saved after the conversion, then RefreshCulture is called so the new currency
             // position and culture take effect together.
