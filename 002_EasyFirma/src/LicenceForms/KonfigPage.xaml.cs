@@ -457,10 +457,10 @@ namespace EasyFirma.LicenceForms
                 throw exp;
             }
             // Maps the checked rate button to 0, 1 or 2; with none checked the index stays 0.
-            var standardMwstIndex = 0;
-            if (rbSt0.IsChecked == true) standardMwstIndex = 0;
-            else if (rbSt1.IsChecked == true) standardMwstIndex = 1;
-            else if (rbSt2.IsChecked == true) standardMwstIndex = 2;
+            var standardMwstIndex = (int)MwstIndices.Steuersatz0;
+            if (rbSt0.IsChecked == true) standardMwstIndex = (int)MwstIndices.Steuersatz0;
+            else if (rbSt1.IsChecked == true) standardMwstIndex = (int)MwstIndices.Steuersatz1;
+            else if (rbSt2.IsChecked == true) standardMwstIndex = (int)MwstIndices.Steuersatz2;
             // The three rates, the chosen index, gross or net prices, currency and culture name
             // are handed over together for the database conversion.
             DbHelpers.UpgradeDBFromBackup(vstOld, vstMitte, vstNew,
