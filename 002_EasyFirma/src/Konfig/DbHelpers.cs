@@ -120,7 +120,7 @@ namespace EasyFirma.Konfig {
                 // Failures while checking or upgrading the file format are always reported here
                 // and do not stop the versioned scripts below.
                 try {
-                    var loCon = GetGetEntityConnectionStringConnectionString();
+                    var loCon = GetProviderConnectionString();
                     if (string.IsNullOrWhiteSpace(loCon)) {
                         var loEx = new Exception("Der Connection String ist leer!");
                         throw loEx;
@@ -138,8 +138,8 @@ namespace EasyFirma.Konfig {
                         // upgraded by SqlCeEngine.Upgrade with the same connection string as
                         // destination.
                         var loPath = GetAbsoluteConnectionStringPath();
-                        var lsv = DetermineVersion(loPath);
-                        if (lsv != SQLCEVersion.SQLCE40) {
+                        var loDbVersion = DetermineVersion(loPath);
+                        if (loDbVersion != SQLCEVersion.SQLCE40) {
                             using (var loMigration = new SqlCeEngine(loCon)) {
                                 loMigration.Upgrade(loCon);
                             }
@@ -159,7 +159,7 @@ namespace EasyFirma.Konfig {
                         // The database version marker is a DokTexte row with DokumentTyp 99 and
                         // Name "UpdateDBVersion"; its Text holds a version string.
                         loUpgradeDBField = (from x in loC.DokTexte
-                                            where x.DokumentTyp == 99 && x.Name == "UpdateDBVersion"
+                                            where x.DokumentTyp == (int)DokumentTyp.NotForPrint && x.Name == "UpdateDBVersion"
                                             select x).FirstOrDefault();
                         // A database without the marker is treated as version 2.13.20. Of the
                         // scripts below, only Upgrade 2-14-1 can then run, and the new marker row
@@ -167,7 +167,7 @@ namespace EasyFirma.Konfig {
                         if (loUpgradeDBField == null) {
                             loUpgradeDBField = new Dal.DokText {
                                 ID = Guid.NewGuid(),
-                                DokumentTyp = 99,
+                                DokumentTyp = (int)DokumentTyp.NotForPrint,
                                 Name = "UpdateDBVersion",
                                 Text = "2.13.20"
                             };
@@ -262,7 +262,7 @@ namespace EasyFirma.Konfig {
         /// needing an upgrade.
         /// </summary>
         private static SQLCEVersion DetermineVersion(string filename) {
-            var lols = new Dictionary<int, SQLCEVersion> {
+            var loVersionBySignature = new Dictionary<int, SQLCEVersion> {
                 {1935762017, SQLCEVersion.SQLCE20},
                 {3004180, SQLCEVersion.SQLCE30},
                 {3505053, SQLCEVersion.SQLCE35},
@@ -274,9 +274,9 @@ namespace EasyFirma.Konfig {
             using (var fs = new FileStream(filename, FileMode.Open)) {
                 fs.Seek(0x10, SeekOrigin.Begin);
                 using (var br = new BinaryReader(fs)) {
-                    var retInt32 = br.ReadInt32();
-                    if (lols.ContainsKey(retInt32)) {
-                        return lols[retInt32];
+                    var loSignature = br.ReadInt32();
+                    if (loVersionBySignature.ContainsKey(loSignature)) {
+                        return loVersionBySignature[loSignature];
                     }
                 }
             }
@@ -344,8 +344,7 @@ namespace EasyFirma.Konfig {
 
             var loBuilder = new EntityConnectionStringBuilder(loConnectionString);
             var loSqlBuilder = new SqlConnectionStringBuilder(loBuilder.ProviderConnectionString);
-            var lsDataSource = loSqlBuilder.DataSource;
-            return lsDataSource;
+            return loSqlBuilder.DataSource;
         }
 
         /// <summary>
@@ -368,9 +367,8 @@ namespace EasyFirma.Konfig {
         /// </summary>
         public static string GetConnectionString() {
             var loSettings = System.Configuration.ConfigurationManager.ConnectionStrings["DalContainer"];
-            var lsReturnString = loSettings.ConnectionString;
 
-            return lsReturnString;
+            return loSettings.ConnectionString;
         }
 
 
@@ -378,7 +376,7 @@ namespace EasyFirma.Konfig {
         /// Returns only the provider part of the DalContainer string, which UpdateDB checks and
         /// passes to SqlCeEngine.
         /// </summary>
-        public static string GetGetEntityConnectionStringConnectionString() {
+        public static string GetProviderConnectionString() {
             var lsEntityCon = GetConnectionString();
 
             var loCon = new EntityConnectionStringBuilder(lsEntityCon);
