@@ -138,7 +138,7 @@ namespace EasyFirma.UserControls
         /// <summary>
         /// Set by the first SetPanel call, which has to defer the tab selection.
         /// </summary>
-        private bool _firstTime;
+        private bool _firstSetPanelDone;
         public AusgabenUserControl()
         {
             InitializeComponent();
@@ -399,11 +399,11 @@ namespace EasyFirma.UserControls
                     var dokumente = new List<ViewItems.DokumentViewItem>(list.Count);
                     dokumente.AddRange(list.Select(dokument => new ViewItems.DokumentViewItem(dokument)));
                     var filteredDokumente = Helpers.SearchInDokumente(String.Empty, dokumente, dateVon, dateBis).ToList();
-                    foreach (var doki in filteredDokumente)
+                    foreach (var dokumentViewItem in filteredDokumente)
                     {
                         // Payments and VAT items are recalculated on the cached document before
                         // OffenerBetrag and UStItemList are read below.
-                        var dok = EinstellungCache.DokumentenListe.FirstOrDefault(x => x.ID == doki.Id);
+                        var dok = EinstellungCache.DokumentenListe.FirstOrDefault(x => x.ID == dokumentViewItem.Id);
                         dok.CalcZahlungen(false);
                         dok.CalcUStItemList(false);
                         // Adds one row per VAT rate, scaled by the open share of the gross total.
@@ -422,7 +422,7 @@ namespace EasyFirma.UserControls
                             // Brutto is derived as the sum of the rounded Netto and USt, so the
                             // three values on the row always add up, also after the credit-note
                             // negation below.
-                            var viewItem = new ViewItems.AusgabenViewItem(doki);
+                            var viewItem = new ViewItems.AusgabenViewItem(dokumentViewItem);
                             viewItem.TypTextEa = "Einnahme";
                             viewItem.Ust = dok.UStItemList[i].Prozent;
                             viewItem.UstBetrag = (dok.UStItemList[i].Betrag * faktor).RoundTo2Decimal();
@@ -920,12 +920,12 @@ namespace EasyFirma.UserControls
         /// </summary>
         private void SetPanel(int pSelectedTabIndex)
         {
-            if (!_firstTime)
+            if (!_firstSetPanelDone)
             {
                 //hack => wird erst nach dem ersten laden funktionieren
                 Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded,
                     new Action(() => { panelsDocumentGroup.SelectedTabIndex = pSelectedTabIndex; }));
-                _firstTime = true;
+                _firstSetPanelDone = true;
             }
             else panelsDocumentGroup.SelectedTabIndex = pSelectedTabIndex;
         }
