@@ -2245,9 +2245,8 @@ namespace EasyFirma.UserControls
                 }
 
                 var invoice = EbInterfaceV40Helper.MakeEbInterface_Invoice(xml);
-                foreach (var dummieTest in invoice.Tax.VAT.Items)
+                foreach (var item in invoice.Tax.VAT.Items)
                 {
-                    ItemType item = dummieTest as ItemType;
                     if (item != null)
                     {
                         Dal.AusgabenDal.Generate(new ViewItems.AusgabenViewItem { Brutto = item.TaxedAmount + item.Amount, Netto = item.TaxedAmount, Ust = item.TaxRate.Value / 100, UstBetrag = item.Amount, Datum = DateTime.Now, BelegDatum = invoice.InvoiceDate, Beleg = invoice.InvoiceNumber, Text = invoice.DocumentTitle, Typ = BuchungTyp.AusgabeNeu, Konto = "Import Ausgabe", Kategorie = "Sonstige Verbindlichkeiten" });
