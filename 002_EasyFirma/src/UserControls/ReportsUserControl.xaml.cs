@@ -312,7 +312,7 @@ namespace EasyFirma.UserControls
 
             if (reportName.StartsWith("Dokument"))
             {
-                var testItemCollection = new DokumenteDataSource();
+                var dataSource = new DokumenteDataSource();
 
                 foreach (var dokument in dokumentListe)
                 {
@@ -320,64 +320,64 @@ namespace EasyFirma.UserControls
 				    // Each filtered document becomes one report item built from the loaded
 				    // products, customers and positions.
 				    var reportDokument = x.GenerateReportDokument(false, _produktListe, _kundenListe, _positionenListe, false);
-				    var items = new DokumenteReportDataSourceItem(reportDokument, x.Kunden);
+				    var reportItem = new DokumenteReportDataSourceItem(reportDokument, x.Kunden);
 				
-				    items.SetValue(x);
+				    reportItem.SetValue(x);
 
-                    testItemCollection.Add(items);
+                    dataSource.Add(reportItem);
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             if (reportName.StartsWith("Produkt"))
             {
                 // Product reports skip the document-type filter and go through the positions of
                 // every product.
-                var testItemCollection = new PositionenDataSource();
+                var dataSource = new PositionenDataSource();
 
                 foreach (var produkt in _produktListe)
                 {
                     var x = produkt;
                     var posList = _positionenListe.Where(pos => pos.ProduktID == x.ID).ToList();
 
-                    foreach (var pos1 in posList)
+                    foreach (var position in posList)
                     {
                         // The running count plus one numbers the items in the order they are
                         // added.
-                        var pos = new ProduktPositionHistorieViewItem(pos1, testItemCollection.Count + 1, x);
+                        var historieItem = new ProduktPositionHistorieViewItem(position, dataSource.Count + 1, x);
 
                         // Only positions whose DokumentTyp is 2 are kept, and then the same date
                         // range as above is applied to their document date.
-                        if (pos.DokumentTyp == 2)
+                        if (historieItem.DokumentTyp == 2)
                         {
-                            if (datumVon.HasValue && !(datumVon <= pos.DokumentDatum))
+                            if (datumVon.HasValue && !(datumVon <= historieItem.DokumentDatum))
                                 continue;
 
-                            if (datumBis.HasValue && !(datumBis.Value.AddDays(1) > pos.DokumentDatum))
+                            if (datumBis.HasValue && !(datumBis.Value.AddDays(1) > historieItem.DokumentDatum))
                                 continue;
 
-                            testItemCollection.Add(pos);
+                            dataSource.Add(historieItem);
                         }
                     }
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             if (reportName.StartsWith("Kunde"))
             {
                 // Customer reports collect, for each customer, every position of that customer's
                 // filtered documents. Customers with no matching positions are left out.
-                var testItemCollection = new KundenReportDataSource();
+                var dataSource = new KundenReportDataSource();
 
                 foreach (var kunde in _kundenListe)
                 {
                     var item = new KundenViewItem(kunde);
 
                     var x = kunde;
-                    var filteredKundes = dokumentListe.Where(x1 => x1.KundeID == x.ID);
-                    foreach (var dokument in filteredKundes)
+                    var kundenDokumente = dokumentListe.Where(dokument => dokument.KundeID == x.ID);
+                    foreach (var dokument in kundenDokumente)
                     {
                         var y = dokument;
                         var posList = _positionenListe.Where(pos => pos.DokumentID == y.ID);
@@ -389,11 +389,11 @@ namespace EasyFirma.UserControls
                     }
                     if (item.Positionen.Count > 0)
                     {
-                        testItemCollection.Add(item);
+                        dataSource.Add(item);
                     }
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             return null;
