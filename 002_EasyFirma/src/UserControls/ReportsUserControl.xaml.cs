@@ -316,13 +316,12 @@ namespace EasyFirma.UserControls
 
                 foreach (var dokument in dokumentListe)
                 {
-                    var x = dokument;
 				    // Each filtered document becomes one report item built from the loaded
 				    // products, customers and positions.
-				    var reportDokument = x.GenerateReportDokument(false, _produktListe, _kundenListe, _positionenListe, false);
-				    var reportItem = new DokumenteReportDataSourceItem(reportDokument, x.Kunden);
+				    var reportDokument = dokument.GenerateReportDokument(false, _produktListe, _kundenListe, _positionenListe, false);
+				    var reportItem = new DokumenteReportDataSourceItem(reportDokument, dokument.Kunden);
 				
-				    reportItem.SetValue(x);
+				    reportItem.SetValue(dokument);
 
                     dataSource.Add(reportItem);
                 }
@@ -338,14 +337,13 @@ namespace EasyFirma.UserControls
 
                 foreach (var produkt in _produktListe)
                 {
-                    var x = produkt;
-                    var posList = _positionenListe.Where(pos => pos.ProduktID == x.ID).ToList();
+                    var posList = _positionenListe.Where(pos => pos.ProduktID == produkt.ID).ToList();
 
                     foreach (var position in posList)
                     {
                         // The running count plus one numbers the items in the order they are
                         // added.
-                        var historieItem = new ProduktPositionHistorieViewItem(position, dataSource.Count + 1, x);
+                        var historieItem = new ProduktPositionHistorieViewItem(position, dataSource.Count + 1, produkt);
 
                         // Only positions whose DokumentTyp is 2 are kept, and then the same date
                         // range as above is applied to their document date.
@@ -375,12 +373,10 @@ namespace EasyFirma.UserControls
                 {
                     var item = new KundenViewItem(kunde);
 
-                    var x = kunde;
-                    var kundenDokumente = dokumentListe.Where(dokument => dokument.KundeID == x.ID);
+                    var kundenDokumente = dokumentListe.Where(dokument => dokument.KundeID == kunde.ID);
                     foreach (var dokument in kundenDokumente)
                     {
-                        var y = dokument;
-                        var posList = _positionenListe.Where(pos => pos.DokumentID == y.ID);
+                        var posList = _positionenListe.Where(pos => pos.DokumentID == dokument.ID);
                         foreach (var position in posList)
                         {
                             // Numbering restarts at 1 for each customer.
