@@ -347,7 +347,7 @@ namespace EasyFirma.UserControls
 
                         // Only positions whose DokumentTyp is 2 are kept, and then the same date
                         // range as above is applied to their document date.
-                        if (historieItem.DokumentTyp == 2)
+                        if (historieItem.DokumentTyp == (int)DokumentTyp.Rechnung)
                         {
                             if (datumVon.HasValue && !(datumVon <= historieItem.DokumentDatum))
                                 continue;
