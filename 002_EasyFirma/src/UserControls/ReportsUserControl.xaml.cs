@@ -130,8 +130,7 @@ namespace EasyFirma.UserControls
 
         private void NavigateHome()
         {
-            var a = new ShowEventsArgs { ControlType = ControlType.StartControl, RoutedEvent = LoadControl };
-            RaiseEvent(a);
+            RaiseEvent(new ShowEventsArgs { ControlType = ControlType.StartControl, RoutedEvent = LoadControl });
         }
 
 		private string CurrentReportFullName
