@@ -300,7 +300,7 @@ namespace EasyFirma.UserControls
                 }
 
                 Mouse.OverrideCursor = Cursors.Wait;
-                var report2 = ReportHelper.ReadReport(currentDokumentTyp);
+                var pdfReport = ReportHelper.ReadReport(currentDokumentTyp);
                 foreach (var dokumentViewItem in items)
                 {
                     using (var dal = new DalContainer())
@@ -310,21 +310,21 @@ namespace EasyFirma.UserControls
                         {
                             dokument.GenerateReportDokument(true, EinstellungCache.ProduktListe)
                         };
-                        report2.DataSource = dataSource;
-                        report2.CreateDocument();
-                        ReportHelper.SetReportData(dokument, report2);
+                        pdfReport.DataSource = dataSource;
+                        pdfReport.CreateDocument();
+                        ReportHelper.SetReportData(dokument, pdfReport);
                         if (path != null)
                         {
-                            string str;
+                            string pdfPath;
                             if (items.Count == 1)
-                                str = saveFileDialog.FileName;
+                                pdfPath = saveFileDialog.FileName;
                             else
-                                str = Path.Combine(path, report2.Name + ".pdf");
+                                pdfPath = Path.Combine(path, pdfReport.Name + ".pdf");
                             // The electronic invoice string for this row is placed in the PDF
                             // Keywords before export, so each file has its own data.
                             var str2 = EbInterfaceV40Helper.MakeEbInterfaceString(dokumentViewItem);
-                            report2.ExportOptions.Pdf.DocumentOptions.Keywords = str2;
-                            report2.ExportToPdf(str);
+                            pdfReport.ExportOptions.Pdf.DocumentOptions.Keywords = str2;
+                            pdfReport.ExportToPdf(pdfPath);
                         }
                         DokumentDal.WriteHistorie(dal, dokument, "Pfd");
                     }
@@ -429,9 +429,9 @@ namespace EasyFirma.UserControls
                     return;
                 // Receives the selected rows as they are, including an empty selection.
                 DatevRechnungsausgangsbuch.WriteToFile(dialog.FileName, items);
-                var str = Path.GetDirectoryName(dialog.FileName);
-                if (str != null)
-                    Process.Start(str);
+                var directory = Path.GetDirectoryName(dialog.FileName);
+                if (directory != null)
+                    Process.Start(directory);
             }
             catch (Exception ex)
             {
