@@ -645,11 +645,11 @@ namespace EasyFirma.UserControls
 
             // Setting `Owner` keeps the modal dialog above this window. `DataBind` hands it the
             // selected documents and the target type.
-            var patchRechnungFormular = new SammelrechnungWindow {Owner = Window.GetWindow(this)};
-            patchRechnungFormular.DataBind(selectedListItems, pDokumentTyp, false);
+            var sammelrechnungWindow = new SammelrechnungWindow {Owner = Window.GetWindow(this)};
+            sammelrechnungWindow.DataBind(selectedListItems, pDokumentTyp, false);
 
             // Focus goes back to the search box whatever the dialog returned.
-            bool? dialogResult = patchRechnungFormular.ShowDialog();
+            bool? dialogResult = sammelrechnungWindow.ShowDialog();
             Keyboard.Focus(tbSearch);
 
             if (dialogResult.GetValueOrDefault(false))
@@ -660,7 +660,7 @@ namespace EasyFirma.UserControls
                 {
                     // `NewDokId` falls back to the current document's ID when the dialog did not
                     // report a new one.
-                    DataBind(true, patchRechnungFormular.NewDokId ?? selectedSingleListItem.Id, true);
+                    DataBind(true, sammelrechnungWindow.NewDokId ?? selectedSingleListItem.Id, true);
                     EinstellungCache.Refresh(EinstellungCache.CacheToRefresh.Produkte);
                     DataBindProdukte(_showProdukteDesKunden, produkteListBox.SelectedItem as Produkt);
                 }
@@ -674,7 +674,7 @@ namespace EasyFirma.UserControls
                                                    {
                                                        ControlType = Helpers.GetUserControlName(pDokumentTyp),
                                                        Action = ControlAction.ActionAlle,
-                                                       OpenId = patchRechnungFormular.NewDokId ?? selectedSingleListItem.Id,
+                                                       OpenId = sammelrechnungWindow.NewDokId ?? selectedSingleListItem.Id,
                                                        RoutedEvent = LoadControl 
                                                    };
                     RaiseEvent(eventArgs);
