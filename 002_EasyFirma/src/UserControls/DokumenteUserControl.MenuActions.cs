@@ -322,8 +322,7 @@ namespace EasyFirma.UserControls
                                 pdfPath = Path.Combine(path, pdfReport.Name + ".pdf");
                             // The electronic invoice string for this row is placed in the PDF
                             // Keywords before export, so each file has its own data.
-                            var str2 = EbInterfaceV40Helper.MakeEbInterfaceString(dokumentViewItem);
-                            pdfReport.ExportOptions.Pdf.DocumentOptions.Keywords = str2;
+                            pdfReport.ExportOptions.Pdf.DocumentOptions.Keywords = EbInterfaceV40Helper.MakeEbInterfaceString(dokumentViewItem);
                             pdfReport.ExportToPdf(pdfPath);
                         }
                         DokumentDal.WriteHistorie(dal, dokument, "Pfd");
