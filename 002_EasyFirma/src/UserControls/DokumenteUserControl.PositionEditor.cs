@@ -340,7 +340,7 @@ namespace EasyFirma.UserControls
             try
             {
                 Common.Dbg("BtnPositionNewClick");
-                var currentItem = (DokumentViewItem)GetCurrentDokumentViewItem();
+                var currentItem = GetCurrentDokumentViewItem();
 
                 if (currentItem == null)
                 {
@@ -462,7 +462,7 @@ namespace EasyFirma.UserControls
             try
             {
                 Common.Dbg("Dal BtnPositionDazuClick");
-                var currentItem = (DokumentViewItem)GetCurrentDokumentViewItem();
+                var currentItem = GetCurrentDokumentViewItem();
 
                 if (currentItem == null)
                 {
@@ -582,7 +582,7 @@ namespace EasyFirma.UserControls
         {
             try
             {
-                var currentItem = (DokumentViewItem) GetCurrentDokumentViewItem();
+                var currentItem = GetCurrentDokumentViewItem();
 
                 if (currentItem == null)
                 {
