@@ -122,7 +122,7 @@ namespace EasyFirma.UserControls {
                     // The earlier selection is found again by ID in the freshly bound ItemsSource;
                     // if that position no longer exists FirstOrDefault yields null and nothing
                     // stays selected.
-                    this.positonenLb.SelectedItem = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<EasyFirma.Dal.Position>(this.positonenLb.ItemsSource), (System.Func<EasyFirma.Dal.Position, bool>)(x => x.ID == selectedPosition.ID));
+                    this.positonenLb.SelectedItem = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Cast<EasyFirma.Dal.Position>(this.positonenLb.ItemsSource), x => x.ID == selectedPosition.ID);
                 }
             }
             catch (System.Exception ex) {
