@@ -348,7 +348,7 @@ namespace EasyFirma.UserControls
                 einstellung.DokumentZahl5 = tbDokumentZahl5.Text;
                 // The database version text lives in the DokTexte row matched by type 99 and this
                 // name. It is updated only if that row already exists; none is created.
-                DokText lDokText = lDalContainer.DokTexte.Where(x => x.DokumentTyp == 99 && x.Name == "UpdateDBVersion").FirstOrDefault();
+                DokText lDokText = lDalContainer.DokTexte.Where(x => x.DokumentTyp == (int)DokumentTyp.NotForPrint && x.Name == "UpdateDBVersion").FirstOrDefault();
                 if (lDokText != null)
                 {
                     lDokText.Text = tbDatenbankVersion.Text;
