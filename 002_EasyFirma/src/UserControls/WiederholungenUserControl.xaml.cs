@@ -535,10 +535,10 @@ namespace EasyFirma.UserControls
                 // Reset first so that text that is not a number stores null rather than the old
                 // count.
                 dalItem.LetzteBisAnzahl = null;
-                int helper;
-                if (int.TryParse(this.tbLetzteBisAnzahl.Text, out helper))
+                int parsed;
+                if (int.TryParse(this.tbLetzteBisAnzahl.Text, out parsed))
                 {
-                    dalItem.LetzteBisAnzahl = helper;
+                    dalItem.LetzteBisAnzahl = parsed;
                 }
                 dalItem.LetzteBisDatum = this.cbLetzteBisDatum.EditValue as DateTime?;
 
@@ -562,9 +562,9 @@ namespace EasyFirma.UserControls
                 dalItem.Von = this.tbVonDatum.EditValue as DateTime?;
 
                 // Text that is not a number, such as an empty box, falls back to an interval of 1.
-                if (int.TryParse(this.cbInterval.Text, out helper))
+                if (int.TryParse(this.cbInterval.Text, out parsed))
                 {
-                    dalItem.Interval = helper;
+                    dalItem.Interval = parsed;
                 }
                 else
                 {
@@ -584,9 +584,9 @@ namespace EasyFirma.UserControls
                 {
                     dalItem.Typ = 0;
 
-                    if (int.TryParse(this.cbBisAnzahl.Text, out helper))
+                    if (int.TryParse(this.cbBisAnzahl.Text, out parsed))
                     {
-                        dalItem.BisAnzahl = helper;
+                        dalItem.BisAnzahl = parsed;
                     }
                     else
                     {
@@ -784,9 +784,9 @@ namespace EasyFirma.UserControls
                     return;
                 }
 
-                string bsp = string.Format("Sind Sie sicher die Wiederholung des Dokuments \"{0}\" mit der Nummer \"{1}\" zu löschen?", item.DokumentName, item.DokumentNummer);
+                string frage = string.Format("Sind Sie sicher die Wiederholung des Dokuments \"{0}\" mit der Nummer \"{1}\" zu löschen?", item.DokumentName, item.DokumentNummer);
 
-                MessageBoxResult result = MessageBox.Show(bsp, "Wiederholung löschen?", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                MessageBoxResult result = MessageBox.Show(frage, "Wiederholung löschen?", MessageBoxButton.YesNo, MessageBoxImage.Question);
 
                 if (result == MessageBoxResult.Yes)
                 {
