@@ -289,7 +289,7 @@ namespace EasyFirma.UserControls
             using (DalContainer dalContainer = new DalContainer())
             {
                 this.MainData = dalContainer.Wiederholungen.ToList()
-                    .Where(x => x.Dokument.Typ.HasValue && x.Dokument.Typ.Value != 6 && x.Dokument.Typ.Value != 99)
+                    .Where(x => x.Dokument.Typ.HasValue && x.Dokument.Typ.Value != (int)DokumentTyp.Vertrag && x.Dokument.Typ.Value != (int)DokumentTyp.NotForPrint)
                     .OrderByDescending(x => x.Von)
                     .Select
                     (
@@ -578,11 +578,11 @@ namespace EasyFirma.UserControls
                 if (this.rbBisZum.IsChecked.GetValueOrDefault(false))
                 {
                     dalItem.BisDatum = this.cbBisDatum.EditValue as DateTime?;
-                    dalItem.Typ = 1;
+                    dalItem.Typ = (int)WiederholungsTyp.BisDatum;
                 }
                 else
                 {
-                    dalItem.Typ = 0;
+                    dalItem.Typ = (int)WiederholungsTyp.BisAnzahl;
 
                     if (int.TryParse(this.cbBisAnzahl.Text, out parsed))
                     {
