@@ -1164,7 +1164,7 @@ namespace EasyFirma.UserControls
             // Makes two passes over the same selection. The first only collects the differing
             // prices into a confirmation message; the second, after Yes, writes the new prices to
             // the database.
-            string lsg = "Sollen folgende Vertragspreise angepasst werden?" + Environment.NewLine;
+            string lFrage = "Sollen folgende Vertragspreise angepasst werden?" + Environment.NewLine;
 
             var lChanged = false;
             foreach (var lItem in GetSelectedItems())
@@ -1182,8 +1182,8 @@ namespace EasyFirma.UserControls
                             if (lProdukt.Preis != lPosition.Preis)
                             {
                                 lChanged = true;
-                                lsg += string.Format("Vertrag: {0}, Artikel: {1}, alter Preis: {2:n2}, neuer Preis: {3:n2}", lItem.Name, lProdukt.Name, lPosition.Preis, lProdukt.Preis);
-                                lsg += Environment.NewLine;
+                                lFrage += string.Format("Vertrag: {0}, Artikel: {1}, alter Preis: {2:n2}, neuer Preis: {3:n2}", lItem.Name, lProdukt.Name, lPosition.Preis, lProdukt.Preis);
+                                lFrage += Environment.NewLine;
                             }
                         }
                     }
@@ -1193,7 +1193,7 @@ namespace EasyFirma.UserControls
             // Without any difference, no dialog is shown and nothing is written.
             if (lChanged)
             {
-                MessageBoxResult lResult = MessageBox.Show(lsg, "Peise anpassen?", MessageBoxButton.YesNo);
+                MessageBoxResult lResult = MessageBox.Show(lFrage, "Peise anpassen?", MessageBoxButton.YesNo);
                 if (lResult == MessageBoxResult.Yes)
                 {
                     try
