@@ -914,8 +914,8 @@ namespace EasyFirma.UserControls
                 // lVon holds the billing date, or today if none is set, and lBis holds the
                 // contract start, which defaults to the billing date. Contracts that start after
                 // the billing date produce nothing.
-                var lVon = (DateTime)(deVerrechnungsDatum.EditValue as DateTime? ?? DateTime.Now.Date);
-                var lBis = (DateTime)(lVertragViewItem.VonDatum ?? lVon).Date;
+                var lVon = deVerrechnungsDatum.EditValue as DateTime? ?? DateTime.Now.Date;
+                var lBis = (lVertragViewItem.VonDatum ?? lVon).Date;
                 if (lBis > lVon)
                 {
                     continue;
@@ -924,8 +924,8 @@ namespace EasyFirma.UserControls
                 // Without an end date the contract is treated as ending on the billing date.
                 // lStart is where an already billed contract resumes; otherwise it is the contract
                 // start.
-                var lVertragsende = (DateTime)(lVertragViewItem.BisDatum ?? lVon).Date;
-                var lStart = (DateTime)(lVertragViewItem.VerrechnetBis ?? lBis).Date;
+                var lVertragsende = (lVertragViewItem.BisDatum ?? lVon).Date;
+                var lStart = (lVertragViewItem.VerrechnetBis ?? lBis).Date;
                 DateTime lIndex = lStart;
 
                 // A contract already billed up to or beyond the billing date is skipped entirely.
