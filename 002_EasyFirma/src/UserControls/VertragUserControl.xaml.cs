@@ -113,12 +113,11 @@ namespace EasyFirma.UserControls
             // The view is created once over the same _VertägeList instance; later refreshes go
             // through that list, so neither the view nor the DataContext needs replacing.
             var cv = new ListCollectionView(_VertägeList);
-            var vcv = (ICollectionView)cv;
-            view = vcv;
+            view = cv;
 
             // The grid's ItemsSource binds to {Binding}, so setting DataContext to the view is
             // what feeds the contract grid.
-            this.DataContext = vcv;
+            this.DataContext = cv;
 
             _BuchungenList = new SolmeRelList<VertragsPositionViewItem>(new List<VertragsPositionViewItem>());
             // The positions grid gets its own view over _BuchungenList, independent of the
