@@ -319,8 +319,7 @@ namespace EasyFirma.UserControls
             // selectedValues and count again once the rows reappear.
             foreach (Guid lGuid in selectedValues.Keys)
             {
-                Guid lGuid2 = lGuid;
-                VertragViewItem lExistingItem = GetVisibleRows().Where(x => x.ID == lGuid2).FirstOrDefault();
+                VertragViewItem lExistingItem = GetVisibleRows().Where(x => x.ID == lGuid).FirstOrDefault();
                 if (lExistingItem != null)
                 {
                     lItemList.Add(lExistingItem);
