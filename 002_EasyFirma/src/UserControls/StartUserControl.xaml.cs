@@ -813,15 +813,15 @@ namespace EasyFirma.UserControls
                 // Each Count with a predicate walks the whole document list again, once per tile;
                 // a document whose Typ matches none of the values here or the Typ 6 count below
                 // adds to no tile.
-                int angebotCount = dokumentCollectionList.Count(x => x.Typ == 1);
-                int rechnungCount = dokumentCollectionList.Count(x => x.Typ == 2);
-                int auftragCount = dokumentCollectionList.Count(x => x.Typ == 3);
-                int lieferscheinCount = dokumentCollectionList.Count(x => x.Typ == 4);
-                int gutschriftCount = dokumentCollectionList.Count(x => x.Typ == 5);
-                int bestellungCount = dokumentCollectionList.Count(x => x.Typ == 7);
+                int angebotCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Angebot);
+                int rechnungCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Rechnung);
+                int auftragCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Auftragsbestätigung);
+                int lieferscheinCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Lieferschein);
+                int gutschriftCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Gutschrift);
+                int bestellungCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Bestellung);
                 // Three Typ values are added into the single Mahnungen count; two documents with
                 // Typ 8 and one with Typ 10 give 3 and the text "Es sind 3 Mahnungen vorhanden."
-                int mahnungCount = dokumentCollectionList.Count(x => x.Typ == 8 || x.Typ == 9 || x.Typ == 10);
+                int mahnungCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Zahlungserinnerung || x.Typ == (int)DokumentTyp.ErsteMahnung || x.Typ == (int)DokumentTyp.LetzteMahnung);
 
                 // Only repetitions with IstAktiv set are passed, materialised with ToList, and the
                 // returned count is what the Wiederholungen tile shows.
@@ -833,7 +833,7 @@ namespace EasyFirma.UserControls
                 WiederholungTB.Text = GetTextWiederholung("Dokument", "Dokumente", loseWiederholungen, "kein");
 
                 // Zähler für eigenes Hauptelement
-                int vertragCount = dokumentCollectionList.Count(x => x.Typ == 6);
+                int vertragCount = dokumentCollectionList.Count(x => x.Typ == (int)DokumentTyp.Vertrag);
 
                 // Texte zusammenbauen
                 KundenTB.Text = GetText("Kunde", "Kunden", kundenCount, "kein");
