@@ -9,6 +9,7 @@ namespace EasyFirma.SubControls
     using System.Linq;
     using System.Windows.Controls;
 
+    using EasyFirma.Konfig;
     using EasyFirma.UserControls.ViewItems;
 
     /// <summary>
@@ -28,13 +29,13 @@ namespace EasyFirma.SubControls
         {
             // pDokumente is enumerated six times in this method, so a lazy sequence reruns its
             // query each time.
-            var offeneRechnungenListe = pDokumente.Where(x => x.Status == 1).ToList();
+            var offeneRechnungenListe = pDokumente.Where(x => x.Status == (int)DokumentStatus.Offen).ToList();
 
             var faelligeRechnungenListe = pDokumente.Where(x => x.Status == 2).ToList();
 
-            var bezahlteRechnungenListe = pDokumente.Where(x => x.Status == 4).ToList();
+            var bezahlteRechnungenListe = pDokumente.Where(x => x.Status == (int)DokumentStatus.Bezahlt).ToList();
 
-            var stornierteRechnungenListe = pDokumente.Where(x => x.Status == 6).ToList();
+            var stornierteRechnungenListe = pDokumente.Where(x => x.Status == (int)DokumentStatus.Storniert).ToList();
          
             this.tbStatusOffenAnzahl.Text = string.Format("{0:d}", offeneRechnungenListe.Count);
             // n2 gives two decimals with group separators in the current culture, e.g. 1234.5 as
