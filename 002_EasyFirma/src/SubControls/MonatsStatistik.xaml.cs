@@ -268,15 +268,15 @@ namespace EasyFirma.SubControls
             }
             else
             {
-                if (SelectedDokumentStatus == 1)
+                if (SelectedDokumentStatus == (int)DokumentStatus.Offen)
                 {
                     hlOffen.FontWeight = FontWeights.Bold;
                 }
-                else if (SelectedDokumentStatus == 4)
+                else if (SelectedDokumentStatus == (int)DokumentStatus.Bezahlt)
                 {
                     hlBezahlt.FontWeight = FontWeights.Bold;
                 }
-                else if (SelectedDokumentStatus == 6)
+                else if (SelectedDokumentStatus == (int)DokumentStatus.Storniert)
                 {
                     hlStorniert.FontWeight = FontWeights.Bold;
                 }
@@ -464,21 +464,21 @@ namespace EasyFirma.SubControls
         {
             // The status is written to Settings for the same reason, since Calculate rereads it
             // from there.
-            SelectedDokumentStatus = 1;
+            SelectedDokumentStatus = (int)DokumentStatus.Offen;
             Settings.Default.ShowDokumentStatus = SelectedDokumentStatus.Value;
             Refresh();
         }
 
         private void StatusBezahltClick(object sender, RoutedEventArgs e)
         {
-            SelectedDokumentStatus = 4;
+            SelectedDokumentStatus = (int)DokumentStatus.Bezahlt;
             Settings.Default.ShowDokumentStatus = SelectedDokumentStatus.Value;
             Refresh();
         }
 
         private void StatusStorniertClick(object sender, RoutedEventArgs e)
         {
-            SelectedDokumentStatus = 6;
+            SelectedDokumentStatus = (int)DokumentStatus.Storniert;
             Settings.Default.ShowDokumentStatus = SelectedDokumentStatus.Value;
             Refresh();
         }
