@@ -83,7 +83,7 @@ namespace EasyFirma.SubControls
             // is compared by its int value.
             var dokTextListe =
                 EinstellungCache.DokumentenTextListe.Where(
-                    x => x.DokumentTyp == (int)pDokumentTyp && x.TextTyp == 5).OrderBy(x => x.Name).ToList();
+                    x => x.DokumentTyp == (int)pDokumentTyp && x.TextTyp == (int)DokumentTextTyp.EMail).OrderBy(x => x.Name).ToList();
 
             // Clearing first keeps repeated refreshes from piling up duplicate entries.
             miMail.Items.Clear();
