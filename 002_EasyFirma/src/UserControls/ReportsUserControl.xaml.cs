@@ -130,8 +130,7 @@ namespace EasyFirma.UserControls
 
         private void NavigateHome()
         {
-            var a = new ShowEventsArgs { ControlType = ControlType.StartControl, RoutedEvent = LoadControl };
-            RaiseEvent(a);
+            RaiseEvent(new ShowEventsArgs { ControlType = ControlType.StartControl, RoutedEvent = LoadControl });
         }
 
 		private string CurrentReportFullName
@@ -312,75 +311,71 @@ namespace EasyFirma.UserControls
 
             if (reportName.StartsWith("Dokument"))
             {
-                var testItemCollection = new DokumenteDataSource();
+                var dataSource = new DokumenteDataSource();
 
                 foreach (var dokument in dokumentListe)
                 {
-                    var x = dokument;
 				    // Each filtered document becomes one report item built from the loaded
 				    // products, customers and positions.
-				    var reportDokument = x.GenerateReportDokument(false, _produktListe, _kundenListe, _positionenListe, false);
-				    var items = new DokumenteReportDataSourceItem(reportDokument, x.Kunden);
+				    var reportDokument = dokument.GenerateReportDokument(false, _produktListe, _kundenListe, _positionenListe, false);
+				    var reportItem = new DokumenteReportDataSourceItem(reportDokument, dokument.Kunden);
 				
-				    items.SetValue(x);
+				    reportItem.SetValue(dokument);
 
-                    testItemCollection.Add(items);
+                    dataSource.Add(reportItem);
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             if (reportName.StartsWith("Produkt"))
             {
                 // Product reports skip the document-type filter and go through the positions of
                 // every product.
-                var testItemCollection = new PositionenDataSource();
+                var dataSource = new PositionenDataSource();
 
                 foreach (var produkt in _produktListe)
                 {
-                    var x = produkt;
-                    var posList = _positionenListe.Where(pos => pos.ProduktID == x.ID).ToList();
+                    var posList = _positionenListe.Where(pos => pos.ProduktID == produkt.ID).ToList();
 
-                    foreach (var pos1 in posList)
+                    foreach (var position in posList)
                     {
                         // The running count plus one numbers the items in the order they are
                         // added.
-                        var pos = new ProduktPositionHistorieViewItem(pos1, testItemCollection.Count + 1, x);
+                        var historieItem = new ProduktPositionHistorieViewItem(position, dataSource.Count + 1, produkt);
 
                         // Only positions whose DokumentTyp is 2 are kept, and then the same date
                         // range as above is applied to their document date.
-                        if (pos.DokumentTyp == 2)
+                        if (historieItem.DokumentTyp == (int)DokumentTyp.Rechnung)
                         {
-                            if (datumVon.HasValue && !(datumVon <= pos.DokumentDatum))
+                            if (datumVon.HasValue && !(datumVon <= historieItem.DokumentDatum))
                                 continue;
 
-                            if (datumBis.HasValue && !(datumBis.Value.AddDays(1) > pos.DokumentDatum))
+                            if (datumBis.HasValue && !(datumBis.Value.AddDays(1) > historieItem.DokumentDatum))
                                 continue;
 
-                            testItemCollection.Add(pos);
+                            dataSource.Add(historieItem);
                         }
                     }
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             if (reportName.StartsWith("Kunde"))
             {
                 // Customer reports collect, for each customer, every position of that customer's
                 // filtered documents. Customers with no matching positions are left out.
-                var testItemCollection = new KundenReportDataSource();
+                var dataSource = new KundenReportDataSource();
 
                 foreach (var kunde in _kundenListe)
                 {
                     var item = new KundenViewItem(kunde);
 
-                    var x = kunde;
-                    var filteredKundes = dokumentListe.Where(x1 => x1.KundeID == x.ID);
-                    foreach (var dokument in filteredKundes)
+                    var kundenDokumente = dokumentListe.Where(dokument => dokument.KundeID == kunde.ID);
+                    foreach (var dokument in kundenDokumente)
                     {
-                        var y = dokument;
-                        var posList = _positionenListe.Where(pos => pos.DokumentID == y.ID);
+                        var posList = _positionenListe.Where(pos => pos.DokumentID == dokument.ID);
                         foreach (var position in posList)
                         {
                             // Numbering restarts at 1 for each customer.
@@ -389,11 +384,11 @@ namespace EasyFirma.UserControls
                     }
                     if (item.Positionen.Count > 0)
                     {
-                        testItemCollection.Add(item);
+                        dataSource.Add(item);
                     }
                 }
 
-                return testItemCollection;
+                return dataSource;
             }
 
             return null;

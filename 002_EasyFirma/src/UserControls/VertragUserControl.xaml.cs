@@ -113,12 +113,11 @@ namespace EasyFirma.UserControls
             // The view is created once over the same _VertägeList instance; later refreshes go
             // through that list, so neither the view nor the DataContext needs replacing.
             var cv = new ListCollectionView(_VertägeList);
-            var vcv = (ICollectionView)cv;
-            view = vcv;
+            view = cv;
 
             // The grid's ItemsSource binds to {Binding}, so setting DataContext to the view is
             // what feeds the contract grid.
-            this.DataContext = vcv;
+            this.DataContext = cv;
 
             _BuchungenList = new SolmeRelList<VertragsPositionViewItem>(new List<VertragsPositionViewItem>());
             // The positions grid gets its own view over _BuchungenList, independent of the
@@ -320,8 +319,7 @@ namespace EasyFirma.UserControls
             // selectedValues and count again once the rows reappear.
             foreach (Guid lGuid in selectedValues.Keys)
             {
-                Guid lGuid2 = lGuid;
-                VertragViewItem lExistingItem = GetVisibleRows().Where(x => x.ID == lGuid2).FirstOrDefault();
+                VertragViewItem lExistingItem = GetVisibleRows().Where(x => x.ID == lGuid).FirstOrDefault();
                 if (lExistingItem != null)
                 {
                     lItemList.Add(lExistingItem);
@@ -914,8 +912,8 @@ namespace EasyFirma.UserControls
                 // lVon holds the billing date, or today if none is set, and lBis holds the
                 // contract start, which defaults to the billing date. Contracts that start after
                 // the billing date produce nothing.
-                var lVon = (DateTime)(deVerrechnungsDatum.EditValue as DateTime? ?? DateTime.Now.Date);
-                var lBis = (DateTime)(lVertragViewItem.VonDatum ?? lVon).Date;
+                var lVon = deVerrechnungsDatum.EditValue as DateTime? ?? DateTime.Now.Date;
+                var lBis = (lVertragViewItem.VonDatum ?? lVon).Date;
                 if (lBis > lVon)
                 {
                     continue;
@@ -924,8 +922,8 @@ namespace EasyFirma.UserControls
                 // Without an end date the contract is treated as ending on the billing date.
                 // lStart is where an already billed contract resumes; otherwise it is the contract
                 // start.
-                var lVertragsende = (DateTime)(lVertragViewItem.BisDatum ?? lVon).Date;
-                var lStart = (DateTime)(lVertragViewItem.VerrechnetBis ?? lBis).Date;
+                var lVertragsende = (lVertragViewItem.BisDatum ?? lVon).Date;
+                var lStart = (lVertragViewItem.VerrechnetBis ?? lBis).Date;
                 DateTime lIndex = lStart;
 
                 // A contract already billed up to or beyond the billing date is skipped entirely.
@@ -1164,7 +1162,7 @@ namespace EasyFirma.UserControls
             // Makes two passes over the same selection. The first only collects the differing
             // prices into a confirmation message; the second, after Yes, writes the new prices to
             // the database.
-            string lsg = "Sollen folgende Vertragspreise angepasst werden?" + Environment.NewLine;
+            string lFrage = "Sollen folgende Vertragspreise angepasst werden?" + Environment.NewLine;
 
             var lChanged = false;
             foreach (var lItem in GetSelectedItems())
@@ -1182,8 +1180,8 @@ namespace EasyFirma.UserControls
                             if (lProdukt.Preis != lPosition.Preis)
                             {
                                 lChanged = true;
-                                lsg += string.Format("Vertrag: {0}, Artikel: {1}, alter Preis: {2:n2}, neuer Preis: {3:n2}", lItem.Name, lProdukt.Name, lPosition.Preis, lProdukt.Preis);
-                                lsg += Environment.NewLine;
+                                lFrage += string.Format("Vertrag: {0}, Artikel: {1}, alter Preis: {2:n2}, neuer Preis: {3:n2}", lItem.Name, lProdukt.Name, lPosition.Preis, lProdukt.Preis);
+                                lFrage += Environment.NewLine;
                             }
                         }
                     }
@@ -1193,7 +1191,7 @@ namespace EasyFirma.UserControls
             // Without any difference, no dialog is shown and nothing is written.
             if (lChanged)
             {
-                MessageBoxResult lResult = MessageBox.Show(lsg, "Peise anpassen?", MessageBoxButton.YesNo);
+                MessageBoxResult lResult = MessageBox.Show(lFrage, "Peise anpassen?", MessageBoxButton.YesNo);
                 if (lResult == MessageBoxResult.Yes)
                 {
                     try
