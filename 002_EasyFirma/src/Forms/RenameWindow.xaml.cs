@@ -47,7 +47,7 @@ namespace EasyFirma.Forms
 
 		private void BtnExitClick(object sender, RoutedEventArgs e)
 		{
-			var ca = Mouse.OverrideCursor;
+			var orgCursor = Mouse.OverrideCursor;
 			try
 			{
 				Mouse.OverrideCursor = Cursors.Wait;
@@ -116,7 +116,7 @@ namespace EasyFirma.Forms
 			}
 			finally
 			{
-				Mouse.OverrideCursor = ca;
+				Mouse.OverrideCursor = orgCursor;
 			}
 		}
 
@@ -137,25 +137,25 @@ namespace EasyFirma.Forms
 		{
 			// Original names come only from the bookings being edited; the new-name list starts
 			// from the same set and is widened below.
-			var exitsl = EinstellungCache.GetAusgabenKonto(_buchungenSource).Union(EinstellungCache.GetAusgabenKategorie(_buchungenSource));
-			var both = EinstellungCache.GetAusgabenKonto(_buchungenSource).Union(EinstellungCache.GetAusgabenKategorie(_buchungenSource));
-			IEnumerable<string> ks;
+			var originalNamen = EinstellungCache.GetAusgabenKonto(_buchungenSource).Union(EinstellungCache.GetAusgabenKategorie(_buchungenSource));
+			var neueNamen = EinstellungCache.GetAusgabenKonto(_buchungenSource).Union(EinstellungCache.GetAusgabenKategorie(_buchungenSource));
+			IEnumerable<string> kontenplanNamen;
 			if (chkUseKontenplan.IsChecked == true)
 			{
-				ks = EinstellungCache.KontenplanAusgabenList.Union(EinstellungCache.KontenplanAnfangBuchungenList)
+				kontenplanNamen = EinstellungCache.KontenplanAusgabenList.Union(EinstellungCache.KontenplanAnfangBuchungenList)
 								.Union(EinstellungCache.KontenplanZahlungsmittelList).Union(EinstellungCache.KontenplanPrivatList)
 								.Union(EinstellungCache.KontenplanSonstigeErtragskontoList);
-				both = both.Union(ks);
+				neueNamen = neueNamen.Union(kontenplanNamen);
 			}
 
 			if (chkUseAlleKonten.IsChecked == true)
 			{
-				both = both.Union(EinstellungCache.GetAusgabenKonto(_allBuchungen).Union(EinstellungCache.GetAusgabenKategorie(_allBuchungen)));
+				neueNamen = neueNamen.Union(EinstellungCache.GetAusgabenKonto(_allBuchungen).Union(EinstellungCache.GetAusgabenKategorie(_allBuchungen)));
 			}
 
 			// Names starting with KontenplanErtragskonto are never offered in either list.
-			cbKontoOriginal.ItemsSource = exitsl.Distinct().Where(x => !x.StartsWith(EinstellungCache.KontenplanErtragskonto)).OrderBy(x => x).ToList();
-			cbKontoNeu.ItemsSource = both.Distinct().Where(x => !x.StartsWith(EinstellungCache.KontenplanErtragskonto)).OrderBy(x => x).ToList();
+			cbKontoOriginal.ItemsSource = originalNamen.Distinct().Where(x => !x.StartsWith(EinstellungCache.KontenplanErtragskonto)).OrderBy(x => x).ToList();
+			cbKontoNeu.ItemsSource = neueNamen.Distinct().Where(x => !x.StartsWith(EinstellungCache.KontenplanErtragskonto)).OrderBy(x => x).ToList();
 		}
 
 		private void ChkUseKontenplan_OnClick(object pSender, RoutedEventArgs pE)
