@@ -430,7 +430,7 @@ namespace EasyFirma.Forms
                 MapKunde(gutschrift, pKunde);
 
                 string posText = string.Empty;
-                string reKun = string.Empty;
+                string letzterName = string.Empty;
                 // Copied to an array so the loop can use the index to tell the first entry, which
                 // gets no leading line break.
                 var posListe = selectedValues.ToArray();
@@ -440,7 +440,7 @@ namespace EasyFirma.Forms
                     var rePos = viewItemsList.First(x => x.Nummer == item.Key);
                     if (rePos != null)
                     {
-                        if (reKun != rePos.Name)
+                        if (letzterName != rePos.Name)
                         {
                             if (i == 0)
                             {
@@ -451,7 +451,7 @@ namespace EasyFirma.Forms
                                 posText += Environment.NewLine +
                                           string.Format("{0:d} {2} {1}", rePos.Datum, rePos.Kunde, rePos.Name).CleanUp(1);
                             }
-                            reKun = rePos.Name;
+                            letzterName = rePos.Name;
                             posText += string.Format("{0} {1:c2}", rePos.Betreff, rePos.Betrag).CleanUp(1);
                         }
                         else
