@@ -308,7 +308,7 @@ namespace EasyFirma.Forms
         /// </summary>
         private void RefreshRestsumme(decimal? pProzent)
         {
-            var summe = (decimal?)(Summe * pProzent.GetValueOrDefault(1));
+            var summe = Summe * pProzent.GetValueOrDefault(1);
             tbRestsumme.Text = string.Format("{0:n2}", summe);
             foreach (var dto in _provisionList)
             {
