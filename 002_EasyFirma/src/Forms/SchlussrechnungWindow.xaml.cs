@@ -121,9 +121,9 @@ namespace EasyFirma.Forms
          }
          mainDataGrid.ItemsSource = schlussrechnungViewItemsList;
          // Reads the formatted display text, so the entered total is parsed after masking.
-         var x = Common.GetDecimal(tbEndsumme.DisplayText) ?? 0;
-         var y = this.schlussrechnungViewItemsList.Sum(item => item.Betrag);
-         tbRestsumme.Text = String.Format("{0:c2}", (x - y));
+         var ausgangsBetrag = Common.GetDecimal(tbEndsumme.DisplayText) ?? 0;
+         var summe = this.schlussrechnungViewItemsList.Sum(item => item.Betrag);
+         tbRestsumme.Text = String.Format("{0:c2}", (ausgangsBetrag - summe));
       }
 
       /// <summary>
