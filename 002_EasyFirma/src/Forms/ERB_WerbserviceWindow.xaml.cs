@@ -314,8 +314,7 @@ namespace EasyFirma.Forms
                 // Reached only when SendDokument returned without throwing, that is, after the
                 // receipt PDF was written.
                 DokumentDal.WriteHistorie(item.Id, "ERB eingebracht");
-                var wMsg2 = $"{item.Name} wurde übermittelt.";
-                _worker.ReportProgress((int)(Helpers.Divide(pos, counter, 0) * 100), wMsg2);
+                _worker.ReportProgress((int)(Helpers.Divide(pos, counter, 0) * 100), $"{item.Name} wurde übermittelt.");
                 pos++;
             }
 
