@@ -209,15 +209,15 @@ namespace EasyFirma.ElRechnung {
                                                    };
               // An article number is added only when the position's product ID matches an entry in
               // the cached product list; otherwise the line has none.
-              var sm = EinstellungCache.ProduktListe.FirstOrDefault(pX => pX.ID == position.ProduktId);
-              if (sm != null) {
+              var produkt = EinstellungCache.ProduktListe.FirstOrDefault(pX => pX.ID == position.ProduktId);
+              if (produkt != null) {
                 newLine.ArticleNumber
                   = new[] {
                             new ArticleNumberType {
                                                     ArticleNumberType1
                                                       = ArticleNumberTypeType.InvoiceRecipientsArticleNumber
                                                   , ArticleNumberType1Specified = true
-                                                  , Text = new[] { sm.Artikelnummer }
+                                                  , Text = new[] { produkt.Artikelnummer }
                                                   }
                           };
               }
@@ -285,7 +285,7 @@ namespace EasyFirma.ElRechnung {
               // present; otherwise it stays null.
               invoice.ReductionAndSurchargeDetails = new ReductionAndSurchargeDetailsType();
               var listRabAuf = new List<ReductionAndSurchargeType>();
-              var listRabAuf1 = new List<ItemsChoiceType4>();
+              var listRabAufElementNames = new List<ItemsChoiceType4>();
               if (report.Summen.ZuAbschlagBetrag1 != null) {
                 foreach (var item in invoice.Tax.VAT.Items) {
                   // First kind: one percentage entry per tax group, using the absolute value of
@@ -305,7 +305,7 @@ namespace EasyFirma.ElRechnung {
                                                                                            }
                                                                };
                   if (report.Summen.ZuAbschlagBetrag1 > 0) {
-                    listRabAuf1.Add(ItemsChoiceType4.Surcharge);
+                    listRabAufElementNames.Add(ItemsChoiceType4.Surcharge);
                     // The change is taken from the taxed amount before it is scaled in the next
                     // line; swapping the two lines would compute it from the already adjusted
                     // base.
@@ -314,7 +314,7 @@ namespace EasyFirma.ElRechnung {
                     item.Amount *= (1 + (rabAuf.Percentage / 100));
                   }
                   else {
-                    listRabAuf1.Add(ItemsChoiceType4.Reduction);
+                    listRabAufElementNames.Add(ItemsChoiceType4.Reduction);
                     // Example: taxed 100, VAT 20, 5 percent reduction gives rabattAufschlag −5,
                     // taxed 95 and VAT 19; the scaled values are not rounded here.
                     rabattAufschlag -= item.TaxedAmount * (rabAuf.Percentage / 100);
@@ -354,13 +354,13 @@ namespace EasyFirma.ElRechnung {
                   // reduction; they differ only in the element kind and the sign applied to
                   // rabattAufschlag. In the example the bases become 90 and 45.
                   if (report.Summen.ZuAbschlagBetrag2 > 0) {
-                    listRabAuf1.Add(ItemsChoiceType4.Surcharge);
+                    listRabAufElementNames.Add(ItemsChoiceType4.Surcharge);
                     rabattAufschlag += rabAuf.Amount;
                     item.TaxedAmount = Helpers.RoundTo2Decimal(item.TaxedAmount * (1 + divide)) ?? 0.0M;
                     item.Amount = Helpers.RoundTo2Decimal(item.Amount * (1 + divide)) ?? 0.0M;
                   }
                   else {
-                    listRabAuf1.Add(ItemsChoiceType4.Reduction);
+                    listRabAufElementNames.Add(ItemsChoiceType4.Reduction);
                     rabattAufschlag -= rabAuf.Amount;
                     item.TaxedAmount = Helpers.RoundTo2Decimal(item.TaxedAmount * (1 + divide)) ?? 0.0M;
                     item.Amount = Helpers.RoundTo2Decimal(item.Amount * (1 + divide)) ?? 0.0M;
@@ -374,15 +374,15 @@ namespace EasyFirma.ElRechnung {
               // its surcharge or reduction kind, which is why both lists are always appended
               // together.
               invoice.ReductionAndSurchargeDetails.Items = listRabAuf.ToArray();
-              invoice.ReductionAndSurchargeDetails.ItemsElementName = listRabAuf1.ToArray();
+              invoice.ReductionAndSurchargeDetails.ItemsElementName = listRabAufElementNames.ToArray();
             }
 
             // Gross total = rounded line totals + adjusted VAT amounts + net adjustment, rounded
             // to two decimals. Without adjustments the example gives 47.04 + 9.41 = 56.45.
-            var summe1 = invoice.Details.ItemList[0].ListLineItem.Sum(pX => pX.LineItemAmount);
-            var summe2 = invoice.Tax.VAT.Items.Sum(x => (x as ItemType).Amount);
+            var summeZeilen = invoice.Details.ItemList[0].ListLineItem.Sum(pX => pX.LineItemAmount);
+            var summeUst = invoice.Tax.VAT.Items.Sum(x => (x as ItemType).Amount);
 
-            invoice.TotalGrossAmount = Helpers.RoundTo2Decimal(summe1 + summe2 + rabattAufschlag) ?? 0;
+            invoice.TotalGrossAmount = Helpers.RoundTo2Decimal(summeZeilen + summeUst + rabattAufschlag) ?? 0;
 
             // A mismatch with the report's gross total only logs and optionally shows a message;
             // the invoice is still returned.
