@@ -328,7 +328,7 @@ namespace EasyFirma.ElRechnung {
               if (report.Summen.ZuAbschlagBetrag2 != null) {
                 // Uses the taxed amounts as already changed by the first kind, so the second kind
                 // is spread over the adjusted bases.
-                var summeSteuerbetraege = invoice.Tax.VAT.Items.Sum(pX => (pX as ItemType).TaxedAmount);
+                var summeSteuerbetraege = invoice.Tax.VAT.Items.Sum(pX => pX.TaxedAmount);
 
                 // divide is ZuAbschlagBetrag2 as a fraction of all taxed amounts and keeps its
                 // sign; it is 0 when Divide yields null.
@@ -380,7 +380,7 @@ namespace EasyFirma.ElRechnung {
             // Gross total = rounded line totals + adjusted VAT amounts + net adjustment, rounded
             // to two decimals. Without adjustments the example gives 47.04 + 9.41 = 56.45.
             var summeZeilen = invoice.Details.ItemList[0].ListLineItem.Sum(pX => pX.LineItemAmount);
-            var summeUst = invoice.Tax.VAT.Items.Sum(x => (x as ItemType).Amount);
+            var summeUst = invoice.Tax.VAT.Items.Sum(x => x.Amount);
 
             invoice.TotalGrossAmount = Helpers.RoundTo2Decimal(summeZeilen + summeUst + rabattAufschlag) ?? 0;
 
