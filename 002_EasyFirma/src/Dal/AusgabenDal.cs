@@ -47,8 +47,7 @@ namespace EasyFirma.Dal
 
                 // The returned item is built from the saved entity, so it carries the new Id and
                 // the assigned Nummer rather than the caller's values.
-                AusgabenViewItem vi = new AusgabenViewItem(buchung);
-                return vi;
+                return new AusgabenViewItem(buchung);
             }
         } // Generate()
 
@@ -159,9 +158,7 @@ namespace EasyFirma.Dal
 
                 // The final order is newest date first, then Konto and Kategorie ascending, then
                 // Brutto descending. This replaces the date-only ordering from ReadBuchungen.
-                IList<AusgabenViewItem> iList = vItems.OrderByDescending(x => x.Datum).ThenBy(x => x.Konto).ThenBy(x => x.Kategorie).ThenByDescending(x => x.Brutto).ToList();
-
-                return iList;
+                return vItems.OrderByDescending(x => x.Datum).ThenBy(x => x.Konto).ThenBy(x => x.Kategorie).ThenByDescending(x => x.Brutto).ToList();
             } // using DalContainer
         } // Read()
 
