@@ -234,8 +234,8 @@ namespace EasyFirma.Dal
             // Bezahlt document shows StatusText "Beendet".
             if (pDokument.Status != null)
             {
-                var t = (DokumentStatus) pDokument.Status.Value;
-                switch (t)
+                var dokumentStatus = (DokumentStatus) pDokument.Status.Value;
+                switch (dokumentStatus)
                 {
                     case DokumentStatus.Offen:
                         vertrag.Status = VertragStatus.Aktiv;
