@@ -138,8 +138,7 @@ namespace EasyFirma.Dal
 
                 if (dokument != null)
                 {
-                    var dokumentViewItem = Merge(dokument, dokument.Wiederholung.First());
-                    return dokumentViewItem;
+                    return Merge(dokument, dokument.Wiederholung.First());
                 }
             }
             return null;
