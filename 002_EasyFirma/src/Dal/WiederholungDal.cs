@@ -309,8 +309,8 @@ namespace EasyFirma.Dal
             // least one due date for its ID.
             return pWiederholungen.Count(wiederholung =>
             {
-                var nVg = wiederholung.Typ == (int) WiederholungsTyp.Manuell;
-                return !nVg && CountWiederholungen(wiederholung.ID) > 0;
+                var istManuell = wiederholung.Typ == (int) WiederholungsTyp.Manuell;
+                return !istManuell && CountWiederholungen(wiederholung.ID) > 0;
             });
         }
     }
