@@ -149,9 +149,7 @@ namespace EasyFirma.Dal
                     t.SortId = count++;
                 }
 
-                var result = sortedList.OrderBy(x => x.BezeichnungNummer).ToList();
-
-                return result;
+                return sortedList.OrderBy(x => x.BezeichnungNummer).ToList();
             }
         }
 

@@ -126,9 +126,7 @@ namespace EasyFirma.Dal
                     t.SortId = count++;
                 }
 
-                var result = sortedList.OrderBy(x => x.Name).ToList();
-
-                return result;
+                return sortedList.OrderBy(x => x.Name).ToList();
             }
         }
 
