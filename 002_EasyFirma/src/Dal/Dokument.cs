@@ -1985,13 +1985,13 @@ namespace EasyFirma.Dal
             {
                 // Ordered by Nummer because CalcZahlungen takes its payment date from the last
                 // entry.
-                return Zahlungen.Where(buchung => (buchung.Typ == 0 || buchung.Typ == 1 || buchung.Typ == 12)).OrderBy(x => x.Nummer).ToList();
+                return Zahlungen.Where(buchung => (buchung.Typ == (int)BuchungTyp.Zahlung || buchung.Typ == (int)BuchungTyp.Gutschrift || buchung.Typ == (int)BuchungTyp.Skontobetrag)).OrderBy(x => x.Nummer).ToList();
             }
             else
             {
                 // The cache path matches by the booking's Dokument.ID and skips bookings without a
                 // document, so it works when this entity is not attached to a context.
-                return EinstellungCache.BuchungenListe.Where(buchung => buchung.Dokument != null && buchung.Typ !=null  && buchung.Dokument.ID == this.ID && (buchung.Typ == 0 || buchung.Typ == 1 || buchung.Typ == 12)).OrderBy(x => x.Nummer).ToList();
+                return EinstellungCache.BuchungenListe.Where(buchung => buchung.Dokument != null && buchung.Typ !=null  && buchung.Dokument.ID == this.ID && (buchung.Typ == (int)BuchungTyp.Zahlung || buchung.Typ == (int)BuchungTyp.Gutschrift || buchung.Typ == (int)BuchungTyp.Skontobetrag)).OrderBy(x => x.Nummer).ToList();
             }
         }
 
@@ -2270,7 +2270,7 @@ namespace EasyFirma.Dal
             reportDokument.Dokument.Leistungsdatum = this.Leistungsdatum;
             // A Typ 2 document without a service date prints the configured substitute text
             // instead.
-            if (this.Typ == 2 && reportDokument.Dokument.Leistungsdatum == null)
+            if (this.Typ == (int)DokumentTyp.Rechnung && reportDokument.Dokument.Leistungsdatum == null)
             {
                 reportDokument.Dokument.LeistungsdatumText = EinstellungCache.LeistungsdatumText;
             }
@@ -2659,7 +2659,7 @@ namespace EasyFirma.Dal
 
             // The exemption text is printed only for Typ 2 documents flagged KeineUSt, and in
             // every other case it is cleared.
-            if (this.Typ == 2 && (this.KeineUSt ?? false))
+            if (this.Typ == (int)DokumentTyp.Rechnung && (this.KeineUSt ?? false))
             {
                 reportDokument.Dokument.Umsatzsteuerbefreiung = EinstellungCache.UStBefreiungText;
             }
@@ -2894,14 +2894,14 @@ namespace EasyFirma.Dal
             // For types 8, 9 and 10 the reminder block is filled with bank details and amounts
             // from the settings. When no open amount is known, the full gross total is used as the
             // amount due.
-            if (this.Typ == 8 || this.Typ == 9 || this.Typ == 10)
+            if (this.Typ == (int)DokumentTyp.Zahlungserinnerung || this.Typ == (int)DokumentTyp.ErsteMahnung || this.Typ == (int)DokumentTyp.LetzteMahnung)
             {
                 reportDokument.Mahnung.IBAN = EinstellungCache.MandantIBAN;
                 reportDokument.Mahnung.BIC = EinstellungCache.MandantBIC;
                 reportDokument.Mahnung.GesamtSumme = reportDokument.Summen.GesamtBruttoBetrag;
                 reportDokument.Mahnung.OffeneSumme = OffenerBetrag ?? reportDokument.Summen.GesamtBruttoBetrag;
                 reportDokument.Mahnung.Rechnung = reportDokument.Dokument.Referenz;
-                if (this.Typ == 8)
+                if (this.Typ == (int)DokumentTyp.Zahlungserinnerung)
                 {
                     // Typ 8 takes its deadline, fee and interest from the
                     // MahnungZahlungserinnerung settings.
@@ -2909,7 +2909,7 @@ namespace EasyFirma.Dal
                     reportDokument.Mahnung.Mahnkosten = EinstellungCache.MahnungZahlungserinnerungGebühr;
                     reportDokument.Mahnung.MahnzinsenProzent = EinstellungCache.MahnungZahlungserinnerungZinsen;
                 }
-                else if (this.Typ == 9)
+                else if (this.Typ == (int)DokumentTyp.ErsteMahnung)
                 {
                     // Typ 9 takes its deadline from MahnungErsteMahnungFrist and its fee and
                     // interest from the same settings as Typ 8.
@@ -2917,7 +2917,7 @@ namespace EasyFirma.Dal
                     reportDokument.Mahnung.Mahnkosten = EinstellungCache.MahnungZahlungserinnerungGebühr;
                     reportDokument.Mahnung.MahnzinsenProzent = EinstellungCache.MahnungZahlungserinnerungZinsen;
                 }
-                else if (this.Typ == 10)
+                else if (this.Typ == (int)DokumentTyp.LetzteMahnung)
                 {
                     // Typ 10 sets only the deadline, and the fee and interest keep whatever
                     // ReportDokument started with.
