@@ -163,7 +163,7 @@ namespace EasyFirma.Dal
 
                 newDok.Waehrung = EinstellungCache.Aktuelle.Waehrung;
 
-                newDok.Status = 1;
+                newDok.Status = (int)DocStatusTyp.StatusErstellt;
                 newDok.LiefIstAdr = false;
                 newDok.KeineUSt = false;
                 newDok.ZuAbSchlagUSt1 = EinstellungCache.StandardMwst;
