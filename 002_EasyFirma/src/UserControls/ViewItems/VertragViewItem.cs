@@ -64,16 +64,12 @@ namespace EasyFirma.UserControls.ViewItems
 				{
 					case VertragAbbrechnungStatus.Individuell:
 						{
-							String tText = String.Format("{0} {1}", this.Interval, this.IntervalTyp);
-
-							return tText;
+							return String.Format("{0} {1}", this.Interval, this.IntervalTyp);
 						}
 
 					case VertragAbbrechnungStatus.IndividuellEnde:
 						{
-							String tText = String.Format("{0} {1} E", this.Interval, this.IntervalTyp);
-
-							return tText;
+							return String.Format("{0} {1} E", this.Interval, this.IntervalTyp);
 						}
 				}
 
