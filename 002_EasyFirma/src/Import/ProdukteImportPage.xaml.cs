@@ -121,7 +121,7 @@ namespace EasyFirma.Import
             // 30 of 120 rows gives 25; a total of 0 shows an empty bar.
             if(state.TotalRows > 0)
             {
-                ImportedRowsProgressBar.Value = ((double)state.InsertedRows / (double)state.TotalRows) * 100;
+                ImportedRowsProgressBar.Value = ((double)state.InsertedRows / state.TotalRows) * 100;
             }
             else
             {
