@@ -138,8 +138,7 @@ namespace EasyFirma.Dal
 
                 if (dokument != null)
                 {
-                    var dokumentViewItem = Merge(dokument, dokument.Wiederholung.First());
-                    return dokumentViewItem;
+                    return Merge(dokument, dokument.Wiederholung.First());
                 }
             }
             return null;
@@ -234,8 +233,8 @@ namespace EasyFirma.Dal
             // Bezahlt document shows StatusText "Beendet".
             if (pDokument.Status != null)
             {
-                var t = (DokumentStatus) pDokument.Status.Value;
-                switch (t)
+                var dokumentStatus = (DokumentStatus) pDokument.Status.Value;
+                switch (dokumentStatus)
                 {
                     case DokumentStatus.Offen:
                         vertrag.Status = VertragStatus.Aktiv;
