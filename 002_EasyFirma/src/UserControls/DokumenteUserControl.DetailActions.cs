@@ -204,9 +204,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
         }
@@ -316,9 +314,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
         }
@@ -385,9 +381,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
         }

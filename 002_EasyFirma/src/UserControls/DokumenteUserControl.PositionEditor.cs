@@ -445,9 +445,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
         }
@@ -567,11 +565,20 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
+        }
+
+        /// <summary>
+        /// Attaches the line selection handler exactly once and turns report refresh back on, so
+        /// an action that detached them leaves them working even when it ends early or fails.
+        /// </summary>
+        private void RestorePositionenSelection()
+        {
+            positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
+            positonenLb.SelectionChanged += PositonenLbSelectionChanged;
+            allowReportRefresh = true;
         }
 
         /// <summary>
@@ -621,9 +628,7 @@ namespace EasyFirma.UserControls
             }
             finally
             {
-                positonenLb.SelectionChanged -= PositonenLbSelectionChanged;
-                positonenLb.SelectionChanged += PositonenLbSelectionChanged;
-                allowReportRefresh = true;
+                RestorePositionenSelection();
                 Mouse.OverrideCursor = null;
             }
         }
