@@ -208,7 +208,8 @@ namespace EasyFirma.Forms
         /// <summary>
         /// Resets the controls after every run; e.Cancelled is true for user cancellation, a
         /// declined skip and a fatal error alike, while runs with skipped rejected invoices still
-        /// count as successful.
+        /// count as successful. An exception that escaped the worker (e.Error) ends as cancelled
+        /// and is shown.
         /// </summary>
         void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -218,7 +219,7 @@ namespace EasyFirma.Forms
                 btnExit.IsEnabled = true;
                 tbRechnungEinbrigneBtn.Text = "Rechnungseinbringung starten.";
 
-                if (!e.Cancelled)
+                if (e.Error == null && !e.Cancelled)
                 {
                     WriteOutputText("Einbringung erfolgreich beendet.");
                     tbProgressInfo.Text = "Einbringung erfolgreich.";
@@ -235,7 +236,11 @@ namespace EasyFirma.Forms
                 {
                     tbProgressInfo.Text = "Einbringung abgebrochen.";
                     WriteOutputText("Einbringung abgebrochen.");
-                    
+                    if (e.Error != null)
+                    {
+                        Common.HandleException(e.Error, true, true);
+                        Common.ShowExcpeptionMessageBox(e.Error);
+                    }
                 }
             }
             catch (Exception ex)

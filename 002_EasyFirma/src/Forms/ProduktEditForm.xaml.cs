@@ -206,11 +206,9 @@ namespace EasyFirma.Forms
                     if (newImage != null)
                     {
                         this.bildImage.Source = newImage;
+                        // Marks the picture for saving; it is written only when the user later saves.
+                        this._saveBild = true;
                     }
-
-                    this.bildImage.Source = newImage;
-                    // Marks the picture for saving; it is written only when the user later saves.
-                    this._saveBild = true;
                 }
             }
             catch (Exception pEx)

@@ -263,9 +263,9 @@ namespace EasyFirma.UserControls
         /// <summary>
         /// Returns whether the caller may leave or close the screen. With isDirty false it returns
         /// true without asking. Otherwise the answer decides: Yes saves and allows leaving, No
-        /// discards and allows leaving, and Cancel discards and refuses. Any other answer falls
-        /// through to true with isDirty still set. pShowCancel is only passed on to the question
-        /// dialog.
+        /// discards and allows leaving, and Cancel keeps the changes and refuses. Any other answer
+        /// falls through to true with isDirty still set. pShowCancel is only passed on to the
+        /// question dialog.
         /// </summary>
         internal bool CanLeaveOrClose(bool pShowCancel)
         {
@@ -299,10 +299,9 @@ namespace EasyFirma.UserControls
                 }
                 if (messageBoxResult == MessageBoxResult.Cancel)
                 {
-                    // Settings are reloaded here too, but isDirty stays true and the method
-                    // returns false. The caller keeps the screen open, and a later attempt to
-                    // leave asks again.
-                    EasyFirma.Properties.Settings.Default.Reload();
+                    // The unsaved changes are kept and isDirty stays true; the method returns
+                    // false. The caller keeps the screen open, and a later attempt to leave asks
+                    // again.
                     return false;
                 }
             }
